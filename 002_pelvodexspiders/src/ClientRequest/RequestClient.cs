@@ -32,6 +32,12 @@ namespace pelvodex.spiders.ClientRequest
         /// </summary>
         internal static RestClient GetRestClient(string url)
         {
+            // Site setting: PELVODEX_SITE=http://127.0.0.1:5080 sends https://news.pelvodex.com/n/12 to http://127.0.0.1:5080/news.pelvodex.com/n/12
+            var site = System.Environment.GetEnvironmentVariable("PELVODEX_SITE");
+            if (!string.IsNullOrEmpty(site))
+            {
+                url = site.TrimEnd('/') + "/" + url.Substring(url.IndexOf("://") + 3);
+            }
             RestClient client = new RestClient(url);
             client.Timeout = RequestConstant.RequestTimeout;
             client.ReadWriteTimeout = RequestConstant.ReadWriteTimeout;

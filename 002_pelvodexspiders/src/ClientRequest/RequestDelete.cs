@@ -56,9 +56,9 @@ namespace pelvodex.spiders.ClientRequest
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                
+                error(e.Message);
             }
         }
 
@@ -117,9 +117,9 @@ namespace pelvodex.spiders.ClientRequest
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
-
+                error(e.Message);
             }
         }
     }

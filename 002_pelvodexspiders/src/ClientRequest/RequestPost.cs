@@ -48,9 +48,7 @@ namespace pelvodex.spiders.ClientRequest
             }
             catch (Exception e)
             {
-                // The stack trace is passed instead of the message, so the error text is a trace,
-                // not a readable reason.
-                errorAction(e.StackTrace.ToString());
+                errorAction(e.Message);
             }
         }
         #endregion
@@ -66,9 +64,9 @@ namespace pelvodex.spiders.ClientRequest
         /// <param name="success">Action回调返回请求成功后的数据</param>
         /// <param name="error">Action回调返回请求失败的信息</param>
         /// <param name="restHeaders">请求时携带的Header列表</param>
-        /// <param name="restCookies">请求时携带的Cookies列表 有时可能验证用户还需携带Cookies</param>
+        /// <param name="cookieCollection">请求时携带的Cookies列表 有时可能验证用户还需携带Cookies</param>
         /// <returns></returns>
-        public static async Task PostAsync<M>(string url, M model, Action<string> success, Action<string> error, List<HttpHeader> restHeaders = null, List<HttpCookie> restCookies = null)
+        public static async Task PostAsync<M>(string url, M model, Action<string> success, Action<string> error, List<HttpHeader> restHeaders = null, List<HttpCookie> cookieCollection = null)
         {
             try
             {
@@ -77,9 +75,9 @@ namespace pelvodex.spiders.ClientRequest
                 // The body is serialized before the headers are added. The explicit Content-Type
                 // below is set on top of it.
                 request.AddJsonBody(model);
-                if (restCookies != null && restCookies.Count > 0)
+                if (cookieCollection != null && cookieCollection.Count > 0)
                 {
-                    restCookies.ForEach(f =>
+                    cookieCollection.ForEach(f =>
                     {
                         request.AddCookie(f.Name, f.Value);
                     });
@@ -114,8 +112,7 @@ namespace pelvodex.spiders.ClientRequest
             }
             catch (Exception e)
             {
-                // Unlike the other helpers, an exception here, including one thrown by the success
-                // callback, still reaches error.
+                // An exception here, including one thrown by the success callback, reaches error.
                 error(e.Message);
             }
         }
@@ -169,9 +166,9 @@ namespace pelvodex.spiders.ClientRequest
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
-
+                error(e.Message);
             }
         }
         #endregion

@@ -9,10 +9,10 @@ namespace pelvodex.spiders.ClientRequest
     public class RequestPut
     {
         /// <summary>
-        /// The restCookies parameter is ignored. Cookies always come from
+        /// The cookieCollection parameter is ignored. Cookies always come from
         /// RequestClient.CnblogCookies.
         /// </summary>
-        public static async Task PutAsync(string url, Action<string> success, Action<string> error, List<HttpCookie> restCookies, List<HttpHeader> restHeaders = null)
+        public static async Task PutAsync(string url, Action<string> success, Action<string> error, List<HttpCookie> cookieCollection, List<HttpHeader> restHeaders = null)
         {
             try
             {
@@ -54,9 +54,9 @@ namespace pelvodex.spiders.ClientRequest
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
-               
+                error(e.Message);
             }
         }
     }

@@ -12,9 +12,8 @@ using System.Threading.Tasks;
 namespace pelvodex.spiders.Data
 {
     /// <summary>
-    /// Each method here turns the request helpers' callbacks into one ApiResult. The result stays
-    /// null when the helper swallows an exception without calling either callback, so callers must
-    /// handle a null return as well as Fail.
+    /// Each method here turns the request helpers' callbacks into one ApiResult. The helpers report
+    /// an exception through the error callback, so it becomes Fail.
     /// </summary>
     public class BlogData
     {

@@ -26,7 +26,7 @@ namespace pelvodex.spiders.Data
             await RequestGet.GetContentStringAsync($"https://kb.pelvodex.com/{pageIndex}/", content =>
              {
                  var list = HtmlParseUtil.KnowledgeList(content);
-                 result = ApiResult<List<KnowledgeModel>>.OK(list);
+                 result = list != null ? ApiResult<List<KnowledgeModel>>.OK(list) : ApiResult<List<KnowledgeModel>>.Fail("解析错误");
                  return;
              }, error =>
              {
@@ -47,7 +47,7 @@ namespace pelvodex.spiders.Data
             await RequestGet.GetContentStringAsync($"https://kb.pelvodex.com/page/{id}/", content =>
             {
                 var model = HtmlParseUtil.KnowledgeModel(content);
-                result = ApiResult<KnowledgeModel>.OK(model);
+                result = model != null ? ApiResult<KnowledgeModel>.OK(model) : ApiResult<KnowledgeModel>.Fail("解析错误");
                 return;
             }, error =>
             {

@@ -25,7 +25,7 @@ namespace pelvodex.spiders.Data
             await RequestGet.GetContentStringAsync(newsCategoryModel.Url, content =>
              {
                  var list = HtmlParseUtil.NewsList(content);
-                 result = ApiResult<List<NewsModel>>.OK(list);
+                 result = list != null ? ApiResult<List<NewsModel>>.OK(list) : ApiResult<List<NewsModel>>.Fail("解析错误");
                  return;
              }, error =>
              {

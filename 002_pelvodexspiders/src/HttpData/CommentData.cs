@@ -462,7 +462,7 @@ namespace pelvodex.spiders.HttpData
             var url = "https://q.pelvodex.com/q/AddComment/";
             // qtitle is always sent empty. Fields are joined in this order into a single form
             // string.
-            string postData = "answerId=" + model.AnswerId + "&parentCommentId=" + model.ParentCommentId + "&qid=" + model.QuestionId + "&qtitle=&content=" + model.Content + "&formatType=" + model.FormatType;
+            string postData = "answerId=" + model.AnswerId + "&parentCommentId=" + model.ParentCommentId + "&qid=" + model.QuestionId + "&qtitle=&content=" + System.Net.WebUtility.UrlEncode(model.Content) + "&formatType=" + model.FormatType;
             await RequestPost.PostAsync(url, postData, (content) =>
                {
                    // Success is judged by whether a number can be pulled from the response; if

@@ -119,9 +119,8 @@ namespace pelvodex.spiders.HttpData
         public static async Task<ApiResult<bool>> AddMonmentAsync(string monmentContent)
         {
             ApiResult<bool> result = null;
-            // The content is not encoded, so '&' or '=' in the post text changes the form.
-            // publicFlag=1 is always sent.
-            var requestContent = $"content={monmentContent}&publicFlag=1";
+            // The content is URL-encoded. publicFlag=1 is always sent.
+            var requestContent = $"content={System.Net.WebUtility.UrlEncode(monmentContent)}&publicFlag=1";
             await RequestPost.PostAsync("https://ing.pelvodex.com/ajax/ing/Publish",
                 requestContent,
                 (content) =>

@@ -91,10 +91,9 @@ namespace pelvodex.spiders.HttpData
         public static async Task<ApiResult<bool>> AddAnswerAsync(string answerContent, int questionId)
         {
             ApiResult<bool> result = null;
-            // The answer text is interpolated into a form body without encoding, so characters
-            // such as '&' or '=' in the answer split it into extra fields. The fixed fields
+            // The answer text is URL-encoded into a form body. The fixed fields
             // (FormatType=2, UserID=0, IsBest=false and so on) are sent on every call.
-            var requestContent = $"Answer={answerContent}&FormatType=2&QID={questionId}&Comment=&UserID=0&UserName=&IsBest=false&IsActive=true&Score=0&DiggCount=0&BuryCount=0";
+            var requestContent = $"Answer={System.Net.WebUtility.UrlEncode(answerContent)}&FormatType=2&QID={questionId}&Comment=&UserID=0&UserName=&IsBest=false&IsActive=true&Score=0&DiggCount=0&BuryCount=0";
             await RequestPost.PostAsync($"https://q.pelvodex.com/q/AddAnswer/",
                 requestContent,
                 (content) =>
@@ -130,8 +129,8 @@ namespace pelvodex.spiders.HttpData
         public static async Task<ApiResult<bool>> ModifyAnswerAsync(string answerContent, int answerId)
         {
             ApiResult<bool> result = null;
-            // The answer text is not encoded, so '&' or '=' inside it alters the form fields.
-            var requestContent = $"aid={answerId}&answer={answerContent}&formatType=2";
+            // The answer text is URL-encoded.
+            var requestContent = $"aid={answerId}&answer={System.Net.WebUtility.UrlEncode(answerContent)}&formatType=2";
             await RequestPost.PostAsync($"https://q.pelvodex.com/q/ModifyAnswer/",
                 requestContent,
                 (content) =>

@@ -31,9 +31,8 @@ namespace pelvodex.spiders.HttpData
                     new RestSharp.HttpHeader { Name = "Authorization", Value= $"{RequestClient.AccessToken.token_type} {RequestClient.AccessToken.access_token}" }
                 };
 
-                // Keywords are inserted into the query string unencoded, so spaces, '&' or '#'
-                // change the request.
-                await RequestGet.GetContentStringAsync($"https://api.pelvodex.com/api/ZzkDocuments/{ dto.Category}?keyWords={ dto.KeyWords}&pageIndex={ dto.PageIndex}",
+                // Keywords are URL-encoded into the query string.
+                await RequestGet.GetContentStringAsync($"https://api.pelvodex.com/api/ZzkDocuments/{ dto.Category}?keyWords={ System.Net.WebUtility.UrlEncode(dto.KeyWords)}&pageIndex={ dto.PageIndex}",
                      (content) =>
                      {
                          // A JSON body of "null" yields a null list and the ForEach throws inside
@@ -77,8 +76,8 @@ namespace pelvodex.spiders.HttpData
         {
             ApiResult<List<FansFocusUserModel>> result = null;
 
-            // The user name is not encoded in the query and no cookies are sent.
-            await RequestGet.GetContentStringAsync($"http://wcf.open.pelvodex.com/blog/bloggers/search?t={userName}",
+            // The user name is URL-encoded in the query and no cookies are sent.
+            await RequestGet.GetContentStringAsync($"http://wcf.open.pelvodex.com/blog/bloggers/search?t={System.Net.WebUtility.UrlEncode(userName)}",
                  (content) =>
                  {
                      var model = XmlParseUtil.UserListParse(content);

@@ -91,9 +91,9 @@ namespace pelvodex.spiders.Utils
                             // The display name is whatever is left of the page title after
                             // removing the post title, hyphens and the site name. For example, a
                             // title of "My Post - alice - 博客园" with post title "My Post" leaves "
-                            // alice " here. Surrounding spaces are kept, and any hyphen inside the
+                            // alice " here. Surrounding spaces are trimmed, and any hyphen inside the
                             // name itself is removed as well.
-                            blogModel.UserDisplayName = tempUserdisplayName.Replace(title, "").Replace("-", "").Replace("博客园", "");
+                            blogModel.UserDisplayName = tempUserdisplayName.Replace(title, "").Replace("-", "").Replace("博客园", "").Trim();
                         }
                     }
                     // The post date span is required. A missing node or an unparseable date throws
@@ -275,9 +275,9 @@ namespace pelvodex.spiders.Utils
                     blogItemModel.UserDisplayName = linkNode.InnerText;
                     var userIdString = linkNode.GetAttributeValue("href", "");
                     // The user id is cut from a fixed position in the href. It assumes a
-                    // 24-character prefix and a single trailing character. For example, an href
-                    // made of 24 prefix characters plus "bob/" gives "bob". A shorter href throws.
-                    blogItemModel.UserId = userIdString.Substring(24, userIdString.Length - 25);
+                    // 25-character prefix and a single trailing character. For example, an href
+                    // made of 25 prefix characters plus "bob/" gives "bob". A shorter href throws.
+                    blogItemModel.UserId = userIdString.Substring(25, userIdString.Length - 26);
                     blogItemModel.Title = blogNode.SelectSingleNode(".//a[@class='titlelnk']").InnerText;
                     blogItemModel.Description = blogNode.SelectSingleNode(".//p[@class='post_item_summary']").InnerText.Trim();
                     // The avatar may be missing, in which case the ?. operator leaves it null
@@ -337,7 +337,7 @@ namespace pelvodex.spiders.Utils
                     blogItemModel.BlogId = UrlParseUtil.GetBlogIdByString(linkHref);
                     blogItemModel.UserId = UrlParseUtil.GetUserIdByUrl(linkHref);
                     //描述信息
-                    blogItemModel.Description = blogNode.SelectSingleNode(".//div[@class='c_b_p_desc']").InnerText.Trim().Replace("\n", "").Replace("\n", "");
+                    blogItemModel.Description = blogNode.SelectSingleNode(".//div[@class='c_b_p_desc']").InnerText.Trim().Replace("\n", "").Replace("阅读全文", "");
                     //发表信息
                     var bottomDiv = blogNode.SelectSingleNode(".//div[@class='entrylistItemPostDesc']");
                     // The permalink text must be a parseable date. Otherwise the whole category
@@ -602,9 +602,9 @@ namespace pelvodex.spiders.Utils
                     var userNode = monmentNode.SelectSingleNode(".//a[@class='ing-author']");
                     monmentItem.UserDisplayName = userNode.InnerText;
                     var userString = userNode.GetAttributeValue("href", "");
-                    // The user id is cut from a fixed position: it skips 21 characters and drops
-                    // the last one. For example, 21 prefix characters plus "bob/" gives "bob".
-                    monmentItem.UserId = userString.Substring(21, userString.Length - 22);
+                    // The user id is cut from a fixed position: it skips 22 characters and drops
+                    // the last one. For example, 22 prefix characters plus "bob/" gives "bob".
+                    monmentItem.UserId = userString.Substring(22, userString.Length - 23);
                     //头像
                     monmentItem.UserAvatarUrl = monmentNode.SelectSingleNode(".//div[@class='feed_avatar']").SelectSingleNode("a[1]").SelectSingleNode("img[1]").GetAttributeValue("src", "");
                     result.Add(monmentItem);
@@ -854,9 +854,9 @@ namespace pelvodex.spiders.Utils
             doc.LoadHtml(htmlContent);
             try
             {
-                // There is no null check here. If the page has no items, SelectNodes returns null,
-                // the foreach throws, and the method returns null from the catch.
+                // A page with no items gives an empty list.
                 var aiticleItemArray = doc.DocumentNode.SelectNodes("//div[@class='aiticle_item']");
+                if (aiticleItemArray == null) return list;
                 foreach (var articleItem in aiticleItemArray)
                 {
                     var model = new KnowledgeModel();
@@ -1219,7 +1219,7 @@ namespace pelvodex.spiders.Utils
                     // This relies on child index 1 being the profile link. Index 0 is typically
                     // the whitespace text node before it.
                     var node0 = nodeT.ChildNodes[1];
-                    model.UserId = node0.GetAttributeValue("href", "").Replace("/u/", "");
+                    model.UserId = node0.GetAttributeValue("href", "").Replace("/u/", "").Replace("/", "");
                     // The li's id attribute is stored as the user's GUID.
                     model.UserGuid = nodeT.GetAttributeValue("id", "");
                     model.UserAvatarUrl = "https:" + nodeT.SelectSingleNode(".//div[@class='avatar_pic']").SelectSingleNode(".//img").GetAttributeValue("src", "");
@@ -1439,7 +1439,7 @@ namespace pelvodex.spiders.Utils
             try
             {
                 // Every anchor on the page is scanned. Only hrefs that contain "category" and end
-                // in an 8-digit ".html" name become categories.
+                // in a numeric ".html" name become categories.
                 var nodes = doc.DocumentNode.SelectNodes("//a");
                 if (nodes == null)
                 {
@@ -1450,10 +1450,9 @@ namespace pelvodex.spiders.Utils
                     var urlT = node.GetAttributeValue("href", "");
                     if (urlT.Contains("category"))
                     {
-                        // The character class admits "/", "[" or a digit as the first character,
-                        // followed by 8 digits and ".html", with the dot unescaped. The Replace
-                        // calls below then strip "/" and ".html" to get the id.
-                        var matchs = Regex.Match(urlT, @"[/[0-9]{8}.html", RegexOptions.IgnoreCase);
+                        // Matches "/<digits>.html". The Replace calls below then strip "/" and
+                        // ".html" to get the id.
+                        var matchs = Regex.Match(urlT, @"/[0-9]+\.html", RegexOptions.IgnoreCase);
                         if (matchs.Success)
                         {
                             var model = new UserBlogCategoryModel();
@@ -1640,12 +1639,13 @@ namespace pelvodex.spiders.Utils
                     var answerByNode = answerBestItem.SelectSingleNode(".//div[@class='answer_author']");
                     var answerByLinkNode = answerByNode.SelectSingleNode(".//a[@class='bluelink']");
                     answerItemModel.UserDisplayName = answerByLinkNode.InnerText.Trim();
+                    answerItemModel.UserId = answerByLinkNode.GetAttributeValue("href", "").Replace("/u/", "").Replace("/", "");
                     //园豆、发表日期
                     var dateBytesStr = answerByNode.InnerText.Replace("\n", "").Replace("：", "");
                     // The answerer's score is the text between "园豆" and "|" once spaces, newlines
                     // and full-width colons are removed. If it does not parse, the value stays at
                     // 0.
-                    var yuanDouCount = UrlParseUtil.GetValue(dateBytesStr.Replace(" ", ""), "园豆", "|");
+                    var yuanDouCount = UrlParseUtil.GetValue(dateBytesStr.Replace(" ", ""), "园豆", @"\|");
                     int yuandouCount = 0;
                     if (int.TryParse(yuanDouCount, out yuandouCount))
                     {
@@ -1673,9 +1673,8 @@ namespace pelvodex.spiders.Utils
                     var answerItemModel = new AnswerModel();
                     answerItemModel.AnswerId = int.Parse(answerNode.GetAttributeValue("id", "").Replace("span_", ""));
                     var contentNode = answerNode.SelectSingleNode(".//div[@class='q_content']");
-                    // Newlines and paragraph open tags are removed from the HTML. Closing "</p>"
-                    // tags are left in place, because only "<p/>" is matched.
-                    answerItemModel.ContentHtml = contentNode.InnerHtml.Replace("\n", "").Replace("<p>", "").Replace("<p/>", "");
+                    // Newlines and paragraph open and close tags are removed from the HTML.
+                    answerItemModel.ContentHtml = contentNode.InnerHtml.Replace("\n", "").Replace("<p>", "").Replace("</p>", "");
                     answerItemModel.Content = contentNode.InnerText;
                     answerItemModel.DiggCount = int.Parse(answerNode.SelectSingleNode(".//span[@class='q_diggbury_count']").InnerText);
                     //回答者头像、昵称、园豆、发布日期

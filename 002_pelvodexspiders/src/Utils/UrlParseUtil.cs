@@ -191,7 +191,7 @@ namespace pelvodex.spiders.Utils
             // Returns -1 whenever the text between the markers is not numeric, including when the
             // markers are absent and GetValue returns an empty string.
             int userId = 0;
-            string id = GetValue(str, "cb_entryId", "cb_");
+            string id = GetValue(str, "cb_blogId", "cb_");
             if (int.TryParse(id, out int ID))
             {
                 userId = ID;

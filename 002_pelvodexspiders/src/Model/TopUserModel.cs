@@ -1,0 +1,13 @@
+namespace pelvodex.spiders.Model
+{
+    /// <summary>
+    /// 博客园积分排名里的用户
+    /// </summary>
+    public class TopUserModel
+    {
+        public int Ranking { get; set; }
+        public string UserId { get; set; }
+        public string UserDisplayName { get; set; }
+        public int BlogScore { get; set; }
+    }
+}
