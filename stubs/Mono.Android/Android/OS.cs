@@ -1,0 +1,107 @@
+// Stand-in for Xamarin.Android's Android.OS (Bundle, Handler, Message, Build, Environment, IBinder, IInterface, Binder).
+using System;
+using System.Collections.Generic;
+using Android.Runtime;
+
+namespace Android.OS
+{
+    /// <summary>Typed key/value extras; a missing key reads as null/0/false.</summary>
+    public class Bundle : Java.Lang.Object
+    {
+        internal readonly Dictionary<string, object> Values = new Dictionary<string, object>();
+
+        public Bundle() { }
+
+        public Bundle(Bundle other)
+        {
+            if (other != null)
+                foreach (var kv in other.Values)
+                    Values[kv.Key] = kv.Value;
+        }
+
+        T Get<T>(string key, T def) => key != null && Values.TryGetValue(key, out var v) && v is T t ? t : def;
+
+        public void PutString(string key, string value) => Values[key] = value;
+        public string GetString(string key) => Get<string>(key, null);
+        public string GetString(string key, string defaultValue) => Get(key, defaultValue);
+        public void PutInt(string key, int value) => Values[key] = value;
+        public int GetInt(string key) => Get(key, 0);
+        public int GetInt(string key, int defaultValue) => Get(key, defaultValue);
+        public void PutBoolean(string key, bool value) => Values[key] = value;
+        public bool GetBoolean(string key) => Get(key, false);
+        public bool GetBoolean(string key, bool defaultValue) => Get(key, defaultValue);
+        public void PutStringArray(string key, string[] value) => Values[key] = value;
+        public string[] GetStringArray(string key) => Get<string[]>(key, null);
+        public void PutBundle(string key, Bundle value) => Values[key] = value;
+        public Bundle GetBundle(string key) => Get<Bundle>(key, null);
+    }
+
+    public class Message : Java.Lang.Object
+    {
+    }
+
+    public class Handler : Java.Lang.Object
+    {
+        public Handler() { }
+
+        // Nothing on the device sends messages, so the callback is never called.
+        public Handler(Action<Message> handler) { }
+
+        public bool Post(Action action)
+        {
+            AndroidDevice.Device.Post(action);
+            return true;
+        }
+
+        public bool PostDelayed(Action action, long delayMillis)
+        {
+            AndroidDevice.Device.PostDelayed(action, delayMillis);
+            return true;
+        }
+    }
+
+    public enum BuildVersionCodes
+    {
+        Base = 1, Kitkat = 19, Lollipop = 21, LollipopMr1 = 22, M = 23, N = 24, NMr1 = 25, O = 26, OMr1 = 27, P = 28,
+    }
+
+    public class Build : Java.Lang.Object
+    {
+        public static string Display => "device-stand-in";
+
+        public class VERSION : Java.Lang.Object
+        {
+            public static BuildVersionCodes SdkInt => BuildVersionCodes.P;
+        }
+    }
+
+    public class Environment : Java.Lang.Object
+    {
+        public static string DirectoryPictures => "Pictures";
+
+        public static Java.IO.File RootDirectory => new Java.IO.File("/system");
+
+        public static Java.IO.File GetExternalStoragePublicDirectory(string type)
+        {
+            var dir = System.IO.Path.Combine(AndroidDevice.Device.DataDir, "sdcard", type);
+            System.IO.Directory.CreateDirectory(dir);
+            return new Java.IO.File(dir);
+        }
+    }
+
+    public interface IBinder : IJavaObject
+    {
+    }
+
+    public interface IInterface : IJavaObject
+    {
+        IBinder AsBinder();
+    }
+
+    public class Binder : Java.Lang.Object, IBinder
+    {
+        public Binder() { }
+
+        public Binder(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+    }
+}

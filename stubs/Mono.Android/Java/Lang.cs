@@ -1,0 +1,133 @@
+// Stand-in for Xamarin.Android's Java.Lang binding (Object, Throwable, String, Integer, Double, Thread, ICharSequence).
+using System;
+using Android.Runtime;
+using Java.Interop;
+
+namespace Java.Lang
+{
+    public class Object : IJavaObject, IJavaPeerable, IDisposable
+    {
+        static long nextHandle;
+        IntPtr handle;
+
+        public Object()
+        {
+            handle = new IntPtr(System.Threading.Interlocked.Increment(ref nextHandle));
+        }
+
+        public Object(IntPtr handle, JniHandleOwnership transfer)
+        {
+            this.handle = handle;
+        }
+
+        public IntPtr Handle => handle;
+
+        protected void SetHandle(IntPtr value, JniHandleOwnership transfer)
+        {
+            handle = value;
+        }
+
+        public virtual JniPeerMembers JniPeerMembers => null;
+
+        protected virtual IntPtr ThresholdClass => IntPtr.Zero;
+
+        protected virtual Type ThresholdType => GetType();
+
+        // Plain run: a handle is never a live Java object, so there is nothing to wrap.
+        public static T GetObject<T>(IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject => null;
+
+        public static T GetObject<T>(IntPtr jnienv, IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject => null;
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+        }
+
+        public static implicit operator Object(string value) => value == null ? null : new String(value);
+    }
+
+    public class Throwable : System.Exception, IJavaObject, IJavaPeerable
+    {
+        public Throwable() { }
+
+        public Throwable(string message) : base(message) { }
+
+        public IntPtr Handle => IntPtr.Zero;
+
+        public void Dispose()
+        {
+        }
+    }
+
+    public interface ICharSequence : IJavaObject
+    {
+    }
+
+    public sealed class String : Object, ICharSequence
+    {
+        readonly string value;
+
+        public String(string value)
+        {
+            this.value = value;
+        }
+
+        public override string ToString() => value;
+    }
+
+    public sealed class Integer : Object
+    {
+        readonly int value;
+
+        public Integer(int value)
+        {
+            this.value = value;
+        }
+
+        public int IntValue() => value;
+
+        public override string ToString() => value.ToString();
+
+        public static implicit operator Integer(int value) => new Integer(value);
+    }
+
+    public sealed class Double : Object
+    {
+        public static string ToString(double d)
+        {
+            var s = d.ToString("R", System.Globalization.CultureInfo.InvariantCulture);
+            return s.Contains(".") || s.Contains("E") ? s : s + ".0";
+        }
+    }
+
+    public class Thread : Object
+    {
+        readonly Action run;
+
+        public Thread(Action runnable)
+        {
+            run = runnable;
+        }
+
+        public void Start()
+        {
+            AndroidDevice.Device.OperationStarted();
+            new System.Threading.Thread(() =>
+            {
+                try { run(); }
+                finally { AndroidDevice.Device.OperationCompleted(); }
+            }) { IsBackground = true }.Start();
+        }
+    }
+}
+
+namespace Java.Lang.Ref
+{
+    /// <summary>Placeholder so that `using Java.Lang.Ref;` resolves.</summary>
+    public class WeakReference : Java.Lang.Object { }
+}
