@@ -11,7 +11,6 @@ using Android.Widget;
 using taltetia.xamarinandroid.Activities;
 using taltetia.xamarinandroid.Shared;
 using taltetia.xamarinandroid.Utils;
-using taltetia.xamarinandroid.Utils.Constant;
 using taltetia.xamarinandroid.Widgets;
 using Bumptech.Glide;
 using Bumptech.Glide.Load.Resource.Bitmap;

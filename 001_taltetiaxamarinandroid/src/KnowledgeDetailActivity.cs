@@ -8,8 +8,8 @@ using Android.Views;
 using Android.Webkit;
 using Android.Widget;
 using taltetia.xamarinandroid.Activities;
-using taltetia.xamarinandroid.Contracts.AddCollectContract;
-using taltetia.xamarinandroid.Contracts.KnowledgeContentContract;
+using static taltetia.xamarinandroid.Contracts.AddCollectContract;
+using static taltetia.xamarinandroid.Contracts.KnowledgeContentContract;
 using taltetia.xamarinandroid.Presenter;
 using taltetia.xamarinandroid.Utils;
 using taltetia.xamarinandroid.Widgets;
@@ -19,7 +19,7 @@ using pelvodex.spiders.Model.Response;
 namespace taltetia.xamarinandroid
 {
     [Activity(Label = "KnowledgeDetailActivity")]
-    public class KnowledgeDetailActivity : BaseActivity<IKnowledgeContentView, KnowledgeContentPresenter>, IKnowledgeContentView, IKnowledgeContentCallBack, IDiggKnowledgeCallBack, IAddCollectCallBack
+    public class KnowledgeDetailActivity : BaseActivity<IKnowledgeContentView, KnowledgeContentPresenter>, IKnowledgeContentView, IKnowledgeContentCallBack, IDiggKnowledgeCallBack, IAddCollectCallBack, SwipeRefreshLayout.IOnRefreshListener, View.IOnClickListener
     {
         Button btnCollect;
         Button btnAgree;

@@ -8,8 +8,8 @@ using Android.Views;
 using Android.Webkit;
 using Android.Widget;
 using taltetia.xamarinandroid.Activities;
-using taltetia.xamarinandroid.Contracts.AddCollectContract;
-using taltetia.xamarinandroid.Contracts.NewsContentContract;
+using static taltetia.xamarinandroid.Contracts.AddCollectContract;
+using static taltetia.xamarinandroid.Contracts.NewsContentContract;
 using taltetia.xamarinandroid.Presenter;
 using taltetia.xamarinandroid.Utils;
 using taltetia.xamarinandroid.Widgets;
@@ -22,7 +22,7 @@ namespace taltetia.xamarinandroid
 {
     [Activity(Label = "NewsDetailActivity")]
     public class NewsDetailActivity : BaseActivity<INewsContentView, NewsContentPresenter>, INewsContentView,
-        INewsContentCallBack, IAgreeNewsCallBack, IAddCollectCallBack, IAddCommentNewsCallBack
+        INewsContentCallBack, IAgreeNewsCallBack, IAddCollectCallBack, IAddCommentNewsCallBack, SwipeRefreshLayout.IOnRefreshListener, View.IOnClickListener
     {
         Button btnComment;
 

@@ -10,7 +10,6 @@ using Com.Umeng.Analytics;
 using taltetia.xamarinandroid.Activities;
 using taltetia.xamarinandroid.Shared;
 using taltetia.xamarinandroid.Utils;
-using taltetia.xamarinandroid.Utils.Constant;
 using taltetia.xamarinandroid.Widgets;
 using Java.Lang;
 
@@ -44,9 +43,8 @@ namespace taltetia.xamarinandroid
             switch (v.Id)
             {
                 case Resource.Id.btnSign: //退出登录
-                    // This runs before the UserInfoManager sign-out call, so the display name is
-                    // read before signing out.
-                    Com.Umeng.Analytics.MobclickAgent.OnProfileSignIn(CurrentLoginUser.UserDisplayName); //账号统计
+                    // Ends the analytics account session before the UserInfoManager sign-out call.
+                    Com.Umeng.Analytics.MobclickAgent.OnProfileSignOff(); //账号统计
                     // 退出相关业务逻辑
                     UserInfoManager.Instance().Sign();
                     ToastUtil.ToastShort(this, "退出登录成功");

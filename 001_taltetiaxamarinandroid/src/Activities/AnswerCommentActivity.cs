@@ -11,8 +11,7 @@ using Android.Widget;
 using Bumptech.Glide;
 
 using taltetia.xamarinandroid.Adapter.RecyclerViewAdapter;
-using taltetia.xamarinandroid.Animations;
-using taltetia.xamarinandroid.Contracts.AnswerCommentContract;
+using static taltetia.xamarinandroid.Contracts.AnswerCommentContract;
 
 using taltetia.xamarinandroid.Presenter;
 using taltetia.xamarinandroid.Utils;
@@ -279,7 +278,7 @@ namespace taltetia.xamarinandroid.Activities
             swipe.Post(async () =>
             {
                 // Deletion is keyed by the comment id and the question id.
-                await presenter.DeleteAnswerCommentAsync(tempSelectedAnswerCommentModel.CommentId, parameterQuestionId, this);
+                await presenter.DeleteAnswerCommentAsync(parameterQuestionId, tempSelectedAnswerCommentModel.CommentId, this);
             });
         }
 

@@ -9,9 +9,8 @@ using Android.Widget;
 using Bumptech.Glide;
 using taltetia.xamarinandroid.Adapter.RecyclerViewAdapter;
 using taltetia.xamarinandroid.Adapter.RecyclerViewBaseAdapter;
-using taltetia.xamarinandroid.Base;
 using taltetia.xamarinandroid.Contracts;
-using taltetia.xamarinandroid.Contracts.BlogCommentListContract;
+using static taltetia.xamarinandroid.Contracts.BlogCommentListContract;
 using taltetia.xamarinandroid.Presenter;
 using taltetia.xamarinandroid.Utils;
 using taltetia.xamarinandroid.Widgets;
@@ -30,7 +29,7 @@ namespace taltetia.xamarinandroid.Activities
     [Activity(Label = "BlogCommentActivity")]
     public class BlogCommentActivity : BaseActivity<IBlogCommentListView, BlogCommentListPresenter>,
         IOnClickListener, IOnRefreshListener, Adapter.RecyclerViewBaseAdapter.LoadMore.IOnLoadMoreListener, IBlogCommentListView, IDeleteCommentBlogCallBack,
-        IUpdateCommentBlogCallBack, IDiggOrBuryCommentCallBack, IAddCommentBlogCallBack
+        IUpdateCommentBlogCallBack, IDiggOrBuryCommentCallBack, IAddCommentBlogCallBack, IBlogCommentListCallBack
 
     {
         private SwipeRefreshLayout swipe;
@@ -77,7 +76,7 @@ namespace taltetia.xamarinandroid.Activities
             {
                 OnRefresh();
             }
-            if (v.Id == Resource.Layout.item_fail)
+            if (v == failView)
             {
                 RequestStart();
             }
@@ -128,7 +127,7 @@ namespace taltetia.xamarinandroid.Activities
             emptyView = LayoutInflater.Inflate(Resource.Layout.item_empty, (ViewGroup)recyclerView.Parent, false);
             failView = LayoutInflater.Inflate(Resource.Layout.item_fail, (ViewGroup)recyclerView.Parent, false);
 
-            adapter = new BlogOrNewsCommentAdapter(this, parameterUserId, CurrentLoginUser, PostDiggCommentHandler, PostBuryCommentHandler, ShowDeleteCommentDialog, ShowCommentDialogHandler);
+            adapter = new BlogOrNewsCommentAdapter(this, parameterUserId, CurrentLoginUser, loginDialog, PostDiggCommentHandler, PostBuryCommentHandler, ShowDeleteCommentDialog, ShowCommentDialogHandler);
             adapter.SetEmptyView(emptyView);
             recyclerView.SetAdapter(adapter);
 
@@ -485,11 +484,10 @@ namespace taltetia.xamarinandroid.Activities
 
             loadMoreWrapper.NotifyDataSetChanged();
 
-            // This refetches pageIndex, which is the page after the last one loaded, not the page
-            // holding the voted comment.
+            // Reloads from page 1, so the list is replaced with the fresh counts.
             swipe.Post(async () =>
             {
-                await presenter.GetBlogCommentListAsync(parameterUserId, parameterBlogId, pageIndex, this);
+                await presenter.GetBlogCommentListAsync(parameterUserId, parameterBlogId, pageIndex = 1, this);
             });
 
             ToastUtil.ToastShort(this, model.Message);
@@ -505,7 +503,7 @@ namespace taltetia.xamarinandroid.Activities
             // A refresh is started even when model.IsSuccess is false.
             swipe.Post(async () =>
             {
-                await presenter.GetBlogCommentListAsync(parameterUserId, parameterBlogId, pageIndex, this);
+                await presenter.GetBlogCommentListAsync(parameterUserId, parameterBlogId, pageIndex = 1, this);
             });
 
             // The dialogs stay open on failure so the typed text is kept for a retry.
@@ -557,7 +555,7 @@ namespace taltetia.xamarinandroid.Activities
             {
                 swipe.Post(async () =>
                 {
-                    await presenter.GetBlogCommentListAsync(parameterUserId, parameterBlogId, pageIndex, this);
+                    await presenter.GetBlogCommentListAsync(parameterUserId, parameterBlogId, pageIndex = 1, this);
                 });
                 // commentDialogAt is always set here because an update can only start from
                 // ShowCommentDialogHandler.

@@ -13,9 +13,8 @@ using Android.Widget;
 using Bumptech.Glide;
 using taltetia.xamarinandroid.Adapter;
 using taltetia.xamarinandroid.Contracts;
-using taltetia.xamarinandroid.Contracts.UserHomeContract;
+using static taltetia.xamarinandroid.Contracts.UserHomeContract;
 using taltetia.xamarinandroid.Presenter;
-using taltetia.xamarinandroid.Sqlite;
 using taltetia.xamarinandroid.Utils;
 using taltetia.xamarinandroid.Widgets;
 using pelvodex.spiders;
@@ -196,7 +195,6 @@ namespace taltetia.xamarinandroid.Activities
         {
             base.OnCreate(savedInstanceState);
 
-            SetContentView(LayoutResourceId);
             // The presenter must exist before InitActivityView, because the posted OnRefresh calls
             // it.
             presenter = CreatePresenter(this);
@@ -217,11 +215,8 @@ namespace taltetia.xamarinandroid.Activities
             switch (item.ItemId)
             {
                 case Resource.Id.action_logout:
-                    // This handler for the action_logout item calls AddFollowUserAsync.
-                    swipe.Post(async () =>
-                    {
-                        await presenter.AddFollowUserAsync(parameterBaseUserModel.UserId, this);
-                    });
+                    taltetia.xamarinandroid.Shared.UserInfoManager.Instance().Sign();
+                    ToastUtil.ToastShort(this, "退出登录成功");
                     break;
             }
 

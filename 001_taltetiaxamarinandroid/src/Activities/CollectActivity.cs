@@ -15,7 +15,7 @@ using taltetia.xamarinandroid.Adapter.RecyclerViewAdapter;
 using taltetia.xamarinandroid.Adapter.RecyclerViewBaseAdapter;
 using taltetia.xamarinandroid.Adapter.RecyclerViewBaseAdapter.LoadMore;
 using taltetia.xamarinandroid.Contracts;
-using taltetia.xamarinandroid.Contracts.CollectListContract;
+using static taltetia.xamarinandroid.Contracts.CollectListContract;
 using taltetia.xamarinandroid.Presenter;
 using taltetia.xamarinandroid.Utils;
 using taltetia.xamarinandroid.Widgets;
@@ -29,7 +29,7 @@ namespace taltetia.xamarinandroid.Activities
     /// </summary>
     [Activity(Label = "CollectActivity")]
     public class CollectActivity : BaseActivity<ICollectListView, CollectListPresenter>, ICollectListView, View.IOnClickListener, IOnLoadMoreListener,
-        SwipeRefreshLayout.IOnRefreshListener
+        SwipeRefreshLayout.IOnRefreshListener, ICollectListCallBack, IDeleteCollectCallBack
         
     {
         private SwipeRefreshLayout swipe;
@@ -72,9 +72,7 @@ namespace taltetia.xamarinandroid.Activities
             if (v.Id == Resource.Id.txt_loadfail)
                 OnRefresh();
 
-            // Compares against a layout resource id, not a view id, so it only matches if the
-            // inflated root view carries that same id.
-            if (v.Id == Resource.Layout.ui_fail)
+            if (v == failView)
                 RequestStart();
         }
 

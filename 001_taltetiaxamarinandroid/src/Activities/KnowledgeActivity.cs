@@ -25,7 +25,7 @@ namespace taltetia.xamarinandroid.Activities
     public class KnowledgeActivity : BaseActivity<
         KnowledgeListContract.IKnowledgeListView, KnowledgeListPresenter>,
         KnowledgeListContract.IKnowledgeListView,
-        View.IOnClickListener, IOnLoadMoreListener, SwipeRefreshLayout.IOnRefreshListener
+        View.IOnClickListener, IOnLoadMoreListener, SwipeRefreshLayout.IOnRefreshListener, KnowledgeListContract.IKnowledgeListCallBack
     {
         private SwipeRefreshLayout swipe;
         private RecyclerView recyclerView;
@@ -55,11 +55,11 @@ namespace taltetia.xamarinandroid.Activities
         }
 
         /// <summary>
-        /// Fetches whatever page pageIndex currently holds. It is page 1 only after RequestStart,
-        /// so a swipe refresh after paging asks for the last page again.
+        /// Starts again from page 1, so the success replaces the list.
         /// </summary>
         public async void OnRefresh()
         {
+            pageIndex = 1;
             await presenter.GetKnowledgeListDataAsync(pageIndex, this);
         }
 

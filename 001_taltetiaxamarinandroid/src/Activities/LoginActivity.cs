@@ -184,12 +184,11 @@ namespace taltetia.xamarinandroid.Activities
 
                 foreach (var cokiesValue in chlidCookies)
                 {
-                    if (string.IsNullOrWhiteSpace(cokiesValue))
+                    // A part with no '=' (a flag such as HttpOnly) holds no cookie value.
+                    if (string.IsNullOrWhiteSpace(cokiesValue) || !cokiesValue.Contains("="))
                         continue;
 
                     string tmp = cokiesValue.Trim();
-                    // A part with no '=' makes separatorIndex -1, and the Substring call then
-                    // throws.
                     int separatorIndex = tmp.IndexOf('=');
                     HttpCookie newCookie = new HttpCookie
                     {

@@ -4,7 +4,7 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using taltetia.xamarinandroid.Adapter.FragmentPagerAdapter;
+using taltetia.xamarinandroid.Adapter;
 using taltetia.xamarinandroid.Fragments;
 
 using Android.Support.V4.View;

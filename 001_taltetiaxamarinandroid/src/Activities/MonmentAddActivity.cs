@@ -9,13 +9,11 @@ using Android.Text;
 using Android.Views;
 using Android.Widget;
 using taltetia.xamarinandroid.Contracts;
-using taltetia.xamarinandroid.Contracts.MonmentAddContract;
+using static taltetia.xamarinandroid.Contracts.MonmentAddContract;
 using taltetia.xamarinandroid.Presenter;
 using taltetia.xamarinandroid.Utils;
-using taltetia.xamarinandroid.Views.Activities;
 using Android.Support.V7.App;
 using taltetia.xamarinandroid.Widgets;
-using taltetia.xamarinandroid.Views.Extends;
 
 namespace taltetia.xamarinandroid.Activities
 {

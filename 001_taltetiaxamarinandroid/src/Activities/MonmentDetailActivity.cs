@@ -12,7 +12,7 @@ using Android.Views;
 using Android.Webkit;
 using Android.Widget;
 using taltetia.xamarinandroid.Adapter.RecyclerViewAdapter;
-using taltetia.xamarinandroid.Contracts.MonmentDetailContract;
+using static taltetia.xamarinandroid.Contracts.MonmentDetailContract;
 using taltetia.xamarinandroid.Presenter;
 using taltetia.xamarinandroid.Utils;
 using taltetia.xamarinandroid.Widgets;
@@ -82,7 +82,7 @@ namespace taltetia.xamarinandroid.Activities
                 OnRefresh();
             }
 
-            if (v.Id == Resource.Layout.layout_loadfailview_base)
+            if (v == failView)
             {
                 RequestStart();
             }

@@ -11,18 +11,11 @@ using Android.Support.V4.Widget;
 using Android.Support.V7.Widget.Helper;
 using Android.Views;
 using Android.Widget;
-using SolreniaGithubServices.Installers.RefitContainer;
 using taltetia.xamarinandroid.Adapter.RecyclerViewAdapter;
 using taltetia.xamarinandroid.Utils;
-using pelvodex.spiders.Request;
-using pelvodex.spiders.Requests;
 using pelvodex.spiders.Model;
 using pelvodex.spiders.Model.Request;
-using taltetia.xamarinandroid.Attribution;
-using taltetia.xamarinandroid.Dialogs;
 using Android.Support.V4.App;
-using taltetia.xamarinandroid.LayoutInterpolator;
-using taltetia.xamarinandroid.Utils.Controls;
 using taltetia.xamarinandroid.Contracts;
 
 namespace taltetia.xamarinandroid.Activities

@@ -7,7 +7,7 @@ using Android.Widget;
 using Bumptech.Glide;
 using taltetia.xamarinandroid.Adapter.RecyclerViewAdapter;
 using taltetia.xamarinandroid.Contracts;
-using taltetia.xamarinandroid.Contracts.NewsCommentListContract;
+using static taltetia.xamarinandroid.Contracts.NewsCommentListContract;
 using taltetia.xamarinandroid.Presenter;
 using taltetia.xamarinandroid.Shared;
 using taltetia.xamarinandroid.Utils;
@@ -23,7 +23,7 @@ namespace taltetia.xamarinandroid.Activities
 {
     [global::Android.App.ActivityAttribute(Label = "NewsCommentActivity")]
 
-    public class NewsCommentActivity : BaseActivity<INewsCommentListView, NewsCommentListPresenter>, IAddCommentNewsCallBack, IDeleteCommentNewsCallBack, INewsCommentListView, IBaseView, INewsCommentListCallBack, IUpdateCommentNewsCallBack, IDiggOrBuryCommentCallBack, global::Android.Views.View.IOnClickListener, global::Android.Runtime.IJavaObject, global::System.IDisposable, global::Java.Interop.IJavaPeerable, taltetia.xamarinandroid.Adapter.RecyclerViewBaseAdapter.LoadMore.IOnLoadMoreListener, SwipeRefreshLayout.IOnRefreshListener
+    public class NewsCommentActivity : BaseActivity<INewsCommentListView, NewsCommentListPresenter>, IAddCommentNewsCallBack, IDeleteCommentNewsCallBack, INewsCommentListView, IBaseView, INewsCommentListCallBack, IUpdateCommentNewsCallBack, IDiggOrBuryCommentCallBack, global::Android.Views.View.IOnClickListener, taltetia.xamarinandroid.Adapter.RecyclerViewBaseAdapter.LoadMore.IOnLoadMoreListener, SwipeRefreshLayout.IOnRefreshListener
     {
         SwipeRefreshLayout swipe;
         RecyclerView recyclerView;
@@ -82,7 +82,7 @@ namespace taltetia.xamarinandroid.Activities
             {
                 OnRefresh();
             }
-            if (v.Id == Resource.Layout.FailView)
+            if (v == failView)
             {
                 RequestStart();
             }
@@ -135,7 +135,7 @@ namespace taltetia.xamarinandroid.Activities
             emptyView = LayoutInflater.Inflate(Resource.Layout.EmptyView, (ViewGroup)recyclerView.Parent, false);
             failView = LayoutInflater.Inflate(Resource.Layout.FailView, (ViewGroup)recyclerView.Parent, false);
 
-            adapter = new BlogOrNewsCommentAdapter(this, "", CurrentLoginUser, PostDiggCommentHandler, PostBuryCommentHandler, ShowDeleteCommentDialog, ShowCommentDialogHandler);
+            adapter = new BlogOrNewsCommentAdapter(this, "", CurrentLoginUser, loginDialog, PostDiggCommentHandler, PostBuryCommentHandler, ShowDeleteCommentDialog, ShowCommentDialogHandler);
 
             adapter.SetEmptyView(emptyView);
             recyclerView.SetAdapter(adapter);

@@ -60,14 +60,11 @@ namespace taltetia.xamarinandroid.Activities
             photoAdapter = new PhotoViewPageAdapter(imgUrls.ToList());
             photoAdapter.LoadPhoto += (photoview,position)=> {
                 var photoUrl = imgUrls[position];
-                // Only URLs containing "?" are cut, and the cut keeps just the first 63
-                // characters: Substring(63) takes the tail, and Replace drops every occurrence of
-                // it. A URL of 63 characters or fewer with a "?" makes Substring throw. Only the
+                // Only URLs containing "?" are cut, at the "?", so the query is dropped. Only the
                 // loaded URL is cut; the download still uses the full entry from imgUrls.
                 if (photoUrl.Contains("?")) // 去掉? //assets.pelvodex.com/
                 {
-                    var tailStr = photoUrl.Substring(63);
-                    photoUrl = photoUrl.Replace(tailStr, "");
+                    photoUrl = photoUrl.Substring(0, photoUrl.IndexOf('?'));
                 }
                 Glide.With(this).Load(photoUrl).Error(Resource.Drawable.img_load_fail).Placeholder(Resource.Drawable.app_icon)
                                     .Into(photoview);

@@ -9,7 +9,7 @@ using Android.Util;
 using Bumptech.Glide;
 using taltetia.xamarinandroid.Adapter.RecyclerViewAdapter;
 using taltetia.xamarinandroid.Contracts;
-using taltetia.xamarinandroid.Contracts.QuestionDetailContract;
+using static taltetia.xamarinandroid.Contracts.QuestionDetailContract;
 using taltetia.xamarinandroid.Presenter;
 using taltetia.xamarinandroid.Utils;
 using taltetia.xamarinandroid.Widgets;
@@ -103,7 +103,7 @@ namespace taltetia.xamarinandroid.Activities
                 OnRefresh();
             }
 
-            if (v.Id == Resource.Layout.item_error_view)
+            if (v == failView)
             {
                 RequestStart();
             }

@@ -11,12 +11,11 @@ using taltetia.xamarinandroid.Adapter.RecyclerViewAdapter;
 using taltetia.xamarinandroid.Adapter.RecyclerViewBaseAdapter;
 using taltetia.xamarinandroid.Adapter.RecyclerViewBaseAdapter.LoadMore;
 using taltetia.xamarinandroid.Contracts;
-using taltetia.xamarinandroid.Contracts.QuestionListContract;
+using static taltetia.xamarinandroid.Contracts.QuestionListContract;
 using taltetia.xamarinandroid.Db;
 using taltetia.xamarinandroid.Presenter;
 using taltetia.xamarinandroid.Utils;
 using taltetia.xamarinandroid.ViewModels.Request;
-using taltetia.xamarinandroid.Views.Activities;
 using pelvodex.spiders.Model;
 
 namespace taltetia.xamarinandroid.Activities
@@ -66,9 +65,7 @@ namespace taltetia.xamarinandroid.Activities
             {
                 OnRefresh();
             }
-            // This compares the view id with a layout resource id, not a view id. It matches only
-            // if the clicked view has been given that id.
-            if (v.Id == Resource.Layout.layout_loadmore_error_view)
+            if (v == failView)
             {
                 RequestStart();
             }

@@ -92,27 +92,7 @@ namespace taltetia.xamarinandroid.Activities
 
         public override bool OnOptionsItemSelected(IMenuItem item)
         {
-            switch (item.ItemId)
-            {
-                // The clear runs in a posted task while OnRefresh runs at once, so the list can
-                // reload before the rows are removed and still show old history.
-                case Resource.Id.action_clear:
-                    srlBlog.Post(async () =>
-                    {
-                        try
-                        {
-                           await SqliteDatabase.Instance().RemoveAllReadStatisAsync();
-                        }
-                        catch(Exception ex)
-                        {
-                            BuglyUtil.PostException(ex);
-                        }
-                    });
-                    OnRefresh();
-                    break;
-                default:
-                    break;
-            }
+            // action_clear reaches OnMenuItemClick through the base, which asks first.
             return base.OnOptionsItemSelected(item);
         }
 

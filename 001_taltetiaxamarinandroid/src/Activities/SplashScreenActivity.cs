@@ -10,7 +10,6 @@ using Android.Support.V7.App;
 using taltetia.xamarinandroid.Utils;
 using System;
 using System.Collections.Generic;
-using WechatShare;
 
 namespace taltetia.xamarinandroid.Activities
 {

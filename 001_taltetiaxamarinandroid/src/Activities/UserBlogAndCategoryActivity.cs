@@ -9,7 +9,6 @@ using Android.Views;
 using Android.Widget;
 using taltetia.xamarinandroid.Adapter;
 using taltetia.xamarinandroid.Db;
-using taltetia.xamarinandroid.Fragment;
 using taltetia.xamarinandroid.Shared;
 using taltetia.xamarinandroid.Utils;
 using pelvodex.spiders.Model;

@@ -10,12 +10,11 @@ using Android.Views;
 using Android.Widget;
 using taltetia.xamarinandroid.Adapter.RecyclerViewAdapter;
 using taltetia.xamarinandroid.Contracts;
-using taltetia.xamarinandroid.Contracts.UserBlogByCategoryListContract;
+using static taltetia.xamarinandroid.Contracts.UserBlogByCategoryListContract;
 using taltetia.xamarinandroid.Db;
 using taltetia.xamarinandroid.Presenter;
 using taltetia.xamarinandroid.Utils;
 using pelvodex.spiders;
-using pelvodex.spiders.Http;
 using pelvodex.spiders.Model;
 
 namespace taltetia.xamarinandroid.Activities
@@ -131,7 +130,7 @@ namespace taltetia.xamarinandroid.Activities
             recyclerview_blog.Post(async () => {
                 try
                 {
-                    await presenter.GetUserBlogByCategoryListAsync(parameterBlogCategoryModel.UserId,
+                    await presenter.GetUserBlogByCategoryListAsync(parameterBaseUserModel.UserId,
                         parameterBlogCategoryModel.CategoryId, this);
                 }
                 catch (Exception e)
@@ -144,10 +143,10 @@ namespace taltetia.xamarinandroid.Activities
 
         public void OnClick(View v)
         {
-            if (v.Id == Resource.Layout.ui_empty)
+            if (v == emptyView)
                 RequestStart();
 
-            if (v.Id == Resource.Layout.ui_fail)
+            if (v == failView)
                 RequestStart();
         }
 
@@ -208,7 +207,7 @@ namespace taltetia.xamarinandroid.Activities
                 try
                 {
                     var list =await SqliteDatabase.Instance()
-                        .GetBlogListByCategoryId(parameterBlogCategoryModel.UserId, parameterBlogCategoryModel.CategoryId);
+                        .GetBlogListByCategoryId(parameterBaseUserModel.UserId, parameterBlogCategoryModel.CategoryId);
                     // An empty or missing cache leaves the adapter untouched, so the empty view
                     // remains.
                     if (list != null && list.Count > 0)

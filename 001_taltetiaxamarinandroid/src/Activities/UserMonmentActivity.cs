@@ -11,12 +11,11 @@ using taltetia.xamarinandroid.Adapter.RecyclerViewAdapter;
 using taltetia.xamarinandroid.Adapter.RecyclerViewBaseAdapter;
 using taltetia.xamarinandroid.Adapter.RecyclerViewBaseAdapter.LoadMore;
 using taltetia.xamarinandroid.Contracts;
-using taltetia.xamarinandroid.Contracts.MonmentContract;
+using static taltetia.xamarinandroid.Contracts.MonmentContract;
 using taltetia.xamarinandroid.Db;
 using taltetia.xamarinandroid.Presenter;
 using taltetia.xamarinandroid.Utils;
 using taltetia.xamarinandroid.ViewModels.Request;
-using taltetia.xamarinandroid.Views.Activities;
 using pelvodex.spiders.Model;
 
 namespace taltetia.xamarinandroid.Activities
@@ -67,9 +66,7 @@ namespace taltetia.xamarinandroid.Activities
             {
                 OnRefresh();
             }
-            // This is the same layout-id comparison as for the question screen. It matches only if
-            // the clicked view carries that id.
-            if (v.Id==Resource.Layout.layout_loadmore_error_view)
+            if (v == failView)
             {
                 RequestStart();
             }

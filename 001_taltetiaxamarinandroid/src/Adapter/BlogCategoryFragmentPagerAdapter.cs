@@ -59,7 +59,9 @@ namespace taltetia.xamarinandroid.Adapter
 
         public override long GetItemId(int position)
         {
-            return list.Where(s => s.Position == position).GetHashCode();
+            // The two ranking categories share CategoryId 0, so the type is part of the id.
+            var model = list.FirstOrDefault(s => s.Position == position);
+            return (model.CategoryType + "/" + model.CategoryId).GetHashCode();
         }
 
         /// <summary>

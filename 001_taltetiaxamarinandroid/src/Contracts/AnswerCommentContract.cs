@@ -10,6 +10,10 @@ namespace taltetia.xamarinandroid.Contracts
     /// </summary>
     public class AnswerCommentContract
     {
+        public interface IAnswerCommentlView : IBaseView
+        {
+        }
+
         public interface IAnswerCommentModel
         {
             /// <summary>

@@ -11,6 +11,10 @@ namespace taltetia.xamarinandroid.Contracts
     /// </summary>
     public class BlogCommentListContract
     {
+        public interface IBlogCommentListView : IBaseView
+        {
+        }
+
         /// <summary>
         /// Blog comment calls need both the blogger's userId string and the numeric blogId.
         /// </summary>

@@ -10,6 +10,10 @@ namespace taltetia.xamarinandroid.Contracts
     /// </summary>
     public class BlogContentContract
     {
+        public interface IBlogContentView : IBaseView
+        {
+        }
+
         /// <summary>
         /// Blog detail: the content and its counters come from separate calls, so they can be
         /// loaded one at a time.

@@ -10,6 +10,10 @@ namespace taltetia.xamarinandroid.Contracts
     /// </summary>
     public class BlogListContract
     {
+        public interface IBlogListView : IBaseView
+        {
+        }
+
         #region View
 
 

@@ -6,6 +6,10 @@ namespace taltetia.xamarinandroid.Contracts
 {
     public class KnowledgeContentContract
     {
+        public interface IKnowledgeContentView : IBaseView
+        {
+        }
+
 
         public interface IKnowledgeContentModel
         {

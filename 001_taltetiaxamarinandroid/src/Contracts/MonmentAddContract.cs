@@ -7,6 +7,10 @@ namespace taltetia.xamarinandroid.Contracts
     /// </summary>
     public class MonmentAddContract
     {
+        public interface IMonmentAddView : IBaseView
+        {
+        }
+
         #region View
         #endregion
 

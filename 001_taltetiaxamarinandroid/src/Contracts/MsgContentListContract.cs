@@ -10,6 +10,10 @@ namespace taltetia.xamarinandroid.Contracts
     /// </summary>
     public class MsgContentListContract
     {
+        public interface IMsgContentListView : IBaseView
+        {
+        }
+
         public interface IMsgContentListModel
         {
             /// <summary>

@@ -9,6 +9,10 @@ namespace taltetia.xamarinandroid.Contracts
     /// </summary>
     public class MsgListContract
     {
+        public interface IMsgListView : IBaseView
+        {
+        }
+
 
         /// <summary>
         /// Each of the three mailbox lists is paged by pageIndex, and every method takes its own

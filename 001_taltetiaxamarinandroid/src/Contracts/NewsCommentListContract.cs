@@ -11,6 +11,10 @@ namespace taltetia.xamarinandroid.Contracts
     /// </summary>
     public class NewsCommentListContract
     {
+        public interface INewsCommentListView : IBaseView
+        {
+        }
+
         /// <summary>
         /// News comments use their own request models, unlike blog comments, which pass the user id
         /// and an antiforgery token separately.

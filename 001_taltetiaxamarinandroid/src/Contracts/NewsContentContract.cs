@@ -9,6 +9,10 @@ namespace taltetia.xamarinandroid.Contracts
     /// </summary>
     public class NewsContentContract
     {
+        public interface INewsContentView : IBaseView
+        {
+        }
+
         /// <summary>
         /// The news detail screen fetches the content, records likes and adds comments.
         /// </summary>

@@ -10,6 +10,10 @@ namespace taltetia.xamarinandroid.Contracts
     /// </summary>
     public class TopContract
     {
+        public interface ITopListView : IBaseView
+        {
+        }
+
         /// <summary>
         /// The ranking lists all report through callbacks; each awaited Task only marks that the
         /// request is finished.

@@ -9,6 +9,10 @@ namespace taltetia.xamarinandroid.Contracts
     /// </summary>
     public class UserHomeContract
     {
+        public interface IUserHomeView : IBaseView
+        {
+        }
+
       
         #region View
 

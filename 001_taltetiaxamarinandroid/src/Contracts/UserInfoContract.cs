@@ -10,6 +10,10 @@ namespace taltetia.xamarinandroid.Contracts
     /// </summary>
     public class UserInfoContract
     {
+        public interface IUserInfoView : IBaseView
+        {
+        }
+
 
         #region View
 

@@ -5,7 +5,7 @@ using Android.OS;
 using Android.Widget;
 using Android.Support.V7.Widget;
 
-using taltetia.xamarinandroid.Contracts.UserHomeContract;
+using static taltetia.xamarinandroid.Contracts.UserHomeContract;
 using taltetia.xamarinandroid.Presenter;
 using pelvodex.spiders.Model;
 using Android.Content;

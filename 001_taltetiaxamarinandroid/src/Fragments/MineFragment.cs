@@ -8,8 +8,7 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using Bumptech.Glide;
-using taltetia.xamarinandroid.Activitys;
-using taltetia.xamarinandroid.Contracts.UserHomeContract;
+using static taltetia.xamarinandroid.Contracts.UserHomeContract;
 using taltetia.xamarinandroid.Presenter;
 using taltetia.xamarinandroid.Shared;
 using taltetia.xamarinandroid.Utils;
@@ -231,39 +230,39 @@ namespace taltetia.xamarinandroid.Fragments
             switch (v.Id)
             {
                 case Resource.Id.ll_myCollect:
-                    this.ActivityRoute.GotoCollectActivity(this.Activity);
+                    ActivityRoute.GotoCollectActivity(this.Activity);
                     break;
                 case Resource.Id.ll_blogReadHistory:
-                    this.ActivityRoute.GotoHistoryBlogActivity(this.Activity);
+                    ActivityRoute.GotoHistoryBlogActivity(this.Activity);
                     break;
                 case Resource.Id.ll_myblog:
-                    this.ActivityRoute.GotoBloggerHomeActivity(Activity, CurrentLoginUser);
+                    ActivityRoute.GotoBloggerHomeActivity(Activity, CurrentLoginUser);
                     break;
                 case Resource.Id.ll_myKnowledge:
-                    this.ActivityRoute.GotoKnowledgeActivity(Activity);
+                    ActivityRoute.GotoKnowledgeActivity(Activity);
                     break;
                 case Resource.Id.tv_countFans:
                     // The same activity serves both lists. False selects followers and true
                     // selects followings, both for the stored user's ID.
-                    this.ActivityRoute.GotoUserFocusFansActivity(Activity, false, UserInfoManager.Instance().GetLoginUserInfo().UserId);
+                    ActivityRoute.GotoUserFocusFansActivity(Activity, false, UserInfoManager.Instance().GetLoginUserInfo().UserId);
                     break;
                 case Resource.Id.tv_countFollow:
-                    this.ActivityRoute.GotoUserFocusFansActivity(Activity, true, UserInfoManager.Instance().GetLoginUserInfo().UserId);
+                    ActivityRoute.GotoUserFocusFansActivity(Activity, true, UserInfoManager.Instance().GetLoginUserInfo().UserId);
                     break;
                 case Resource.Id.ll_message:
-                    this.ActivityRoute.GotoMsgActivity(Activity, baseUserInfoModel);
+                    ActivityRoute.GotoMsgActivity(Activity, baseUserInfoModel);
                     break;
                 case Resource.Id.ll_news:
-                    this.ActivityRoute.GotoNewsActivity(Activity);
+                    ActivityRoute.GotoNewsActivity(Activity);
                     break;
                 case Resource.Id.ll_slideSetting:
-                    this.ActivityRoute.GotoSettingActivity(Activity);
+                    ActivityRoute.GotoSettingActivity(Activity);
                     break;
                 case Resource.Id.ll_feedback_us:
                     feedbackDialog.Show();
                     break;
                 case Resource.Id.ll_about_us:
-                    this.ActivityRoute.GotoAboutActivity(Activity);
+                    ActivityRoute.GotoAboutActivity(Activity);
                     break;
 
             }

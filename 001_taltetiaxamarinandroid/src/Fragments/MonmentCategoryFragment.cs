@@ -8,7 +8,7 @@ using Android.Widget;
 using taltetia.xamarinandroid.Adapter.RecyclerViewAdapter;
 using taltetia.xamarinandroid.Adapter.RecyclerViewBaseAdapter;
 using taltetia.xamarinandroid.Adapter.RecyclerViewBaseAdapter.LoadMore;
-using taltetia.xamarinandroid.Contracts.MonmentContract;
+using static taltetia.xamarinandroid.Contracts.MonmentContract;
 using taltetia.xamarinandroid.Db;
 using taltetia.xamarinandroid.Presenter;
 using taltetia.xamarinandroid.ViewModels.Request;

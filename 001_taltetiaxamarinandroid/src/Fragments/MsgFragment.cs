@@ -8,7 +8,7 @@ using Android.Views;
 using taltetia.xamarinandroid.Adapter.RecyclerViewAdapter;
 using taltetia.xamarinandroid.Adapter.RecyclerViewBaseAdapter;
 using taltetia.xamarinandroid.Adapter.RecyclerViewBaseAdapter.LoadMore;
-using taltetia.xamarinandroid.Contracts.MsgListContract;
+using static taltetia.xamarinandroid.Contracts.MsgListContract;
 using taltetia.xamarinandroid.Presenter;
 using pelvodex.spiders;
 using pelvodex.spiders.Model;
@@ -178,12 +178,12 @@ namespace taltetia.xamarinandroid.Fragments
 
         public void OnClick(View v)
         {
-            if (v.Id == Resource.Layout.empty_view)
+            if (v == emptyView)
             {
                 OnRefresh();
             }
 
-            if (v.Id == Resource.Layout.fail_view)
+            if (v == failView)
             {
                 OnRefresh();
             }

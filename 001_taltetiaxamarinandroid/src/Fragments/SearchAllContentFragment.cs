@@ -8,7 +8,7 @@ using taltetia.xamarinandroid.Activities;
 using taltetia.xamarinandroid.Adapter.RecyclerViewAdapter;
 using taltetia.xamarinandroid.Adapter.RecyclerViewBaseAdapter;
 using taltetia.xamarinandroid.Adapter.RecyclerViewBaseAdapter.LoadMore;
-using taltetia.xamarinandroid.Contracts.SearchAllContentContract;
+using static taltetia.xamarinandroid.Contracts.SearchAllContentContract;
 using taltetia.xamarinandroid.Db;
 using taltetia.xamarinandroid.Presenter;
 using taltetia.xamarinandroid.Utils;
@@ -149,15 +149,12 @@ namespace taltetia.xamarinandroid.Fragments
                     {
                         // The presenter request runs inside the token callback once the new token
                         // is saved and set on the client.
-                        await RequestPost.Client_Credentials(async token =>
+                        await RequestPost.Client_Credentials(async newToken =>
                         {
-                            TokenSharedPreferences.SaveToken(token,Activity);
-                            RequestClient.AccessToken = token;
+                            TokenSharedPreferences.SaveToken(newToken,Activity);
+                            RequestClient.AccessToken = token = newToken;
                             await presenter.GetSearchAllContentListAsync(searchDto, this);
-                        }, error => { ToastUtil.ToastLong(Activity, error); });
-                        // Runs right after the renewal call returns, whatever its outcome, so the
-                        // failure state is reported on this path as well.
-                        GetSearchAllContentListFail("未授权，请刷新试试");
+                        }, error => { ToastUtil.ToastLong(Activity, error); GetSearchAllContentListFail("未授权，请刷新试试"); });
                     }
                     else
                     {

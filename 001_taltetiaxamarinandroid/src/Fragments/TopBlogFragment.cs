@@ -10,18 +10,16 @@ using Android.Widget;
 using taltetia.xamarinandroid.Adapter.RecyclerViewAdapter;
 using taltetia.xamarinandroid.Adapter.RecyclerViewBaseAdapter;
 using taltetia.xamarinandroid.Adapter.RecyclerViewBaseAdapter.LoadMore;
-using taltetia.xamarinandroid.Contracts.TopContract;
+using static taltetia.xamarinandroid.Contracts.TopContract;
 using taltetia.xamarinandroid.Db;
-using taltetia.xamarinandroid.Dialog;
 using taltetia.xamarinandroid.Presenter;
 using taltetia.xamarinandroid.Utils;
 using pelvodex.spiders.Model;
-using pelvodex.spiders.Model.Common;
 using pelvodex.spiders.Model.Request;
 
 namespace taltetia.xamarinandroid.Fragments
 {
-    public class TopBlogFragment : BaseV4Fragment<ITopListView, TopPresenter>, ITopListView, IOnLoadMoreListener, SwipeRefreshLayout.IOnRefreshListener, View.IOnClickListener
+    public class TopBlogFragment : BaseV4Fragment<ITopListView, TopPresenter>, ITopListView, IOnLoadMoreListener, SwipeRefreshLayout.IOnRefreshListener, View.IOnClickListener, IGetTop48HourViewBlogCallBack, IGetTop10DayDiggBlogCallBack
     {
         private SwipeRefreshLayout swipe;
         private RecyclerView recyclerView;

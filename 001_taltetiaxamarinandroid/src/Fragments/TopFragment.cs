@@ -9,7 +9,7 @@ using Android.Views;
 using Android.Widget;
 using taltetia.xamarinandroid.Adapter.RecyclerViewAdapter;
 using taltetia.xamarinandroid.Adapter.RecyclerViewBaseAdapter;
-using taltetia.xamarinandroid.Contracts.TopContract;
+using static taltetia.xamarinandroid.Contracts.TopContract;
 using taltetia.xamarinandroid.Presenter;
 using pelvodex.spiders.Model;
 using pelvodex.spiders.Model.Request;
@@ -18,9 +18,9 @@ using SupportFragment = Android.Support.V4.App.Fragment;
 namespace taltetia.xamarinandroid.Fragments
 {
     /// <summary>
-    /// Fragment for one ranking tab. The "position" argument picks the list: 1 loads the 48-hour
-    /// read ranking and 2 the ten-day recommendation ranking. Any other position never sends a
-    /// request from here.
+    /// Fragment for one ranking tab. The "position" argument picks the list: 0 loads the 48-hour
+    /// read ranking, 1 the ten-day recommendation ranking, 2 the 30-day collect ranking and 3 the
+    /// user ranking.
     /// </summary>
     public class TopFragment :
         BaseV4Fragment<ITopListView, TopPresenter>,
@@ -139,8 +139,10 @@ namespace taltetia.xamarinandroid.Fragments
             swipe.Refreshing = true;
             switch (fragmentPosition)
             {
-                case 1: await presenter.GetTop48HourViewBlogDataAsync(this, modelTopView); break;
-                case 2: await presenter.GetTop10DayDiggBlogDataAsync(this, modelTopDigg); break;
+                case 0: await presenter.GetTop48HourViewBlogDataAsync(this, modelTopView); break;
+                case 1: await presenter.GetTop10DayDiggBlogDataAsync(this, modelTopDigg); break;
+                case 2: await presenter.GetTo30DayCollectDataAsync(this, pageIndex); break;
+                case 3: await presenter.GetTo3000UserDataAsync(this); break;
             }
         }
         /// <summary>
@@ -161,11 +163,19 @@ namespace taltetia.xamarinandroid.Fragments
                     swipe.Enabled = false;
                     switch (fragmentPosition)
                     {
-                        case 1:
+                        case 0:
                             await presenter.GetTop48HourViewBlogDataAsync(this, modelTopView);
                             break;
-                        case 2:
+                        case 1:
                             await presenter.GetTop10DayDiggBlogDataAsync(this, modelTopDigg);
+                            break;
+                        case 2:
+                            await presenter.GetTo30DayCollectDataAsync(this, pageIndex);
+                            break;
+                        case 3:
+                            // The user ranking comes in one page.
+                            swipe.Enabled = true;
+                            loadMoreWrapper.LoadMoreEndEmpty();
                             break;
                     }
                 });
@@ -490,7 +500,7 @@ namespace taltetia.xamarinandroid.Fragments
                 top.Ranking = item.Ranking;
                 top.StatisCount = item.BlogScore;
                 top.UserId = item.UserId;
-                top.TopType = TopType.AllTimeUser;
+                top.TopType = TopType.UserDetail;
                 topList.Add(top);
             });
             recyclerView

@@ -7,11 +7,10 @@ using Android.OS;
 using Android.Support.V4.Widget;
 using Android.Support.V7.Widget;
 using Android.Views;
-using taltetia.xamarinandroid.Activitys;
 using taltetia.xamarinandroid.Adapter.RecyclerViewAdapter;
 using taltetia.xamarinandroid.Adapter.RecyclerViewBaseAdapter;
 using taltetia.xamarinandroid.Adapter.RecyclerViewBaseAdapter.LoadMore;
-using taltetia.xamarinandroid.Contracts.UserAllBlogListContract;
+using static taltetia.xamarinandroid.Contracts.UserAllBlogListContract;
 using taltetia.xamarinandroid.Db;
 using taltetia.xamarinandroid.Presenter;
 using taltetia.xamarinandroid.Utils;
@@ -256,16 +255,16 @@ namespace taltetia.xamarinandroid.Fragments
         }
 
         /// <summary>
-        /// Both views are compared against layout ids, not view ids.
+        /// Both views are compared by reference with the inflated empty and fail views.
         /// </summary>
         public void OnClick(View v)
         {
-            if (v.Id == Resource.Layout.empty_view)
+            if (v == emptyView)
             {
                 RequestStart();
             }
 
-            if (v.Id == Resource.Layout.fail_view)
+            if (v == failView)
             {
                 RequestStart();
             }

@@ -1,4 +1,4 @@
-using taltetia.xamarinandroid.Contracts.AnswerCommentContract;
+using static taltetia.xamarinandroid.Contracts.AnswerCommentContract;
 using pelvodex.spiders.HttpData;
 using pelvodex.spiders.Model;
 using pelvodex.spiders.Model.Response;

@@ -1,5 +1,5 @@
-using taltetia.xamarinandroid.Contracts.AddCollectContract;
-using taltetia.xamarinandroid.Contracts.BlogContentContract;
+using static taltetia.xamarinandroid.Contracts.AddCollectContract;
+using static taltetia.xamarinandroid.Contracts.BlogContentContract;
 using pelvodex.spiders.Data;
 using pelvodex.spiders.Model;
 using pelvodex.spiders.Model.Request;

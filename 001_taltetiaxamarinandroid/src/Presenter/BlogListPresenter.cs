@@ -1,4 +1,4 @@
-using taltetia.xamarinandroid.Contracts.BlogListContract;
+using static taltetia.xamarinandroid.Contracts.BlogListContract;
 using pelvodex.spiders.Data;
 using pelvodex.spiders.Model.Request;
 using System.Threading.Tasks;

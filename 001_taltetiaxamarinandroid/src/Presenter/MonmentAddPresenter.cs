@@ -1,4 +1,4 @@
-using taltetia.xamarinandroid.Contracts.MonmentAddContract;
+using static taltetia.xamarinandroid.Contracts.MonmentAddContract;
 using pelvodex.spiders.HttpData;
 using System.Threading.Tasks;
 

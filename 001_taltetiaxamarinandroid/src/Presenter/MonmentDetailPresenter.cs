@@ -1,4 +1,4 @@
-using taltetia.xamarinandroid.Contracts.MonmentDetailContract;
+using static taltetia.xamarinandroid.Contracts.MonmentDetailContract;
 using pelvodex.spiders.HttpData;
 using pelvodex.spiders.Model.Request;
 using System.Threading.Tasks;

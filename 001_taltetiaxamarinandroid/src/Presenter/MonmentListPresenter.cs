@@ -1,4 +1,4 @@
-using taltetia.xamarinandroid.Contracts.MonmentContract;
+using static taltetia.xamarinandroid.Contracts.MonmentContract;
 using taltetia.xamarinandroid.ViewModels.Request;
 using pelvodex.spiders.HttpData;
 using System.Threading.Tasks;

@@ -1,5 +1,5 @@
-using taltetia.xamarinandroid.Contracts.AddCollectContract;
-using taltetia.xamarinandroid.Contracts.NewsContentContract;
+using static taltetia.xamarinandroid.Contracts.AddCollectContract;
+using static taltetia.xamarinandroid.Contracts.NewsContentContract;
 using System.Threading.Tasks;
 
 namespace taltetia.xamarinandroid.Presenter

@@ -1,4 +1,4 @@
-using taltetia.xamarinandroid.Contracts.NewsListContract;
+using static taltetia.xamarinandroid.Contracts.NewsListContract;
 using pelvodex.spiders.Data;
 using pelvodex.spiders.Model.Request;
 using System.Threading.Tasks;

@@ -1,4 +1,4 @@
-using taltetia.xamarinandroid.Contracts.QuestionDetailContract;
+using static taltetia.xamarinandroid.Contracts.QuestionDetailContract;
 using pelvodex.spiders.Data;
 using pelvodex.spiders.HttpData;
 using System.Threading.Tasks;

@@ -1,4 +1,4 @@
-using taltetia.xamarinandroid.Contracts.QuestionListContract;
+using static taltetia.xamarinandroid.Contracts.QuestionListContract;
 using taltetia.xamarinandroid.ViewModels.Request;
 using pelvodex.spiders.HttpData;
 using System.Threading.Tasks;

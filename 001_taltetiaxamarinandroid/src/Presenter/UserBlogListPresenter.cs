@@ -9,7 +9,7 @@ namespace taltetia.xamarinandroid.Presenter {
     /// <summary>
     /// Loads a user's blog categories.
     /// </summary>
-    public class UserBlogListPresenter :BasePresenter<IUserBlogListView> {
+    public class UserBlogListPresenter :BasePresenter<IUserBlogListView>, IUserBlogCategoryListModel {
         public UserBlogListPresenter(IUserBlogListView view) : base(view) {
             this.view = view;
         }
@@ -18,7 +18,7 @@ namespace taltetia.xamarinandroid.Presenter {
         /// Gets every category for userId in one call. On failure only the error goes to the
         /// callback.
         /// </summary>
-        public async Task GetUserBlogCategoyrListDataAsync(string userId,IGetUserBlogCategoryListCallBack callBack) {
+        public async Task GetUserBlogCategoryListAsync(string userId,IGetUserBlogCategoryListCallBack callBack) {
             ApiResult<List<UserBlogCategoryModel>> result = await BlogData.GetUserBlogCategoryAsync(userId);
             if (result.Success) {
                 callBack.GetUserBlogCategorySuccess(result.Data);

@@ -1,4 +1,4 @@
-using taltetia.xamarinandroid.Contracts.UserHomeContract;
+using static taltetia.xamarinandroid.Contracts.UserHomeContract;
 using pelvodex.spiders.Data;
 using pelvodex.spiders.HttpData;
 using System.Threading.Tasks;

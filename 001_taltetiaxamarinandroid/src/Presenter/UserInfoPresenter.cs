@@ -1,4 +1,4 @@
-using taltetia.xamarinandroid.Contracts.UserInfoContract;
+using static taltetia.xamarinandroid.Contracts.UserInfoContract;
 using pelvodex.spiders.HttpData;
 using System.Collections.Generic;
 using System.Threading.Tasks;

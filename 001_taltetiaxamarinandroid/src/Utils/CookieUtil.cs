@@ -1,6 +1,5 @@
 using Android.Webkit;
 using pelvodex.spiders;
-using pelvodex.spiders.Interface;
 using Java.Net;
 
 namespace taltetia.xamarinandroid.Utils

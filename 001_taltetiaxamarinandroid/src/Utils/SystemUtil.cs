@@ -84,9 +84,9 @@ namespace taltetia.xamarinandroid.Utils
                 }
                 else
                 {
-                    // A code of 5 or more counts. A non-numeric value throws FormatException,
-                    // which is reported, and the result is false.
-                    return int.Parse(value) >= 5;
+                    // A code of 4 (MIUI V6) or more counts. A non-numeric value throws
+                    // FormatException, which is reported, and the result is false.
+                    return int.Parse(value) >= 4;
                 }
             }
             catch (Exception ex)

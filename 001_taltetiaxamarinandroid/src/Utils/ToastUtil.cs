@@ -36,7 +36,7 @@ namespace taltetia.xamarinandroid.Utils
         {
             if (toast == null)
             {
-                toast = Toast.MakeText(context, msg, ToastLength.Short);
+                toast = Toast.MakeText(context, msg, ToastLength.Long);
             }
             else
             {

@@ -8,8 +8,6 @@ using taltetia.xamarinandroid.Adapter.RecyclerViewBaseAdapter;
 using taltetia.xamarinandroid.Utils;
 using taltetia.xamarinandroid.Widgets;
 using pelvodex.spiders.Model;
-using Amzd.Wch.Library;
-using Amzd.Wch.Library.Fragments;
 using taltetia.xamarinandroid.Shared;
 using Android.Text;
 using Android.Views;

@@ -4,7 +4,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 
-using taltetia.xamarin.Droid;
 
 namespace taltetia.xamarinandroid.Adapter.RecyclerViewBaseAdapter.LoadMore
 {
