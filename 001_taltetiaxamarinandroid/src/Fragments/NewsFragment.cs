@@ -28,6 +28,7 @@ namespace taltetia.xamarinandroid.Fragments
         private View emptyView, failView;
         private NewsCategoryModel newsCategoryModel;
         private DateTime? refreshTime;
+        private bool isRefreshing;
 
         protected override int GetLayoutId()
         {
@@ -80,13 +81,20 @@ namespace taltetia.xamarinandroid.Fragments
         }
 
         /// <summary>
-        /// Also called by the pager when its tab is selected.
+        /// Also called by the pager (when the screen opens and when the tab is selected). A call
+        /// while page 1 is still on its way is dropped, so that page is not added twice.
         /// </summary>
         public async void OnRefresh()
         {
+            if (isRefreshing)
+            {
+                return;
+            }
+            isRefreshing = true;
             newsCategoryModel.PageIndex = 1;
             swipe.Refreshing = true;
             await presenter.GetNewsListDataAsync(newsCategoryModel, this);
+            isRefreshing = false;
         }
 
         public void OnLoadMoreRequested()
