@@ -1,6 +1,7 @@
 using System;
 using Android.OS;
 using taltetia.xamarinandroid.Widgets;
+using taltetia.xamarinandroid.Shared;
 
 namespace taltetia.xamarinandroid.Activities
 {
@@ -30,14 +31,7 @@ namespace taltetia.xamarinandroid.Activities
         /// <summary>
         /// Signed in means a stored user with a non-empty UserId.
         /// </summary>
-        public bool IsLogin
-        {
-            get
-            {
-                var userInfo = CurrentLoginUser;
-                return userInfo != null && !string.IsNullOrEmpty(userInfo.UserId);
-            }
-        }
+        public bool IsLogin => UserInfoManager.Instance().IsLogin();
 
         protected override void OnCreate(Bundle savedInstanceState)
         {

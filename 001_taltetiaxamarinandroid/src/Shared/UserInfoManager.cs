@@ -36,9 +36,12 @@ namespace taltetia.xamarinandroid.Shared
             return instance;
         }
 
+        /// <summary>
+        /// Signed out, an empty user (no UserId), so that screens reachable while signed out can read it.
+        /// </summary>
         public UserProfileModel GetLoginUserInfo()
         {
-            return MyApplication.CurrentLoginUser;
+            return MyApplication.CurrentLoginUser ?? new UserProfileModel();
         }
 
         /// <summary>
@@ -46,8 +49,7 @@ namespace taltetia.xamarinandroid.Shared
         /// </summary>
         public bool IsLogin()
         {
-            var userInfo = GetLoginUserInfo();
-            return userInfo != null && !string.IsNullOrEmpty(userInfo.UserId);
+            return !string.IsNullOrEmpty(GetLoginUserInfo().UserId);
         }
 
         public void SaveLoginUserInfo(UserProfileModel userInfo)
