@@ -13,6 +13,7 @@ using taltetia.xamarinandroid.Adapter;
 using taltetia.xamarinandroid.Fragments;
 using taltetia.xamarinandroid.Shared;
 using taltetia.xamarinandroid.Widgets;
+using taltetia.xamarinandroid.Utils;
 using pelvodex.spiders.HttpData;
 using pelvodex.spiders.Model.Request;
 
@@ -82,11 +83,19 @@ namespace taltetia.xamarinandroid
         }
 
         /// <summary>
-        /// The remote switch that turns on the reading-limit dialog of the post screen.
+        /// The remote switch that turns on the reading-limit dialog of the post screen. When it can't
+        /// be read it keeps its last value, and the failure goes to the crash reports.
         /// </summary>
         private async void GetIsEnableDialogAsync()
         {
-            MyApplication.IsEnableDialog = await UserData.GetIsEnableDialogAsync();
+            try
+            {
+                MyApplication.IsEnableDialog = await UserData.GetIsEnableDialogAsync();
+            }
+            catch (System.Exception ex)
+            {
+                BuglyUtil.PostException(ex);
+            }
         }
 
         /// <summary>

@@ -250,6 +250,8 @@ namespace taltetia.xamarinandroid.Fragments
             void GetTo30DayCollectSuccess(List<CollectTable> list)
         {
             refreshTime = DateTime.Now;
+            // A first page is numbered from 1 even when two refreshes were in flight at once.
+            if (pageIndex == 1) rankingIndex = 0;
             var topList = new List<TopModel>();
             list = list.OrderByDescending((s) => s.CollectTotal).ToList();
             list.ForEach((item) =>
@@ -335,6 +337,8 @@ namespace taltetia.xamarinandroid.Fragments
             void GetTop10DayDiggBlogSuccess(List<BlogModel> blogList)
         {
             refreshTime = DateTime.Now;
+            // A first page is numbered from 1 even when two refreshes were in flight at once.
+            if (pageIndex == 1) rankingIndex = 0;
             var topList = new List<TopModel>();
             // Items are sorted descending before numbering, so the highest count in the batch gets
             // the lowest rank on this page.
@@ -414,6 +418,8 @@ namespace taltetia.xamarinandroid.Fragments
             void GetTop48HourViewBlogSuccess(List<BlogModel> blogList)
         {
             refreshTime = DateTime.Now;
+            // A first page is numbered from 1 even when two refreshes were in flight at once.
+            if (pageIndex == 1) rankingIndex = 0;
             var topList = new List<TopModel>();
             blogList = blogList.OrderByDescending((s) => s.ReadCount).ToList();
             blogList.ForEach((item) =>
