@@ -104,7 +104,7 @@ public static partial class Site
 
     #region account, passport, oauth, api, wcf.open, remote switch
     static string SignInForm(string error) =>
-        "<html><head><title>用户登录 - 博客园</title></head><body><span class=\"login-title\">用户登录</span>" + (error == null ? "" : $"<p>{E(error)}</p>") +
+        "<html><head><title>用户登录</title></head><body><span class=\"login-title\">用户登录</span>" + (error == null ? "" : $"<p>{E(error)}</p>") +
         "<form id=\"loginForm\" method=\"get\" action=\"https://account.pelvodex.com/signin\"><input name=\"UserName\"/><input name=\"Password\" type=\"password\"/><button type=\"submit\">登录</button></form></body></html>";
 
     /// <summary>What a page that needs a user shows a visitor: the sign-in page.</summary>

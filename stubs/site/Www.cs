@@ -41,7 +41,7 @@ public static partial class Site
             }
             p.Views++;
             var u = st.User(p.Author);
-            return Html($"<html><head><title>{E(p.Title)} - {E(u.Name)} - 博客园</title></head><body><a id=\"cb_post_title_url\">{E(p.Title)}</a><div id=\"pelvodex_post_body\">{p.Body}</div>" +
+            return Html($"<html><head><title>{E(p.Title)} - {E(u.Name)}</title></head><body><a id=\"cb_post_title_url\">{E(p.Title)}</a><div id=\"pelvodex_post_body\">{p.Body}</div>" +
                 $"<span id=\"post-date\">{D(p.Date)}</span><input id=\"antiforgery_token\" value=\"{Tok(c)}\"/>" +
                 $"<script>var cb_blogId = {u.BlogId}, cb_blogApp = '{u.Alias}', cb_blogUserGuid = '{u.Guid}', cb_entryId = {p.Id}, cb_entryCreatedDate = '{D(p.Date)}';</script></body></html>");
         });

@@ -30,7 +30,7 @@ namespace Spiders.Tests
         [Fact]
         public void BlogPage_ContentIdsAndCounts_LoginPageThrows()
         {
-            var html = @"<title>Post title - Bob - 博客园</title><a id=""cb_post_title_url"" href=""#"">Post title</a>
+            var html = @"<title>Post title - Bob</title><a id=""cb_post_title_url"" href=""#"">Post title</a>
 <div id=""pelvodex_post_body""><p>Body</p><img src=""https://img/1.png""/></div><span id=""post-date"">2020-01-02 10:20</span>
 <input id=""antiforgery_token"" value=""TOKEN123""/>
 <script>var cb_blogId = 777, cb_blogApp = 'bob', cb_blogUserGuid = '1c3b5a7e-0000-4000-8000-0123456789ab', cb_entryId = 1001, cb_entryCreatedDate = '2020-01-02';</script>";

@@ -10,7 +10,7 @@ namespace pelvodex.spiders.Model
         /// </summary>
         PrivateMessage = 0,
         /// <summary>
-        /// 博客园团队
+        /// 站点团队
         /// </summary>
         Cnblog = 1,
         /// <summary>

@@ -1,7 +1,7 @@
 namespace pelvodex.spiders.Model
 {
     /// <summary>
-    /// 博客园积分排名里的用户
+    /// 站点积分排名里的用户
     /// </summary>
     public class TopUserModel
     {
