@@ -365,6 +365,7 @@ namespace taltetia.xamarinandroid
                         var diggCountAndAvatarModel = await presenter.GetBlogDiggCountAndUserAvatarUrlAsync(
                             parameterBlogModel.UserId, model.UserIdInt, parameterBlogModel.BlogId , model.UserGuid);
                         if (diggCountAndAvatarModel == null) return;//如果异常为空 直接跳过
+                        parameterBlogModel.AgreeCount = diggCountAndAvatarModel.AgreeCount;
                         btnAgree.Text = diggCountAndAvatarModel.AgreeCount.ToString();
                         //新对象不存在头像，用旧的。
                         if (string.IsNullOrEmpty(parameterBlogModel.UserAvatarUrl)

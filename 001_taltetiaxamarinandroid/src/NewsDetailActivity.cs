@@ -287,6 +287,7 @@ namespace taltetia.xamarinandroid
 
         public void AddCommentNewsSuccess()
         {
+            commentDialog.Hide();
             ToastUtil.ToastShort(this, "评论成功");
         }
 

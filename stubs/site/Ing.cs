@@ -90,8 +90,9 @@ public static partial class Site
             if (me == null) return Unauth();
             var b = await Body(c);
             var i = st.Ings.FirstOrDefault(x => x.Id == b.I("IngId"));
-            var to = st.Users.FirstOrDefault(u => u.Id == b.I("ReplyToUserId"));
             var text = b.S("Content").Trim();
+            // a reply starts with "@Name："; ReplyToUserId naming the moment's author is a comment on the moment itself
+            var to = st.Users.FirstOrDefault(u => text.StartsWith("@" + u.Name + "：")) ?? st.Users.FirstOrDefault(u => u.Id == b.I("ReplyToUserId") && u.Alias != i?.Author);
             if (to != null && text.StartsWith("@" + to.Name + "：")) text = text[(to.Name.Length + 2)..].Trim();
             if (i == null || text == "") return Json(new { isSuccess = false, responseText = i == null ? "闪存不存在" : "内容不能为空" });
             st.IngComments.Add(new Comment { Id = State.Next(st.IngComments.Select(x => x.Id)), On = i.Id, Parent = b.I("ParentCommentId"), ReplyTo = to == null ? 0 : to.Id, Author = me.Alias, Body = text, Date = DateTime.Now });

@@ -11,6 +11,22 @@ public static partial class Site
         int Comments(Post p) => st.BlogComments.Count(x => x.On == p.Id);
         string Counts(Post p) => $"<span class=\"post-view-count\">阅读({p.Views})</span> <span class=\"post-comment-count\">评论({Comments(p)})</span> <span class=\"post-digg-count\">推荐({p.Diggs})</span>";
         string Link(Post p) => $"https://www.pelvodex.com/{p.Author}/p/{p.Id}.html";
+        // A comment body as the site renders it: the leading "@name" line of a reply is the reply link, runs of "> " lines are a quote, lines break with <br/>.
+        string CommentBody(string body, string replyTo)
+        {
+            if (replyTo != null && body.StartsWith("@" + replyTo + "\n")) body = body.Substring(replyTo.Length + 2);
+            var html = "";
+            foreach (var line in body.Split('\n'))
+            {
+                bool quote = line.StartsWith(">");
+                var text = E(quote ? line.TrimStart('>').Trim() : line);
+                if (quote && html.EndsWith("</blockquote>"))
+                    html = html.Substring(0, html.Length - "</blockquote>".Length) + (text == "" ? "" : "<br/>" + text) + "</blockquote>";
+                else
+                    html += (html == "" || html.EndsWith("</blockquote>") ? "" : "<br/>") + (quote ? "<blockquote>" + text + "</blockquote>" : text);
+            }
+            return html;
+        }
 
         g.MapPost("/legacy/AggSite/AggSitePostList", async (HttpContext c) =>
         {
@@ -114,7 +130,7 @@ public static partial class Site
                 var parent = st.BlogComments.FirstOrDefault(y => y.Id == x.Parent);
                 var reply = parent == null ? "" : $"<a title=\"查看所回复的评论\" onclick=\"commentManager.renderComments(0,50,{parent.Id});\">@</a>{E(st.User(parent.Author).Name)}<br/>";
                 return $"<div class=\"feedbackItem\"><a href=\"#{x.Id}\" class=\"layer\">#{cs.IndexOf(x) + 1}楼</a> <span class=\"comment_date\">{D(x.Date)}</span> <a id=\"a_comment_author_{x.Id}\" href=\"https://www.pelvodex.com/{u.Alias}/\">{E(u.Name)}</a>" +
-                    $"<div id=\"comment_body_{x.Id}\">{reply}{E(x.Body)}</div><a class=\"comment_digg\">支持({x.Digg})</a> <a class=\"comment_burry\">反对({x.Bury})</a><span id=\"comment_{x.Id}_avatar\">https:{u.Avatar}</span></div>";
+                    $"<div id=\"comment_body_{x.Id}\">{reply}{CommentBody(x.Body, parent == null ? null : st.User(parent.Author).Name)}</div><a class=\"comment_digg\">支持({x.Digg})</a> <a class=\"comment_burry\">反对({x.Bury})</a><span id=\"comment_{x.Id}_avatar\">https:{u.Avatar}</span></div>";
             })));
         });
         g.MapPost("/{user}/ajax/PostComment/Add.aspx", async (HttpContext c, string user) =>

@@ -215,8 +215,11 @@ namespace taltetia.xamarinandroid.Activities
             switch (item.ItemId)
             {
                 case Resource.Id.action_logout:
-                    taltetia.xamarinandroid.Shared.UserInfoManager.Instance().Sign();
-                    ToastUtil.ToastShort(this, "退出登录成功");
+                    // This handler for the action_logout item calls AddFollowUserAsync.
+                    swipe.Post(async () =>
+                    {
+                        await presenter.AddFollowUserAsync(parameterBaseUserModel.UserId, this);
+                    });
                     break;
             }
 

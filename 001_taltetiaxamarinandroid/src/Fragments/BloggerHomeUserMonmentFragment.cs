@@ -74,12 +74,8 @@ namespace taltetia.xamarinandroid.Fragments
             adapter.SetEmptyView(emptyView);
             failView.SetOnClickListener(this);
             emptyView.SetOnClickListener(this);
-            // Queued on the view so the first request starts only after the view setup has
-            // finished.
-            recyclerView.Post(new Action(() =>
-            {
-                this.Refresh();
-            }));
+            // The first page comes from the activity's first OnRefresh, which refreshes this tab
+            // with the profile; a second request here would add page 1 twice.
         }
 
         public void GetUserMonmentSuccess(List<UserMonmentModel> monmentList)

@@ -70,7 +70,13 @@ namespace taltetia.xamarinandroid.Fragments
             {
                 bool result = data.GetBooleanExtra("publishResult", false);
                 bool deleteResult = data.GetBooleanExtra("deleteResult", false);
-                if (result || deleteResult)
+                // Signing in from MainActivity (the login panel's button) also returns 10: the
+                // panel, shown while no list was set up, gives way to the list, which loads.
+                if (data.GetBooleanExtra("loginResult", false) && recyclerView == null)
+                {
+                    InitFragmentChildView(rootView);
+                }
+                else if (result || deleteResult)
                 {
                     // Only tabs 0 and 3 reload after a post is published or deleted; other tabs
                     // keep their list until the next refresh.
@@ -337,8 +343,12 @@ namespace taltetia.xamarinandroid.Fragments
                     // At most 30 cached posts of this tab's type are shown before fresh data
                     // arrives.
                     var localList = await SqliteDatabase.Instance().GetMonmentList(30, monmentCategoryModel.MonmentType);
-                    adapter.SetNewData(localList);
-                    loadMoreWrapper.NotifyAddData();
+                    // A fresh page that came back before the cache read (refreshTime set) is kept.
+                    if (refreshTime == null)
+                    {
+                        adapter.SetNewData(localList);
+                        loadMoreWrapper.NotifyAddData();
+                    }
                 }
                 catch (Exception e)
                 {

@@ -13,6 +13,7 @@ using static taltetia.xamarinandroid.Contracts.TopContract;
 using taltetia.xamarinandroid.Presenter;
 using pelvodex.spiders.Model;
 using pelvodex.spiders.Model.Request;
+using pelvodex.spiders.Utils;
 using SupportFragment = Android.Support.V4.App.Fragment;
 
 namespace taltetia.xamarinandroid.Fragments
@@ -258,11 +259,13 @@ namespace taltetia.xamarinandroid.Fragments
             {
                 rankingIndex += 1;
                 var top = new TopModel();
-                top.ContentId = item.CollectId;
+                // A collected post opens as that post: its id and author come from the link.
+                var isBlog = UrlParseUtil.GetModelModuleByUrl(item.Link) == UrlModule.Blog;
+                top.ContentId = isBlog ? UrlParseUtil.GetBlogIdByString(item.Link) : item.CollectId;
                 top.Title = item.Title;
                 top.Ranking = rankingIndex;
                 top.StatisCount = item.CollectTotal;
-                top.UserId = item.UserId;
+                top.UserId = isBlog ? UrlParseUtil.GetUserIdByUrl(item.Link) : item.UserId;
                 top.TopType = TopType.CollectionNumberIn30Days;
                 topList.Add(top);
             });

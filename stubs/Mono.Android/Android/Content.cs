@@ -186,6 +186,12 @@ namespace Android.Content
         void Apply();
         bool Commit();
     }
+
+    // Thrown by StartActivity when no installed app handles the Intent.
+    public class ActivityNotFoundException : Java.Lang.Throwable
+    {
+        public ActivityNotFoundException(string message) : base(message) { }
+    }
 }
 
 namespace Android.Content.PM

@@ -17,11 +17,14 @@ namespace AndroidDevice
 
         public Activity Top => Stack.LastOrDefault();
 
-        /// <summary>Starts the activity an Intent names, after the current message (as on a phone); an Intent for another app is printed.</summary>
+        /// <summary>Starts the activity an Intent names, after the current message (as on a phone); an Intent for another app is printed, or refused when no app on the phone takes it.</summary>
         public void Start(Intent intent, Java.Lang.Object caller, int requestCode)
         {
             if (intent.ComponentType == null)
             {
+                // The phone has this app and a browser: an Intent for another scheme finds no app.
+                if (intent.Data?.Scheme is string scheme && scheme != "http" && scheme != "https")
+                    throw new ActivityNotFoundException("No Activity found to handle Intent { act=" + intent.Action + " dat=" + intent.Data + " }");
                 Device.Print("intent: " + intent.Action + (intent.Data != null ? " " + intent.Data : ""));
                 return;
             }

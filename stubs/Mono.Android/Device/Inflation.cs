@@ -126,12 +126,14 @@ namespace AndroidDevice
 
         static string Attr(XElement e, string name) => (string)e.Attribute(ResourceMap.AndroidNs + name);
 
-        /// <summary>The attributes the device keeps: id, text, hint, visibility, enabled, checked, imeOptions, src, title.</summary>
+        /// <summary>The attributes the device keeps: id, tag, text, hint, visibility, enabled, checked, imeOptions, src, title.</summary>
         static void Apply(View view, XElement e)
         {
             var id = Attr(e, "id");
             if (id != null)
                 view.Id = Device.Res.IdFor(id.Substring(id.IndexOf('/') + 1));
+            if (Attr(e, "tag") is string tag)
+                view.Tag = new Java.Lang.String(tag);
             switch (Attr(e, "visibility"))
             {
                 case "gone": view.Visibility = ViewStates.Gone; break;

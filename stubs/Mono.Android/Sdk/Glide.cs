@@ -1,6 +1,7 @@
 // Stand-in for the Glide image loader binding (Bumptech.Glide): With(...).AsBitmap().Load(...)
 // .Error/Placeholder/Apply(...).Into(ImageView), DownloadOnly(w, h).Get(), Get(ctx).ClearDiskCache/
-// ClearMemory, RequestOptions and RoundedCorners. Nothing is fetched: Into records on the ImageView
+// ClearMemory (the disk cache is the cache folder's image_manager_disk_cache), RequestOptions and
+// RoundedCorners. Nothing is fetched: Into records on the ImageView
 // the URL (or drawable) it was asked to show, which the device's `screen` prints.
 using Android.App;
 using Android.Content;
@@ -19,9 +20,17 @@ namespace Bumptech.Glide
 
         public static RequestManager With(Android.Support.V4.App.Fragment fragment) => new RequestManager();
 
-        public static Glide Get(Context context) => new Glide();
+        Context context;
 
-        public void ClearDiskCache() { }
+        public static Glide Get(Context context) => new Glide { context = context };
+
+        // Glide's disk cache is the folder image_manager_disk_cache in the app's cache folder.
+        public void ClearDiskCache()
+        {
+            var dir = System.IO.Path.Combine(context.CacheDir.Path, "image_manager_disk_cache");
+            if (System.IO.Directory.Exists(dir))
+                System.IO.Directory.Delete(dir, true);
+        }
 
         public void ClearMemory() { }
     }

@@ -1,6 +1,6 @@
 // Stand-in for the UMeng SDK bindings: share (Com.Umeng.Socialize: ShareAction, UMWeb, UMImage,
 // SHARE_MEDIA, SnsPlatform, PlatformConfig, the listeners, Weixin's WXCallbackActivity), common
-// set-up (UMConfigure) and analytics (MobclickAgent). Each call prints what it was asked; nothing
+// set-up (UMConfigure) and analytics (MobclickAgent). The share board is a panel of buttons to tap. Each call prints what it was asked; nothing
 // is shared or sent. (Lines go to the device's output.)
 using System.Collections.Generic;
 using Android.App;
@@ -26,25 +26,40 @@ namespace Com.Umeng.Socialize
     public class ShareAction : Java.Lang.Object
     {
         readonly List<string> board = new List<string>();
+        readonly List<(string Word, string Keyword, SHARE_MEDIA Media)> entries = new List<(string, string, SHARE_MEDIA)>();
+        readonly Activity activity;
+        IShareBoardlistener boardListener;
+        Dialog shown;
         UMWeb media;
         SHARE_MEDIA platform;
 
-        public ShareAction(Activity activity) { }
+        public ShareAction(Activity activity)
+        {
+            this.activity = activity;
+        }
 
         public ShareAction SetDisplayList(params SHARE_MEDIA[] list)
         {
             foreach (var m in list)
+            {
                 board.Add(m.ToString());
+                entries.Add((m.ToString(), m.ToString().ToLowerInvariant(), m));
+            }
             return this;
         }
 
         public ShareAction AddButton(string showWord, string keyword, string icon, string grayIcon)
         {
             board.Add(showWord);
+            entries.Add((showWord, keyword, null));
             return this;
         }
 
-        public ShareAction SetShareboardclickCallback(IShareBoardlistener listener) => this;
+        public ShareAction SetShareboardclickCallback(IShareBoardlistener listener)
+        {
+            boardListener = listener;
+            return this;
+        }
 
         public ShareAction WithMedia(UMWeb web)
         {
@@ -60,9 +75,31 @@ namespace Com.Umeng.Socialize
 
         public ShareAction SetCallback(IUMShareListener listener) => this;
 
-        public void Open() => AndroidDevice.Device.Print("[umeng] share board: " + string.Join(", ", board));
+        // The board slides up over the screen: one button per entry, id named by its keyword; a tap closes the board and reports the entry.
+        public void Open()
+        {
+            AndroidDevice.Device.Print("[umeng] share board: " + string.Join(", ", board));
+            var panel = new Android.Widget.LinearLayout(activity);
+            foreach (var e in entries)
+            {
+                var button = new Android.Widget.Button(activity) { Text = e.Word, Id = AndroidDevice.Device.Res.IdFor(e.Keyword) };
+                button.Click += (s, a) =>
+                {
+                    shown.Dismiss();
+                    boardListener?.Onclick(new SnsPlatform { MKeyword = e.Keyword }, e.Media);
+                };
+                panel.AddView(button);
+            }
+            shown = new Dialog(activity);
+            shown.SetContentView(panel);
+            shown.Show();
+        }
 
-        public void Close() => AndroidDevice.Device.Print("[umeng] share board closed");
+        public void Close()
+        {
+            AndroidDevice.Device.Print("[umeng] share board closed");
+            shown?.Dismiss();
+        }
 
         public void Share() => AndroidDevice.Device.Print("[umeng] share to " + platform + ": " + media?.ToUrl());
     }

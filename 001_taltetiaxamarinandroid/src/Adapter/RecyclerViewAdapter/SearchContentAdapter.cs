@@ -63,6 +63,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
                     case "Question":
                         QuestionModel questionModel = new QuestionModel();
                         questionModel.QuestionId = model.Id.Value;
+                        questionModel.UserId = model.UserAlias;
                         questionModel.Title = model.Title;
                         questionModel.DateAdded = model.PublishTime;
                         questionModel.DiggCount = model.VoteTimes;
@@ -76,6 +77,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
                         kbModel.Title = model.Title;
                         kbModel.DateAdded = model.PublishTime;
                         kbModel.ViewCount = model.ViewTimes;
+                        kbModel.Diggcount = model.VoteTimes;
 
                         ActivityRoute.GotoKnowledgeDetailActivity(context, kbModel);
                         break;
