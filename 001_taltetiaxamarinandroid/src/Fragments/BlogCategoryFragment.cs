@@ -140,7 +140,8 @@ namespace taltetia.xamarinandroid.Fragments
                 try
                 {
                     var localList = await SqliteDatabase.Instance().GetBlogListBySiteCategoryId(categoryModel.CategoryId, LocalSettting.BlogListPageSize);
-                    if (localList.Count > 0)
+                    // A page 1 that came back before the cache read (refreshTime set) is kept.
+                    if (localList.Count > 0 && refreshTime == null)
                     {
                         adapter.SetNewData(localList);
                         loadMoreWrapper.NotifyAddData();

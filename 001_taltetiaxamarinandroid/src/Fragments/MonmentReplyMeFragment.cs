@@ -255,8 +255,12 @@ namespace taltetia.xamarinandroid.Fragments
                     // Shows up to 30 cached items; the flag selects reply items for position 0 and
                     // mention items otherwise.
                     var newsModelList = await SqliteDatabase.Instance().GetMonmentReplyMeList(30,fragmentPosition==0?true:false);
+                    // A fresh page that came back before the cache read (refreshTime set) is kept.
+                    if (refreshTime == null)
+                    {
                      adapter.SetNewData(newsModelList);
                     loadMoreWrapper.NotifyAddData();
+                    }
                 }
                 catch (Exception e)
                 {

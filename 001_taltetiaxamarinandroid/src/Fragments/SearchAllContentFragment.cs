@@ -290,7 +290,8 @@ namespace taltetia.xamarinandroid.Fragments
                     // Cached results are looked up by category only; an empty or null result keeps
                     // the current list.
                     var newsModelList = await SqliteDatabase.Instance().GetSearchContentModelList(searchDto.Category);
-                    if (newsModelList != null && newsModelList.Count > 0)
+                    // A fresh page that came back before the cache read (refreshTime set) is kept.
+                    if (newsModelList != null && newsModelList.Count > 0 && refreshTime == null)
                     {
                         adapter.SetNewData(newsModelList);
                         loadMoreWrapper.NotifyAddData();
