@@ -79,7 +79,19 @@ namespace Android.OS
     {
         public static string DirectoryPictures => "Pictures";
 
-        public static Java.IO.File RootDirectory => new Java.IO.File("/system");
+        /// <summary>The system folder, in the device's data folder: it holds the phone's build.prop (a plain phone's, no vendor ROM).</summary>
+        public static Java.IO.File RootDirectory
+        {
+            get
+            {
+                var dir = System.IO.Path.Combine(AndroidDevice.Device.DataDir, "system");
+                System.IO.Directory.CreateDirectory(dir);
+                var prop = System.IO.Path.Combine(dir, "build.prop");
+                if (!System.IO.File.Exists(prop))
+                    System.IO.File.WriteAllText(prop, "ro.build.version.release=9\nro.build.version.sdk=28\n");
+                return new Java.IO.File(dir);
+            }
+        }
 
         public static Java.IO.File GetExternalStoragePublicDirectory(string type)
         {
