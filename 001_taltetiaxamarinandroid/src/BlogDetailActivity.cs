@@ -323,6 +323,7 @@ namespace taltetia.xamarinandroid
                 inputCodeDialog.Show();
                 return;
             }
+            if (vipModel.UseDt.Date != DateTime.Now.Date) vipModel.UseTotal = 0;
             vipModel.UseDt = DateTime.Now.Date;
             vipModel.UseTotal += 1;
             VipUtil.SaveVip(vipModel, context);

@@ -11,7 +11,7 @@ public static partial class Site
         var kb = app.MapGroup("/kb.pelvodex.com");
         kb.MapGet("/{page:int}/", (int page) => Html(string.Concat(Page(st.Kbs.OrderByDescending(k => k.Date), page, 20).Select(k =>
             $"<div class=\"aiticle_item\"><div class=\"msg_title\"><p><a href=\"/page/{k.Id}/\" title=\"{E(k.Title)}\">{E(k.Title)}</a></p></div><span class=\"classify_name\">{E(k.Category)}</span><div class=\"msg_summary\">{E(k.Summary)}</div>" +
-            $"<div class=\"msg_tag\"><span class=\"view\">阅读({k.Views})</span><span class=\"recommend\">推荐({k.Diggs})</span><span class=\"green\">{k.Date:yyyy-MM-dd}</span></div></div>"))));
+            $"<div class=\"msg_tag\"><span class=\"view\">阅读({k.Views})</span><span class=\"recommend\">推荐({k.Diggs})</span><span class=\"green\">{D(k.Date)}</span></div></div>"))));
         kb.MapGet("/page/{id:int}/", (int id) =>
         {
             var k = st.Kbs.FirstOrDefault(x => x.Id == id);

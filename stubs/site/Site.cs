@@ -1,14 +1,15 @@
 // Stands in for the pelvodex.com web site. Requests arrive as /{host}/{path}?query (the library's
 // PELVODEX_SITE setting rewrites https://news.pelvodex.com/n/12 to {site}/news.pelvodex.com/n/12).
 // This file: start-up, shared helpers, sign-in (account.), login info (passport.), the OAuth token
-// endpoint (oauth.), the documents search (api.), the bloggers search (wcf.open.) and the remote
-// switch document.
+// endpoint (oauth.), the documents search (api.), the bloggers search (wcf.open.), the remote
+// switch document and the images the pages name (pic.).
 using System.Globalization;
 using System.Net;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
+using System.Text.RegularExpressions;
 using Microsoft.AspNetCore.Hosting.Server;
 using Microsoft.AspNetCore.Hosting.Server.Features;
 
@@ -102,7 +103,7 @@ public static partial class Site
     }
     #endregion
 
-    #region account, passport, oauth, api, wcf.open, remote switch
+    #region account, passport, oauth, api, wcf.open, remote switch, pic
     static string SignInForm(string error) =>
         "<html><head><title>用户登录</title></head><body><span class=\"login-title\">用户登录</span>" + (error == null ? "" : $"<p>{E(error)}</p>") +
         "<form id=\"loginForm\" method=\"get\" action=\"https://account.pelvodex.com/signin\"><input name=\"UserName\"/><input name=\"Password\" type=\"password\"/><button type=\"submit\">登录</button></form></body></html>";
@@ -172,10 +173,15 @@ public static partial class Site
                 $"<entry><id>http://www.pelvodex.com/{u.Alias}/</id><title>{E(u.Name)}</title><updated>{u.Joined:yyyy-MM-ddTHH:mm:ss}</updated><link href=\"http://www.pelvodex.com/{u.Alias}/\"/><blogapp>{u.Alias}</blogapp><avatar>https:{u.Avatar}</avatar></entry>")) + "</feed>",
                 "application/xml; charset=utf-8");
         });
-        // The remote switch document the app reads at start (UserData.GetIsEnableDialogAsync, and
-        // UrlConfig.IsEnableDialog names another host): the switch is on.
+        // The remote switch document the app reads at start (UserData.GetIsEnableDialogAsync): the switch is on.
         app.MapGet("/shimo.im/docs/{doc}/read", () => Html("<div id=\"editor\">2004</div>"));
-        app.MapGet("/docs.example/read", () => Html("<div id=\"editor\">2004</div>"));
+        // An image the pages name (avatars, images in posts, news topics): a blank 1×1 GIF (header, screen
+        // size with a white/black colour table, one image of one LZW-coded white pixel, trailer).
+        app.MapGet("/pic.pelvodex.com/{**path}", (string path) =>
+            Regex.Matches(JsonSerializer.Serialize(st, new JsonSerializerOptions { IncludeFields = true, Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping }),
+                "//pic\\.pelvodex\\.com/([^\"'\\\\\\s]+)").Any(m => m.Groups[1].Value == path)
+                ? Results.Bytes(Encoding.ASCII.GetBytes("GIF89a").Concat(new byte[] { 1, 0, 1, 0, 0x80, 0, 0, 255, 255, 255, 0, 0, 0, 0x2c, 0, 0, 0, 0, 1, 0, 1, 0, 0, 2, 2, 0x44, 1, 0, 0x3b }).ToArray(), "image/gif")
+                : Results.NotFound());
     }
 
     static object Doc(int id, string title, string content, User u, string uri, int views, int votes, int comments, DateTime date) =>

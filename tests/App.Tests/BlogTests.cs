@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -47,32 +48,39 @@ namespace App.Tests
         [Fact]
         public void Categories_TapAddsTab_DeleteInEditModeRemovesIt()
         {
-            var s = Run(null, "click ib_category", "click relativeLayoutBlogCategoryParent 9", "back", "screen",
+            var s = Run(null, "click ib_category", "click relativeLayoutBlogCategoryParent 9", "click toolbar_title", "screen",
                 "click ib_category", "click tv_edit", "click imageButtonCategoryDelete 9", "click tv_edit", "screen", "back", "screen").Split("> screen\n");
             Assert.Contains("tabs *首页 | 阅读榜 | 推荐榜 | .NET | 求职面试 | Java | Android | 程序人生 | Python | PHP\n", s[1]);
             Assert.Contains("RecyclerView #rv_allcategory items 0-9 of 15\n    [0] RelativeLayout #relativeLayoutBlogCategoryParent\n      TextView #textViewCategoryName \"PHP\"", s[2]);
+            Assert.DoesNotContain("#ib_back", s[2]); // the toolbar's back arrow is the way back: it hands the home tabs the change
             Assert.Contains("tabs *首页 | 阅读榜 | 推荐榜 | .NET | 求职面试 | Java | Android | 程序人生 | Python\n", s[3]);
         }
 
         [Fact]
         public void ReadPost_HeaderAndBody_RefreshKeepsThem()
         {
-            var o = Run(null, OpenAsync, "refresh swipe", "screen");
+            var o = Run(null, OpenAsync, "refresh swipe", "screen", "click btn_BlogAgree", "screen", "back", "click btn_BlogCommentWindow", "screen");
             Assert.Contains(string.Join("\n    ", "TextView #tv_BlogTitle \"Async streams in CSharp\"", "XCircleImageView #iv_BloggerAvatar img=https://pic.pelvodex.com/face/alice.png",
-                "TextView #tv_BlogAuthor \"Alice\"", "TextView #tv_BlogPostDate \"11-20\"", "TextView #tv_BlogViewCount \"120次阅读\""), o);
+                "TextView #tv_BlogAuthor \"Alice\"", $"TextView #tv_BlogPostDate \"{Phone.Date("2026-11-20")}\"", "TextView #tv_BlogViewCount \"120次阅读\""), o);
             Assert.Contains("WebView #wb_BlogContent url=file:///android_asset/ title=\"\" text=\"Await foreach reads one item at a time.\"", o);
             Assert.Contains("Button #btn_BlogComment \"2\"\n  Button #btn_BlogAgree \"5\"", o);
             Assert.DoesNotContain("toast:", o);
+            Assert.Contains("> click btn_BlogAgree\n> screen\n== BlogDetailActivity / dialog LoginDialog", o); // signed out: 推荐 and 评论 ask to sign in
+            Assert.Contains("> click btn_BlogCommentWindow\n> screen\n== BlogDetailActivity / dialog LoginDialog", o);
         }
 
         [Fact]
         public void PostImage_OpensViewerAtTappedImage_SwipeMovesCounter()
         {
             var s = Run(null, OpenAsync, "js OpenImage ,https://pic.pelvodex.com/post/1001.png,https://pic.pelvodex.com/post/1001-2.png 2", "screen",
-                "tab viewPagerPhoto 0", "screen").Split("> screen\n");
+                "tab viewPagerPhoto 0", "screen", "click ibDownload", "click ibDownload", "back", "web https://www.pelvodex.com/alice/", "screen").Split("> screen\n");
             Assert.Contains("TextView #tvIndex \"2/2\"", s[1]);
             Assert.Contains("ImageView img=https://pic.pelvodex.com/post/1001-2.png", s[1]);
             Assert.Contains("TextView #tvIndex \"1/2\"", s[2]);
+            Assert.Matches("toast: 已保存 \\S+/Pictures/+1001\\.png\n> click ibDownload\ntoast: https://pic\\.pelvodex\\.com/post/1001\\.png已存在", s[2]);
+            Assert.Contains("== WebViewActivity\n", s[3]); // a link tapped in the post: the web view client opens it, the pages' script hands on only image taps
+            Assert.All(Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Assets")), f => Assert.DoesNotContain("OpenHref", File.ReadAllText(f)));
+            Assert.Contains("WebView #loginview url=https://www.pelvodex.com/alice/", s[3]);
         }
 
         [Fact]
@@ -107,7 +115,7 @@ namespace App.Tests
         {
             var o = Run(null, OpenAsync, "click btn_BlogComment", "more rv_list", "screen");
             Assert.Contains("Toolbar #toolbar_title \"博客评论\"", o);
-            Assert.Contains("\"Bob\"\n        TextView #TextView_item_blog_or_news_comment_date \"11-21\"", o);
+            Assert.Contains($"\"Bob\"\n        TextView #TextView_item_blog_or_news_comment_date \"{Phone.Date("2026-11-21")}\"", o);
             Assert.Contains("\"Nice post\"\n        TextView #TextView_item_blog_or_news_comment_support \"支持1\"\n        TextView #TextView_blog_or_news_comment_bury \"反对0\"", o);
             Assert.Contains("TextView #TextView_item_blog_or_news_comment_text \"@Bob\u00a0Agreed\"", o); // Carol's reply to Bob
             Assert.Contains("FrameLayout #load_more_load_end_view\n          TextView \"没有更多数据\"", o);
@@ -117,12 +125,12 @@ namespace App.Tests
         public void ManageComments_QuoteReply_Edit_Vote_Delete()
         {
             var o = Run("bob", OpenAsync, "click btn_BlogComment", "click LinearLayout_item_blog_or_news_comment_quote 1", "click chb_IsQuote",
-                "type et_Comment Me too", "click btn_confirm", "screen",
+                "type et_Comment Me too, Carol", "click btn_confirm", "screen",
                 "click LinearLayout_item_blog_or_news_comment_quote 2", "type et_Comment Me too, edited", "click btn_confirm", "screen",
                 "click TextView_item_blog_or_news_comment_support 1", "click TextView_item_blog_or_news_comment_support 1",
                 "click TextView_blog_or_news_comment_delete 2", "click btn_confirm", "screen");
             var s = o.Split("> screen\n");
-            Assert.Contains("TextView #TextView_item_blog_or_news_recyclerView_quote_content \"Agreed\"\n        TextView #TextView_item_blog_or_news_comment_text \"@Carol\u00a0Me too\"", s[1]);
+            Assert.Contains("TextView #TextView_item_blog_or_news_recyclerView_quote_content \"Agreed\"\n        TextView #TextView_item_blog_or_news_comment_text \"@Carol\u00a0Me too, Carol\"", s[1]); // a later name stays
             Assert.Contains("toast: 修改评论成功", s[1] + s[2]);
             Assert.Contains("\"@Carol\u00a0Me too, edited\"", s[2]);
             Assert.Contains("toast: 支持成功\n> click TextView_item_blog_or_news_comment_support 1\ntoast: 您已经投过票了", o);
@@ -144,8 +152,8 @@ namespace App.Tests
             var o = Run("bob", "click tv_tab_mine", "click ll_myCollect", "screen", "longclick cv_collect 0", "click btn_confirm", "screen",
                 "click cv_collect 0", "screen");
             var s = o.Split("> screen\n");
-            Assert.Contains("TextView #tv_blog_title \"Compiler release notes\"\n        TextView #tv_collect_date \"12-03\"\n        TextView #tv_collect_total \"收藏总人数 1\"", s[1]);
-            Assert.Contains("TextView #tv_blog_title \"Android layouts by hand\"\n        TextView #tv_collect_date \"12-02\"\n        TextView #tv_collect_total \"收藏总人数 2\"", s[1]);
+            Assert.Contains($"TextView #tv_blog_title \"Compiler release notes\"\n        TextView #tv_collect_date \"{Phone.Date("2026-12-03")}\"\n        TextView #tv_collect_total \"收藏总人数 1\"", s[1]);
+            Assert.Contains($"TextView #tv_blog_title \"Android layouts by hand\"\n        TextView #tv_collect_date \"{Phone.Date("2026-12-02")}\"\n        TextView #tv_collect_total \"收藏总人数 2\"", s[1]);
             Assert.Contains("toast: 删除收藏成功", s[1]);
             Assert.DoesNotContain("Compiler release notes", s[2]);
             Assert.Contains("== BlogDetailActivity", s[3]);

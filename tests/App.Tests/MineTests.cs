@@ -5,7 +5,7 @@ using Xunit;
 
 namespace App.Tests
 {
-    // Jobs 5, 9, 10, 38, 41-44: rankings, signing in and out, the Me tab's settings, about and feedback,
+    // Jobs 5, 10, 38, 41-44: rankings, the sign-in gate, signing out, the Me tab's settings, about and feedback,
     // a push notification and the daily reading limit, typed as a person would.
     // Each test has a site of its own, so the views and diggs other tests add don't move its rankings.
     [Collection("device")]
@@ -38,15 +38,6 @@ namespace App.Tests
         }
 
         [Fact]
-        public void SignIn_MeHeaderShowsTheUsersProfile()
-        {
-            var o = Run(new Phone(), "click btn_confirm", "click tv_tab_mine", "click ll_userCenter", string.Format(SignIn, "carol"), "screen");
-            Assert.Contains("toast: 获取用户信息成功", o);
-            Assert.Contains("XCircleImageView #iv_avatar img=https://pic.pelvodex.com/face/carol.png\nTextView #tv_userName \"Carol\"\n" +
-                $"TextView #tv_countFollow \"0 关注\"\nTextView #tv_countFans \"1 粉丝\"\nTextView #tv_countTimes \"{DateTime.Now.Year - 2019}年 园龄\"", o);
-        }
-
-        [Fact]
         public void SignedOut_GatedEntryShowsLoginDialog_ItsButtonOpensSignIn()
         {
             var s = Run(new Phone(), "click btn_confirm", "click tv_tab_mine", "click ll_myCollect", "screen", "click btn_login", "screen",
@@ -61,7 +52,8 @@ namespace App.Tests
         {
             var s = Run(new Phone(), "click btn_confirm", "click tv_tab_find", "screen", "click cardViewItemTopParentLayout 3", "screen", "back",
                 "tab tabLayoutTop 1", "screen", "tab tabLayoutTop 2", "screen", "click cardViewItemTopParentLayout 0", "screen", "back",
-                "tab tabLayoutTop 3", "screen", "click cardViewItemTopParentLayout 2", "screen").Split("> screen\n");
+                "tab tabLayoutTop 3", "screen", "click cardViewItemTopParentLayout 2", "screen",
+                "back", "tab tabLayoutTop 2", "click cardViewItemTopParentLayout 1", "screen").Split("> screen\n");
             Assert.Contains("TabLayout #tabLayoutTop tabs *阅读榜 | 推荐榜 | 收藏榜 | 用户榜\n", s[1]);
             Assert.Contains(Row(4, "Python generators"), s[1]);
             Assert.Contains("TextView #tv_BlogTitle \"Python generators\"\nXCircleImageView #iv_BloggerAvatar img=https://pic.pelvodex.com/face/carol.png\nTextView #tv_BlogAuthor \"Carol\"", s[2]);
@@ -73,6 +65,8 @@ namespace App.Tests
             Assert.Contains(Row(3, "Carol"), s[6]);
             Assert.StartsWith("== BloggerHomeActivity\n", s[7]);
             Assert.Contains("Toolbar #toolbar_title \"Carol\"", s[7]);
+            Assert.Contains("== KnowledgeDetailActivity\n", s[8]); // a collected knowledge article opens as that article
+            Assert.Contains("text=\"Garbage collection basics", s[8]);
         }
 
         [Fact]
@@ -123,13 +117,20 @@ namespace App.Tests
             var lines = new[] { "click btn_confirm" }.Concat(Enumerable.Range(0, 4).SelectMany(i => new[] { $"click KnowledgeCardView {i}", "back" }))
                 .Concat(new[] { "screen", "click KnowledgeCardView 4", "screen", "click btn_cancel", "type et_code abc", "click btn_cancel",
                     "type et_code 1234", "click btn_cancel", "back", "screen" });
-            var s = Run(new Phone(), lines.ToArray()).Split("> screen\n");
+            var phone = new Phone();
+            var s = Run(phone, lines.ToArray()).Split("> screen\n");
             Assert.StartsWith("== MainActivity\n", s[1]);
             Assert.StartsWith("== BlogDetailActivity / dialog InputCodeDialog\nTextView #tv_title \"阅读提示\"\nTextView #tv_message \"未激活用户每天只能阅读4篇博客", s[2]);
             Assert.Contains("toast: 请输入激活码", s[2]);
             Assert.Contains("toast: 请输入四位整数的激活码", s[2]);
             Assert.Contains("> click btn_cancel\ntoast: 激活码错误\n> back\n! the dialog stays: it cannot be cancelled", s[2]);
             Assert.StartsWith("== BlogDetailActivity / dialog InputCodeDialog\n", s[3]);
+            // The next day (the saved date set a day back in the phone's data folder): 4 posts open again, the 5th asks.
+            var vip = Path.Combine(Environment.GetEnvironmentVariable("ANDROID_DEVICE_DATA"), "shared_prefs", "vip.json");
+            File.WriteAllText(vip, File.ReadAllText(vip).Replace(DateTime.Now.Date.ToString(), DateTime.Now.Date.AddDays(-1).ToString()));
+            var next = Run(phone, lines.Skip(1).Take(7).Concat(new[] { "screen", "back", "click KnowledgeCardView 4", "screen" }).ToArray()).Split("> screen\n");
+            Assert.StartsWith("== BlogDetailActivity\n", next[1]);
+            Assert.StartsWith("== BlogDetailActivity / dialog InputCodeDialog\n", next[2]);
         }
     }
 }

@@ -54,7 +54,8 @@ namespace App.Tests
         public void PublishMoment_LeaveAsksFirst_PublishedShowsFirstInFeed()
         {
             var s = Run("bob", Moments, "click fabBtnPublishMonment", "type etContent Hi from the phone",
-                "click toolbar_title", "screen", "click btn_cancel", "click btnPublish", "screen").Split("> screen\n");
+                "click ib_back", "click toolbar_title", "screen", "click btn_cancel", "click btnPublish", "screen").Split("> screen\n");
+            Assert.Contains("> click ib_back\n! no view #ib_back on the screen (0 there)", s[0]); // no way out that skips the question
             Assert.Contains("TextView #tv_message \"确定离开,您的闪存还未保存\"", s[1]);
             Assert.Contains("toast: 发布成功", s[1]);
             Assert.Contains("RecyclerView #recyclerView items 0-4 of 5\n          [0] LinearLayout #MORE_CardView\n" +
@@ -94,15 +95,17 @@ namespace App.Tests
         public void MomentsAboutMe_RepliesMentionsAndOwn_TapOpensTheMoment()
         {
             var s = Run("alice", Moments, "click ibReplyMe", "screen", "tab tab 1", "screen", "tab tab 2", "screen",
-                "click MORE_CardView 0", "screen").Split("> screen\n");
+                "click MORE_CardView 0", "screen", "click btnPostAge", "click btn_confirm", "screen").Split("> screen\n");
             Assert.Contains("tabs *回复我 | 提到我 | 我发布", s[1]);
-            Assert.Contains("TextView #textViewUserDisplayName \"Bob\"\n          TextView #textViewMonmentTime \"12-07 09:00\"\n" +
+            Assert.Contains($"TextView #textViewUserDisplayName \"Bob\"\n          TextView #textViewMonmentTime \"{Phone.Date("2026-12-07 09:00")}\"\n" +
                 "          TextView #textViewReplyContent \"Hi there\"\n          TextView #textViewReferenceContent \"回复闪存：Hello from the new blog\"", s[1]);
             Assert.Contains("TextView #textViewReplyContent \"Reading about layouts @Alice\"", s[2]);
             Assert.Contains("RecyclerView #recyclerView items 0-1 of 2", s[3]);
             Assert.Contains("TextView #ITEM_Content \"Hello from the new blog\"", s[3]);
             Assert.Contains("== MonmentDetailActivity", s[4]);
             Assert.Contains("Button #btnPostAge \"删除\"", s[4]);
+            Assert.StartsWith("== MonmentAboutMeActivity", s[5]); // deleted there, it is gone from 我发布
+            Assert.DoesNotContain("Hello from the new blog", s[5]);
         }
 
         [Fact]
@@ -116,8 +119,8 @@ namespace App.Tests
             Assert.Contains($"TextView #textViewItemUserInfoKey \"园龄\"\n          TextView #textViewItemUserInfoValue \"{DateTime.Now.Year - 2015}年\"", s[1]);
             Assert.Contains("TextView #textViewItemUserInfoValue \"Beijing\"", s[1]);
             Assert.Contains("RecyclerView #recyclerView items 0-8 of 9", s[2]); // her eight doings, once each
-            Assert.Contains("TextView #tv_blog_title \"Generators or lists\"\n          TextView #tv_monment_date \"12-04  博问\"", s[2]);
-            Assert.Contains("TextView #tv_blog_title \"Compiler release notes\"\n          TextView #tv_monment_date \"12-01  评论新闻\"\n" +
+            Assert.Contains($"TextView #tv_blog_title \"Generators or lists\"\n          TextView #tv_monment_date \"{Phone.Date("2026-12-04")}  博问\"", s[2]);
+            Assert.Contains($"TextView #tv_blog_title \"Compiler release notes\"\n          TextView #tv_monment_date \"{Phone.Date("2026-12-01")}  评论新闻\"\n" +
                 "          TextView #tv_monment_content \"Indeed\"", s[2]);
             Assert.Contains("== QuestionDetailActivity", s[3]);
             Assert.Contains("TextView #tvTitle \"Generators or lists\"", s[3]);

@@ -66,7 +66,7 @@ namespace App.Tests
         {
             var o = Run("bob", "click ll_news", "click KnowledgeCardView 2", "screen", "click btnAgree", "screen");
             var s = o.Split("> screen\n");
-            Assert.Matches("text=\"Compiler release notes 12-01 \\d+次阅读 The new compiler is faster.\"", s[1]);
+            Assert.Matches($"text=\"Compiler release notes {Phone.Date("2026-12-01")} \\d+次阅读 The new compiler is faster.\"", s[1]);
             Assert.Contains("Button #btnAgree \"4\"", s[1]);
             Assert.Contains("toast: 推荐成功", s[1]);
             Assert.Contains("Button #btnAgree \"5\"", s[2]);
@@ -78,7 +78,7 @@ namespace App.Tests
             var o = Run("alice", "click ll_news", "click KnowledgeCardView 2", "click btnCommentWindow", "type et_Comment Good to know",
                 "click btn_confirm", "screen", "click btnComment",
                 "click btnCommentWindow", "type et_Comment ab", "click btn_confirm", "click btn_cancel",
-                "click LinearLayout_item_blog_or_news_comment_quote 0", "type et_Comment Thanks Bob", "click btn_confirm", "screen",
+                "click LinearLayout_item_blog_or_news_comment_quote 0", "click chb_IsQuote", "type et_Comment Thanks Bob", "click btn_confirm", "screen",
                 "click LinearLayout_item_blog_or_news_comment_quote 3", "type et_Comment Thanks a lot Bob", "click btn_confirm", "screen",
                 "click TextView_blog_or_news_comment_delete 3", "click btn_confirm", "screen");
             var s = o.Split("> screen\n");
@@ -87,6 +87,7 @@ namespace App.Tests
             Assert.Contains("== NewsCommentActivity", s[2]);
             Assert.Contains("\"Good to know\"", Item(s[2], 2));
             Assert.Contains("\"@Bob\u00a0\\nThanks Bob\"", Item(s[2], 3));
+            Assert.Contains("TextView #TextView_item_blog_or_news_recyclerView_quote_content \"Good news\"", Item(s[2], 3)); // the quote shows in its box
             Assert.Contains("toast: 修改评论成功", s[2] + s[3]);
             Assert.Contains("\"@Bob\u00a0\\nThanks a lot Bob\"", Item(s[3], 3));
             Assert.Contains("toast: 删除评论成功", s[3] + s[4]);
@@ -100,6 +101,7 @@ namespace App.Tests
             var o = Run("bob", "click ll_myKnowledge", "refresh swipe_layout", "screen", "click KnowledgeCardView 0", "screen",
                 "click btnAgree", "screen", "click btnCollect");
             var s = o.Split("> screen\n");
+            Assert.Contains("-10-20 09:30\"", Item(s[1], 1)); // the time shows hours and minutes
             Assert.Contains("TextView #ITEM_Footer \"Web  浏览25  推荐0  2026-11-01 00:00\"", Item(s[1], 0));
             Assert.Contains("text=\"HTTP caching Web 25次阅读 2026-11-01 00:00 Cache-Control decides.\"", s[2]);
             Assert.Contains("Button #btnAgree \"0\"", s[2]);
@@ -143,7 +145,7 @@ namespace App.Tests
         {
             var o = Run("bob", "click ll_myblog", "click linearLayoutUserInfoparent 2", "refresh swipe", "click KnowledgeCardView 0",
                 "click textViewItemBtnComment 0", "click btn_comment", "type et_Comment Me too", "click btn_confirm", "screen",
-                "click TextView_item_blog_or_news_comment_support 1", "screen");
+                "click TextView_item_blog_or_news_comment_support 1", "refresh swipe_btl", "screen");
             var s = o.Split("> screen\n");
             Assert.Contains("toast: 添加评论成功", s[0]);
             Assert.Contains("== AnswerCommentActivity", s[1]);
@@ -151,6 +153,19 @@ namespace App.Tests
             Assert.Contains("TextView #TextView_item_blog_or_news_comment_support \"支持1\"", Item(s[1], 1));
             Assert.Contains("toast: 投票成功", s[1]);
             Assert.Contains("TextView #TextView_item_blog_or_news_comment_support \"支持2\"", Item(s[2], 1));
+            Assert.Contains("SwipeRefreshLayout #swipe_btl\n", s[2]); // pulled down, it reloads and stops spinning
+        }
+
+        [Fact]
+        public void Questions_FromMe_TabsListTheSitesQuestions_SignedOutRowAsksToSignIn()
+        {
+            var s = Run(null, "click ll_question", "screen", "tab tab 1", "screen", "tab tab 2", "screen", "click KnowledgeCardView 0", "screen").Split("> screen\n");
+            Assert.Contains("TabLayout #tab tabs *待解决 | 高奖励 | 已解决", s[1]);
+            Assert.Contains("\"How to parse dates safely\"", s[1]);
+            Assert.Contains("TextView #ITEM_TvRewardScore \"20\"", s[2]); // 高奖励
+            Assert.DoesNotContain("Which list view to use", s[1] + s[2]);
+            Assert.Contains("\"Which list view to use\"", Item(s[3], 0)); // 已解决
+            Assert.StartsWith("== QuestionActivity / dialog LoginDialog", s[4]);
         }
 
         [Fact]

@@ -33,5 +33,12 @@ namespace App.Tests
             Assert.DoesNotContain("! crash:", output.ToString());
             return output.ToString().Replace("\r\n", "\n");
         }
+
+        // A date of stubs/site/seed.json as the app shows it: this year's as MM-dd, another year's in full; with the time when given.
+        public static string Date(string seed)
+        {
+            var d = DateTime.Parse(seed);
+            return d.ToString((d.Year == DateTime.Now.Year ? "MM-dd" : "yyyy-MM-dd") + (seed.Length > 10 ? " HH:mm" : ""));
+        }
     }
 }

@@ -1,8 +1,9 @@
+using System;
 using Xunit;
 
 namespace App.Tests
 {
-    // Issue 5, jobs 1-3: the app's start, the agreement dialog and the main screen's tabs, typed as a person would.
+    // Issue 5, jobs 1-3 and 9: the app's start and signing in, the agreement dialog and the main screen's tabs, typed as a person would.
     [Collection("device")]
     public class StartTests
     {
@@ -20,8 +21,8 @@ namespace App.Tests
 
             var next = phone.Run("click tv_tab_mine", "screen");
             Assert.Contains("> screen\n== MainActivity\n", next);
-            Assert.Contains("TextView #tv_userName \"Bob\"", next);
-            Assert.Contains("TextView #tv_countFollow \"2 关注\"", next);
+            Assert.Contains("XCircleImageView #iv_avatar img=https://pic.pelvodex.com/face/bob.png\n        TextView #tv_userName \"Bob\"\n      TextView #tv_countFollow \"2 关注\"\n" +
+                $"      TextView #tv_countFans \"1 粉丝\"\n      TextView #tv_countTimes \"{DateTime.Now.Year - 2017}年 园龄\"", next);
             Assert.Contains("TextView #tv_unReadCount \"2\"", next); // bob's two unread messages: the saved cookie is sent again
         }
 
@@ -43,11 +44,11 @@ namespace App.Tests
         // author, date, title, summary, views, comments, diggs.
         static readonly string[][] Posts =
         {
-            new[] { "Bob", "12-05", "Recycler views explained", "Adapters and view holders", "30", "0", "0" },
-            new[] { "Carol", "12-02", "Python generators", "Lazy sequences with yield", "50", "0", "1" },
-            new[] { "Bob", "11-28", "Android layouts by hand", "Building a layout without the designer", "200", "1", "9" },
-            new[] { "Alice", "11-25", "Notes on span and memory", "Slices without copies", "80", "0", "2" },
-            new[] { "Alice", "11-20", "Async streams in CSharp", "How await foreach reads a stream", "120", "2", "5" },
+            new[] { "Bob", Phone.Date("2026-12-05"), "Recycler views explained", "Adapters and view holders", "30", "0", "0" },
+            new[] { "Carol", Phone.Date("2026-12-02"), "Python generators", "Lazy sequences with yield", "50", "0", "1" },
+            new[] { "Bob", Phone.Date("2026-11-28"), "Android layouts by hand", "Building a layout without the designer", "200", "1", "9" },
+            new[] { "Alice", Phone.Date("2026-11-25"), "Notes on span and memory", "Slices without copies", "80", "0", "2" },
+            new[] { "Alice", Phone.Date("2026-11-20"), "Async streams in CSharp", "How await foreach reads a stream", "120", "2", "5" },
         };
 
         [Fact]

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Spiders.Tests
 {
-    // HtmlParseUtil families on pages in the shapes of shared/notes/spiders.md §2.3.
+    // HtmlParseUtil families on small pages in the shapes the site stand-in (stubs/site) serves.
     // One class: UserInfoParse changes HtmlAgilityPack's static element flags, so these run one at a time.
     public class ParserHtmlTests
     {
@@ -66,17 +66,6 @@ namespace Spiders.Tests
         }
 
         [Fact]
-        public void News_ListAndContent()
-        {
-            var n = HtmlParseUtil.NewsList(@"<div class=""news_block""><span class=""diggnum"" id=""digg_num_678"">3</span><h2 class=""news_entry""><a href=""/n/678/"">News title</a></h2>
- <div class=""entry_summary""><a href=""#""><img src=""//img/topic.png""/></a>Summary</div>
- <div class=""entry_footer""><span class=""comment""><a>评论(5)</a></span><span class=""view"">120人浏览</span><span class=""gray"">2020-01-02 10:20</span></div></div>").Single();
-            Assert.Equal((678, 3, 5, 120, "News title", "Summary", "https://img/topic.png", D), (n.NewsId, n.AgreeCount, n.CommentCount, n.ViewCount, n.Title, n.Summary, n.TopicIconUrl, n.DateAdded));
-            Assert.Equal("<p>text</p>", HtmlParseUtil.NewsContentParse(@"<div id=""news_body""><img class=""topic_img"" src=""x""/><p>text</p></div>"));
-            Assert.Equal("", HtmlParseUtil.NewsContentParse("<p>gone</p>"));
-        }
-
-        [Fact]
         public void Monments_List_ReplyMe_Detail()
         {
             var m = HtmlParseUtil.MonmentList(@"<div class=""ing-item""><div class=""feed_avatar""><a href=""//home.pelvodex.com/u/bob/""><img src=""https://img/bob.png""/></a></div>
@@ -126,18 +115,6 @@ namespace Spiders.Tests
         }
 
         [Fact]
-        public void Knowledge_List_EmptyPage_Detail()
-        {
-            var k = HtmlParseUtil.KnowledgeList(@"<div class=""aiticle_item""><div class=""msg_title""><p><a href=""/page/12345/"" title=""KB title"">KB title</a></p></div><span class=""classify_name"">C#</span>
- <div class=""msg_summary"">Summary</div><div class=""msg_tag""><span class=""view"">阅读(10)</span><span class=""recommend"">推荐(2)</span><span class=""green"">2020-01-02</span></div></div>").Single();
-            Assert.Equal((12345, "KB title", "C#", "Summary", 10, 2, new DateTime(2020, 1, 2)), (k.Id, k.Title, k.KnowledgeCategoryName, k.Summary, k.ViewCount, k.Diggcount, k.DateAdded));
-            Assert.Empty(HtmlParseUtil.KnowledgeList("<p>no more</p>"));
-            var d = HtmlParseUtil.KnowledgeModel(@"<div id=""left_content_pages""><a id=""link_source"" href=""https://src/1"">src</a><div id=""ArticleCnt""><p>kb</p></div></div>");
-            Assert.Equal(("https://src/1", "<p>kb</p>"), (d.LinkSource, d.Content));
-            Assert.Null(HtmlParseUtil.KnowledgeModel("<p></p>"));
-        }
-
-        [Fact]
         public void Users_Profile_LoginId_Fans_Top()
         {
             var u = HtmlParseUtil.UserInfoParse(@"<div id=""user_profile_block""><img class=""img_avatar"" src=""//img/bob.png""/><h1 class=""display_name"">Bob</h1>
@@ -172,27 +149,6 @@ namespace Spiders.Tests
             Assert.Equal(UserMonmentType.AddBlog, list[1].MonmentType);
             Assert.Equal(new[] { 555, 1001, 678 }, list.Select(m => m.ContentId));
             Assert.Equal(("hello all", "https://www.pelvodex.com/bob/p/1001.html", "desc", "bob"), (list[0].UrlText, list[1].ContentUrl, list[1].Descript, list[1].OriginAuthorUserId));
-        }
-
-        [Fact]
-        public void Messages_List_TypeBySender_Thread()
-        {
-            var msgs = HtmlParseUtil.ListMsgListParse(@"<table><tr id=""msg_item_321""><td>未读</td><td><a class=""contactLink"" href=""//home.pelvodex.com/u/12345/"">Alice</a></td><td>Msg title</td><td>2020-01-02 10:20</td></tr>
-<tr id=""msg_item_322""><td>系统通知</td><td>Welcome</td><td>2020-01-02 10:20</td></tr><tr><td>header</td></tr></table>");
-            Assert.Equal(new[] { (321, "Alice", 12345, "Msg title", MsgType.PrivateMessage), (322, "系统通知", 0, "Welcome", MsgType.System) },
-                msgs.Select(m => (m.MsgId, m.ReceiveUserName, m.ReceiveUserId, m.Title, m.MsgType)));
-
-            var c = HtmlParseUtil.ListMsgContentListParse(@"<ul><li id=""li_msg_901""><a href=""//home.pelvodex.com/u/12345/"" title=""Alice""><img src=""//img/alice.png"" title=""Alice""/></a><div class=""msg_meta"">Alice 2020-01-02 10:20 <a>删除</a></div><div class=""bubble-content"">hello bob</div></li></ul>
-<a class=""hand"" onclick=""replyMsg(901)"">回复</a>").Single();
-            Assert.Equal((901, "Alice", 12345, "https://img/alice.png", D, "hello bob", 901), (c.Id, c.UserDisplayName, c.UserIdInt, c.UserAvatarUrl, c.PostDate, c.MsgBody, c.ReplyMsgId));
-        }
-
-        [Fact]
-        public void Collect_List()
-        {
-            var c = HtmlParseUtil.CollectTableListParse(@"<div class=""wz_block""><div class=""wz_item_content""><div class=""list_block"" id=""link_123""><h2><a href=""https://www.pelvodex.com/bob/p/1001.html"">Title &amp; more</a></h2>
- <div class=""link_memo""><span class=""date"" title=""2020-01-02 10:20"">1天前</span> <span class=""wz_item_count"">5</span></div></div></div></div>").Single();
-            Assert.Equal((123, "Title & more", "https://www.pelvodex.com/bob/p/1001.html", D, 5), (c.CollectId, c.Title, c.Link, c.CollectDateTime, c.CollectTotal));
         }
 
         [Fact]

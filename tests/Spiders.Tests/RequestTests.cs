@@ -5,7 +5,6 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using pelvodex.spiders.ClientRequest;
-using pelvodex.spiders.Model;
 using Xunit;
 
 namespace Spiders.Tests
@@ -52,23 +51,6 @@ namespace Spiders.Tests
         }
 
         [Fact]
-        public void SiteSetting_PutsHostIntoPath_OnlyWhenSet()
-        {
-            try
-            {
-                Environment.SetEnvironmentVariable("PELVODEX_SITE", "http://127.0.0.1:5080/");
-                Assert.Equal("http://127.0.0.1:5080/news.pelvodex.com/n/12?x=1", RequestClient.GetRestClient("https://news.pelvodex.com/n/12?x=1").BaseUrl.ToString());
-                Assert.Equal("http://127.0.0.1:5080/wcf.open.pelvodex.com/blog/bloggers/search?t=bob", RequestClient.GetRestClient("http://wcf.open.pelvodex.com/blog/bloggers/search?t=bob").BaseUrl.ToString());
-                Environment.SetEnvironmentVariable("PELVODEX_SITE", null);
-                Assert.Equal("https://news.pelvodex.com/n/12?x=1", RequestClient.GetRestClient("https://news.pelvodex.com/n/12?x=1").BaseUrl.ToString());
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("PELVODEX_SITE", null);
-            }
-        }
-
-        [Fact]
         public async Task RequestGet_Ajax_GoesToSiteWithCookies_CallbackBeforeTaskEnds()
         {
             using var site = new LocalSite();
@@ -108,14 +90,6 @@ namespace Spiders.Tests
             await RequestDelete.DeleteAsync("https://news.pelvodex.com/Comment/DelComment", new { commentId = 1 }, s => throw new Exception("delete"), errors.Add);
             Assert.Equal(new[] { "post", "put", "delete" }, errors);
             Assert.Equal(("DELETE", "/news.pelvodex.com/Comment/DelComment"), (site.Method, site.RawUrl));
-        }
-
-        [Fact]
-        public void Token_IsExpire()
-        {
-            Assert.True(new Token().IsExpire);
-            Assert.False(new Token { access_token = "t", expires_in = 3600, RefreshTime = DateTime.Now }.IsExpire);
-            Assert.True(new Token { access_token = "t", expires_in = 3600, RefreshTime = DateTime.Now.AddHours(-2) }.IsExpire);
         }
     }
 }

@@ -156,6 +156,7 @@ namespace taltetia.xamarinandroid.Activities
             failView.SetOnClickListener(this);
             emptyView.SetOnClickListener(this);
             btnCommentWindow.SetOnClickListener(this);
+            swipe.SetOnRefreshListener(this);
             // Posted so the data is bound after the recycler is attached. A null or empty list
             // leaves the empty view showing.
             recyclerView.Post(() =>
@@ -469,6 +470,7 @@ namespace taltetia.xamarinandroid.Activities
             swipe.Post(async () =>
             {
                 await presenter.GetAnswerCommentListAsync(parameterQuestionId, parameterAnswerId, this);
+                swipe.Refreshing = false;
             });
         }
     }

@@ -36,6 +36,17 @@ namespace taltetia.xamarinandroid.Activities
             InitActivityView(savedInstanceState);
         }
 
+        protected override void OnActivityResult(int requestCode, [GeneratedEnum] Result resultCode, Intent data)
+        {
+            base.OnActivityResult(requestCode, resultCode, data);
+            // The moment detail a page opened (code 10) reports here: every page gets the result
+            // and checks requestCode itself.
+            foreach (Android.Support.V4.App.Fragment fragment in SupportFragmentManager.Fragments)
+            {
+                fragment.OnActivityResult(requestCode, (int)resultCode, data);
+            }
+        }
+
         protected void InitActivityView(Bundle savedInstanceState)
         {
             vpBlog = FindViewById<ViewPager>(Resource.Id.vpBlog);

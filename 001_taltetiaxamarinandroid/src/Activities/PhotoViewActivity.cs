@@ -142,7 +142,7 @@ namespace taltetia.xamarinandroid.Activities
                         WebClient wc = new WebClient();
                         // Synchronous download on the UI thread, which blocks the screen until it
                         // finishes or throws.
-                        wc.DownloadFile(new Uri(imgUrl), path);
+                        wc.DownloadFile(new Uri(pelvodex.spiders.ClientRequest.RequestClient.SiteUrl(imgUrl)), path);
                         ToastUtil.ToastLong(this, "已保存 " + path);
                     }
                     else

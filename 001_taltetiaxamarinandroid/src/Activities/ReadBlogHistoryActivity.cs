@@ -100,8 +100,8 @@ namespace taltetia.xamarinandroid.Activities
         {
             if (item.ItemId == Resource.Id.action_clear)
             {
-                // Here the refresh waits for the clear to finish, and the dialog closes even if
-                // the clear failed.
+                // The refresh waits for the clear to finish, and the dialog closes even if the
+                // clear failed.
                 commonDialog = new CommonDialog(this, "清除提示", "你确定要清除所有浏览历史", "确定", "取消",
                     ()=> { srlBlog.Post(async () => {
                         try {

@@ -21,11 +21,6 @@ namespace taltetia.xamarinandroid.Adapter
             this.isMyQuestion = isMyQuestion;
         }
 
-        public string GetPageTitle(int position)
-        {
-            return tabTitleArray[position];
-        }
-
         public override Fragment GetItem(int position)
         {
             // The user's own questions are category 3, otherwise the position is the category.

@@ -18,11 +18,6 @@ namespace taltetia.xamarinandroid.Adapter
             tabTitleArray = tabTitles;
         }
 
-        public string GetPageTitle(int position)
-        {
-            return tabTitleArray[position];
-        }
-
         public override Fragment GetItem(int position)
         {
             return MonmentCategoryFragment.GetFragment(position);

@@ -32,7 +32,7 @@ namespace taltetia.xamarinandroid.Fragments
         TextView tvNoLogin, tvCountReadHistory, tvCountFans, tvCountFollow, tvCountTimes, tvUserName, tvUnreadCount;
         XCircleImageView userAvatar;
         Handler handler;
-        LinearLayout llHistory, llUser, llKnowledge, llNews, llMyCollect, llMyBlog, llFeedback, llAbout, llMsg, llSetting;
+        LinearLayout llHistory, llUser, llKnowledge, llNews, llQuestion, llMyCollect, llMyBlog, llFeedback, llAbout, llMsg, llSetting;
         BaseUserInfoModel baseUserInfoModel;
         SwipeRefreshLayout swipe;
         int blogCount;
@@ -123,6 +123,7 @@ namespace taltetia.xamarinandroid.Fragments
             llMyBlog = rootView.FindViewById<LinearLayout>(Resource.Id.ll_myblog);
             llMsg = rootView.FindViewById<LinearLayout>(Resource.Id.ll_message);
             llNews = rootView.FindViewById<LinearLayout>(Resource.Id.ll_news);
+            llQuestion = rootView.FindViewById<LinearLayout>(Resource.Id.ll_question);
             llSetting = rootView.FindViewById<LinearLayout>(Resource.Id.ll_slideSetting);
             llAbout = rootView.FindViewById<LinearLayout>(Resource.Id.ll_about_us);
             llFeedback = rootView.FindViewById<LinearLayout>(Resource.Id.ll_feedback_us);
@@ -132,6 +133,7 @@ namespace taltetia.xamarinandroid.Fragments
             llFeedback.SetOnClickListener(this);
             llSetting.SetOnClickListener(this);
             llNews.SetOnClickListener(this);
+            llQuestion.SetOnClickListener(this);
             llMsg.SetOnClickListener(this);
             llMyBlog.SetOnClickListener(this);
             llUser.SetOnClickListener(this);
@@ -254,6 +256,9 @@ namespace taltetia.xamarinandroid.Fragments
                     break;
                 case Resource.Id.ll_news:
                     ActivityRoute.GotoNewsActivity(Activity);
+                    break;
+                case Resource.Id.ll_question:
+                    ActivityRoute.GotoQuestionActivity(Activity);
                     break;
                 case Resource.Id.ll_slideSetting:
                     ActivityRoute.GotoSettingActivity(Activity);

@@ -64,8 +64,8 @@ namespace taltetia.xamarinandroid.Fragments
         public override void OnActivityResult(int requestCode, int resultCode, Intent data)
         {
             base.OnActivityResult(requestCode, resultCode, data);
-            // 10 is the request code passed in OnClick when opening the post screen, so only that
-            // screen's result triggers a reload.
+            // 10 is the request code of the post screen (opened in OnClick), the moment detail and
+            // signing in, so only their results trigger a reload.
             if (requestCode == 10 && data != null)
             {
                 bool result = data.GetBooleanExtra("publishResult", false);

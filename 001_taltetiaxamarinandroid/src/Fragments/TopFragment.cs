@@ -54,8 +54,8 @@ namespace taltetia.xamarinandroid.Fragments
         private int pageIndex;
         /// <summary>
         /// Running rank counter shared across pages, so numbering carries on from one page to the
-        /// next. For example, page 1 with 20 items gets ranks 1 to 20 and page 2 starts at 21. Only
-        /// OnRefresh sets it back to 0.
+        /// next. For example, page 1 with 20 items gets ranks 1 to 20 and page 2 starts at 21.
+        /// OnRefresh and the success of a first page set it back to 0.
         /// </summary>
         private int rankingIndex;
 
@@ -267,6 +267,7 @@ namespace taltetia.xamarinandroid.Fragments
                 top.StatisCount = item.CollectTotal;
                 top.UserId = isBlog ? UrlParseUtil.GetUserIdByUrl(item.Link) : item.UserId;
                 top.TopType = TopType.CollectionNumberIn30Days;
+                top.Link = item.Link;
                 topList.Add(top);
             });
             // View changes are posted so they run on the UI thread, whatever thread the callback

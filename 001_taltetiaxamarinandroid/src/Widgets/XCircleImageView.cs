@@ -17,15 +17,7 @@ namespace taltetia.xamarinandroid.Widgets
         private Color borderColor = Color.Black;
         private bool borderOverlay;
 
-        public XCircleImageView(Context context) : base(context)
-        {
-        }
-
         public XCircleImageView(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
-
-        public XCircleImageView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle)
         {
         }
 

@@ -27,17 +27,21 @@ namespace pelvodex.spiders.ClientRequest
 
         #region 初始化RestSharp的Client方法,进行一些基本操作
         /// <summary>
+        /// Site setting: PELVODEX_SITE=http://127.0.0.1:5080 sends https://news.pelvodex.com/n/12 to http://127.0.0.1:5080/news.pelvodex.com/n/12
+        /// </summary>
+        public static string SiteUrl(string url)
+        {
+            var site = System.Environment.GetEnvironmentVariable("PELVODEX_SITE");
+            return string.IsNullOrEmpty(site) ? url : site.TrimEnd('/') + "/" + url.Substring(url.IndexOf("://") + 3);
+        }
+
+        /// <summary>
         /// A new RestClient is built per call, with the full URL as its base and the request
         /// resource left empty. The timeouts come from RequestConstant.
         /// </summary>
         internal static RestClient GetRestClient(string url)
         {
-            // Site setting: PELVODEX_SITE=http://127.0.0.1:5080 sends https://news.pelvodex.com/n/12 to http://127.0.0.1:5080/news.pelvodex.com/n/12
-            var site = System.Environment.GetEnvironmentVariable("PELVODEX_SITE");
-            if (!string.IsNullOrEmpty(site))
-            {
-                url = site.TrimEnd('/') + "/" + url.Substring(url.IndexOf("://") + 3);
-            }
+            url = SiteUrl(url);
             RestClient client = new RestClient(url);
             client.Timeout = RequestConstant.RequestTimeout;
             client.ReadWriteTimeout = RequestConstant.ReadWriteTimeout;

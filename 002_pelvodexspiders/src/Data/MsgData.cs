@@ -16,8 +16,8 @@ namespace pelvodex.spiders.Data
     {
         /// <summary>
         /// Returns one inbox page; pageIndex goes straight into the path, so its range is whatever
-        /// the site accepts. result stays null if neither callback runs, so callers must handle a
-        /// null return as well as Fail.
+        /// the site accepts. RequestGet runs one of the callbacks before it returns, so result is
+        /// OK or Fail, never null.
         /// </summary>
         public static async Task<ApiResult<List<MsgModel>>> GetMsgInListAsync(int pageIndex)
         {

@@ -20,8 +20,8 @@ namespace pelvodex.spiders.HttpData
         /// <returns></returns>
         public static async Task<ApiResult<List<QuestionModel>>> GetQuestionListAsync(string url)
         {
-            // Stays null unless one of the callbacks runs, so callers must handle a null result if
-            // the request helper returns without invoking either.
+            // Set by one of the callbacks, which the request helper runs before it returns, so
+            // callers get OK or Fail, never null.
             ApiResult<List<QuestionModel>> result = null;
 
             // The list page is fetched with the session cookies, so a logged-out session may yield

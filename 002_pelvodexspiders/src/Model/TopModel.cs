@@ -17,5 +17,9 @@ namespace pelvodex.spiders.Model
         public int ContentId { get; set; }
         public TopType TopType { get; set; }
         public string UserAvatarUrl { get; set; }
+        /// <summary>
+        /// The collected link of a collect-ranking row.
+        /// </summary>
+        public string Link { get; set; }
     }
 }

@@ -9,7 +9,6 @@ namespace pelvodex.spiders.Model
         UserDetail = 1,
         CollectionNumberIn30Days = 2,
         BlogDiggIn10Days = 3,
-        BlogViewIn48Hours = 4,
-        AllTimeUser = 5
+        BlogViewIn48Hours = 4
     }
 }

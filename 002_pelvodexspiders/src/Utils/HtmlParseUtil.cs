@@ -1316,7 +1316,7 @@ namespace pelvodex.spiders.Utils
                             {
                                 model.CommentText = model.CommentText.Remove(0, 1);
                             }
-                            model.CommentText = model.CommentText.Replace(replyUserName, "").Replace("\n", "");
+                            model.CommentText = new Regex(Regex.Escape(replyUserName)).Replace(model.CommentText, "", 1).Replace("\n", "");
                             var parentIdStr = replyNode.GetAttributeValue("onclick", "");
                             // The parent comment id is the last argument of the onclick call. The
                             // fixed call prefix must match exactly, or int.Parse throws.

@@ -13,7 +13,6 @@ namespace Android.App
     public enum Result
     {
         Canceled = 0,
-        FirstUser = 1,
         Ok = -1,
     }
 
@@ -33,13 +32,9 @@ namespace Android.App
             Content = new FrameLayout(this) { Id = Device.ContentId };
         }
 
-        protected Activity(IntPtr javaReference, JniHandleOwnership transfer) : this() { }
-
         public Intent Intent { get; set; }
 
         public bool IsFinishing { get; internal set; }
-
-        public Application Application => Device.App;
 
         public LayoutInflater LayoutInflater => new LayoutInflater(this);
 
@@ -78,21 +73,11 @@ namespace Android.App
             LayoutInflater.Inflate(layoutResID, Content, true);
         }
 
-        public virtual void SetContentView(View view)
-        {
-            Content.RemoveAllViews();
-            Content.AddView(view);
-        }
-
         public T FindViewById<T>(int id) where T : View => Content.FindViewById<T>(id);
-
-        public View FindViewById(int id) => Content.FindViewById(id);
 
         public virtual void Finish() => Device.Activities.Finish(this);
 
         public void RunOnUiThread(Action action) => Device.RunOnUiThread(action);
-
-        public void SetResult(Result resultCode) => SetResult(resultCode, null);
 
         public void SetResult(Result resultCode, Intent data)
         {
@@ -126,10 +111,6 @@ namespace Android.App
     public abstract class Service : ContextWrapper
     {
         protected Service() : base(null) { }
-
-        protected Service(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-        public abstract IBinder OnBind(Intent intent);
     }
 
     public class Notification : Java.Lang.Object
@@ -157,8 +138,6 @@ namespace Android.App
         public bool IsShowing { get; private set; }
 
         public Window Window => window ?? (window = new Window(Content));
-
-        public LayoutInflater LayoutInflater => new LayoutInflater(Context);
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
         protected virtual void OnStart() { }
@@ -225,7 +204,6 @@ namespace Android.App
         public bool MainLauncher { get; set; }
         public string Name { get; set; }
         public bool Exported { get; set; }
-        public string Icon { get; set; }
         public ScreenOrientation ScreenOrientation { get; set; }
         public ConfigChanges ConfigurationChanges { get; set; }
     }
@@ -233,19 +211,12 @@ namespace Android.App
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Assembly)]
     public sealed class ApplicationAttribute : Attribute
     {
-        public string Label { get; set; }
-        public string Icon { get; set; }
-        public string Theme { get; set; }
-        public string Name { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ServiceAttribute : Attribute
     {
         public string Name { get; set; }
-        public bool Exported { get; set; }
-        public bool Enabled { get; set; }
-        public string Process { get; set; }
     }
 }
 

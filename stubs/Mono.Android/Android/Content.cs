@@ -26,9 +26,6 @@ namespace Android.Content
         public virtual PackageManager PackageManager => PackageManager.Instance;
         public virtual Java.IO.File CacheDir => Device.DataSubdir("cache");
         public virtual Java.IO.File FilesDir => Device.DataSubdir("files");
-        public virtual string PackageName => "com.pelvodex.xamarinandroid";
-
-        public virtual Java.IO.File GetDatabasePath(string name) => new Java.IO.File(Path.Combine(Device.DataSubdir("databases").Path, name));
 
         public virtual ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) => SharedPreferences.Open(name);
 
@@ -43,8 +40,6 @@ namespace Android.Content
         }
 
         public virtual void StartActivity(Intent intent) => Device.Activities.Start(intent, this, -1);
-
-        public string GetString(int resId) => Resources.GetString(resId);
     }
 
     public class ContextWrapper : Context
@@ -64,7 +59,6 @@ namespace Android.Content
     public enum FileCreationMode
     {
         Private = 0,
-        Append = 32768,
     }
 
     [Flags]
@@ -109,7 +103,6 @@ namespace Android.Content
         public Intent PutExtra(string name, string value) { ExtrasBundle.PutString(name, value); return this; }
         public Intent PutExtra(string name, bool value) { ExtrasBundle.PutBoolean(name, value); return this; }
         public Intent PutExtra(string name, int value) { ExtrasBundle.PutInt(name, value); return this; }
-        public Intent PutExtra(string name, string[] value) { ExtrasBundle.PutStringArray(name, value); return this; }
         public Intent PutExtra(string name, Bundle value) { ExtrasBundle.PutBundle(name, value); return this; }
 
         public string GetStringExtra(string name) => ExtrasBundle.GetString(name);
@@ -121,8 +114,6 @@ namespace Android.Content
     {
         protected BroadcastReceiver() { }
 
-        protected BroadcastReceiver(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
         public abstract void OnReceive(Context context, Intent intent);
     }
 
@@ -130,9 +121,6 @@ namespace Android.Content
     public sealed class BroadcastReceiverAttribute : Attribute
     {
         public string Name { get; set; }
-        public bool Enabled { get; set; }
-        public bool Exported { get; set; }
-        public string Label { get; set; }
     }
 
     public class ClipData : Java.Lang.Object
@@ -170,21 +158,13 @@ namespace Android.Content
     public interface ISharedPreferences : IJavaObject
     {
         string GetString(string key, string defValue);
-        int GetInt(string key, int defValue);
-        bool GetBoolean(string key, bool defValue);
-        bool Contains(string key);
         ISharedPreferencesEditor Edit();
     }
 
     public interface ISharedPreferencesEditor : IJavaObject
     {
         ISharedPreferencesEditor PutString(string key, string value);
-        ISharedPreferencesEditor PutInt(string key, int value);
-        ISharedPreferencesEditor PutBoolean(string key, bool value);
-        ISharedPreferencesEditor Remove(string key);
-        ISharedPreferencesEditor Clear();
         void Apply();
-        bool Commit();
     }
 
     // Thrown by StartActivity when no installed app handles the Intent.
@@ -198,7 +178,6 @@ namespace Android.Content.PM
 {
     public enum Permission
     {
-        Denied = -1,
         Granted = 0,
     }
 
@@ -208,20 +187,16 @@ namespace Android.Content.PM
         Orientation = 128,
         KeyboardHidden = 32,
         ScreenSize = 1024,
-        Keyboard = 16,
     }
 
     public enum ScreenOrientation
     {
-        Unspecified = -1,
-        Landscape = 0,
         Portrait = 1,
     }
 
     [Flags]
     public enum PackageInfoFlags
     {
-        Activities = 1,
         MatchAll = 131072,
     }
 
@@ -258,10 +233,6 @@ namespace Android.Content.Res
 
         public Android.Graphics.Color GetColor(int id) => Device.Res.GetColor(id);
 
-        public Android.Graphics.Color GetColor(int id, Resources.Theme theme) => Device.Res.GetColor(id);
-
         public Android.Graphics.Drawables.Drawable GetDrawable(int id) => new Android.Graphics.Drawables.Drawable { ResourceName = Device.Res.NameOf(id) };
-
-        public class Theme : Java.Lang.Object { }
     }
 }

@@ -45,7 +45,6 @@ namespace Android.Graphics
         public sealed class Style : Java.Lang.Object
         {
             public static readonly Style Stroke = new Style();
-            public static readonly Style Fill = new Style();
         }
     }
 
@@ -76,11 +75,6 @@ namespace Android.Graphics.Drawables
 {
     public class BitmapDrawable : Drawable
     {
-        public BitmapDrawable(Bitmap bitmap)
-        {
-            Bitmap = bitmap;
-        }
-
         public Bitmap Bitmap { get; }
     }
 }

@@ -180,8 +180,6 @@ namespace Android.Net
 
         public abstract string Scheme { get; }
 
-        public abstract string Host { get; }
-
         sealed class StringUri : Uri
         {
             readonly string value;
@@ -192,8 +190,6 @@ namespace Android.Net
             }
 
             public override string Scheme => value.Contains(":") ? value.Substring(0, value.IndexOf(':')) : null;
-
-            public override string Host => System.Uri.TryCreate(value, UriKind.Absolute, out var u) ? u.Host : null;
 
             public override string ToString() => value;
         }
@@ -263,28 +259,4 @@ namespace Org.Xml.Sax
 {
     /// <summary>Placeholder so that `using Org.Xml.Sax;` resolves.</summary>
     public interface IAttributes : IJavaObject { }
-}
-
-namespace Amzd.Wch.Library
-{
-    /// <summary>Placeholder so that `using Amzd.Wch.Library;` resolves (a library the code imports but never calls).</summary>
-    public sealed class NamespacePlaceholder { }
-}
-
-namespace Amzd.Wch.Library.Fragments
-{
-    /// <summary>Placeholder so that `using Amzd.Wch.Library.Fragments;` resolves.</summary>
-    public sealed class NamespacePlaceholder { }
-}
-
-namespace WechatShare
-{
-    /// <summary>Placeholder so that `using WechatShare;` resolves (a library the code imports but never calls).</summary>
-    public sealed class NamespacePlaceholder { }
-}
-
-namespace SolreniaGithubServices.Installers.RefitContainer
-{
-    /// <summary>Placeholder so that `using SolreniaGithubServices.Installers.RefitContainer;` resolves.</summary>
-    public sealed class NamespacePlaceholder { }
 }

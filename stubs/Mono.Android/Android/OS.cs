@@ -23,10 +23,8 @@ namespace Android.OS
 
         public void PutString(string key, string value) => Values[key] = value;
         public string GetString(string key) => Get<string>(key, null);
-        public string GetString(string key, string defaultValue) => Get(key, defaultValue);
         public void PutInt(string key, int value) => Values[key] = value;
         public int GetInt(string key) => Get(key, 0);
-        public int GetInt(string key, int defaultValue) => Get(key, defaultValue);
         public void PutBoolean(string key, bool value) => Values[key] = value;
         public bool GetBoolean(string key) => Get(key, false);
         public bool GetBoolean(string key, bool defaultValue) => Get(key, defaultValue);
@@ -62,7 +60,7 @@ namespace Android.OS
 
     public enum BuildVersionCodes
     {
-        Base = 1, Kitkat = 19, Lollipop = 21, LollipopMr1 = 22, M = 23, N = 24, NMr1 = 25, O = 26, OMr1 = 27, P = 28,
+        Lollipop = 21, M = 23, N = 24, P = 28,
     }
 
     public class Build : Java.Lang.Object

@@ -21,38 +21,22 @@ namespace Android.Views
     public enum ScrollbarStyles
     {
         InsideOverlay = 0,
-        InsideInset = 16777216,
-        OutsideOverlay = 33554432,
-        OutsideInset = 50331648,
     }
 
     [Flags]
     public enum GravityFlags
     {
-        NoGravity = 0,
         CenterHorizontal = 1,
-        Left = 3,
-        Right = 5,
-        CenterVertical = 16,
-        Center = 17,
-        Top = 48,
-        Bottom = 80,
-        Start = 8388611,
-        End = 8388613,
     }
 
     public enum Keycode
     {
         Back = 4,
-        Enter = 66,
-        Menu = 82,
-        Search = 84,
     }
 
     public enum KeyEventActions
     {
         Down = 0,
-        Up = 1,
     }
 
     public class KeyEvent : Java.Lang.Object
@@ -76,7 +60,6 @@ namespace Android.Views
     {
         IOnClickListener clickListener;
         IOnLongClickListener longClickListener;
-        internal IOnScrollChangeListener ScrollChangeListener;
         ViewStates visibility;
 
         public View(Context context)
@@ -85,10 +68,6 @@ namespace Android.Views
         }
 
         public View(Context context, IAttributeSet attrs) : this(context) { }
-
-        public View(Context context, IAttributeSet attrs, int defStyleAttr) : this(context) { }
-
-        protected View(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public Context Context { get; }
 
@@ -144,12 +123,6 @@ namespace Android.Views
             return true;
         }
 
-        public bool PostDelayed(Action action, long delayMillis)
-        {
-            Device.PostDelayed(action, delayMillis);
-            return true;
-        }
-
         public T FindViewById<T>(int id) where T : View
         {
             var v = FindViewById(id);
@@ -170,8 +143,6 @@ namespace Android.Views
         }
 
         public void SetOnLongClickListener(IOnLongClickListener l) => longClickListener = l;
-
-        public void SetOnScrollChangeListener(IOnScrollChangeListener l) => ScrollChangeListener = l;
 
         public event EventHandler Click
         {
@@ -197,8 +168,6 @@ namespace Android.Views
         }
 
         public bool PerformLongClick() => longClickListener != null && longClickListener.OnLongClick(this);
-
-        internal bool HasClickListener => clickListener != null;
 
         internal bool HasLongClickListener => longClickListener != null;
 
@@ -235,8 +204,6 @@ namespace Android.Views
         public ViewGroup(Context context) : base(context) { }
 
         public ViewGroup(Context context, IAttributeSet attrs) : base(context, attrs) { }
-
-        public ViewGroup(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
 
         public virtual void AddView(View child) => AddView(child, -1);
 
@@ -289,7 +256,6 @@ namespace Android.Views
         public class LayoutParams : Java.Lang.Object
         {
             public const int MatchParent = -1;
-            public const int WrapContent = -2;
 
             public LayoutParams(int width, int height)
             {
@@ -305,10 +271,6 @@ namespace Android.Views
     public class ContextThemeWrapper : ContextWrapper
     {
         public ContextThemeWrapper() : base(null) { }
-
-        public ContextThemeWrapper(Context context, int themeResId) : base(context) { }
-
-        protected ContextThemeWrapper(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     public class LayoutInflater : Java.Lang.Object
@@ -320,11 +282,7 @@ namespace Android.Views
             this.context = context;
         }
 
-        public Context Context => context;
-
         public static LayoutInflater From(Context context) => new LayoutInflater(context);
-
-        public View Inflate(int resource, ViewGroup root) => Inflate(resource, root, root != null);
 
         public View Inflate(int resource, ViewGroup root, bool attachToRoot) => Device.Inflater.Inflate(context, resource, root, attachToRoot);
     }
@@ -332,19 +290,14 @@ namespace Android.Views
     public interface IMenuItem : IJavaObject
     {
         int ItemId { get; }
-        string TitleFormatted { get; }
         bool IsVisible { get; }
         IMenuItem SetVisible(bool visible);
-        IMenuItem SetTitle(string title);
     }
 
     public interface IMenu : IJavaObject
     {
-        int Size();
-        IMenuItem GetItem(int index);
         IMenuItem FindItem(int id);
         IMenuItem Add(int groupId, int itemId, int order, string title);
-        void Clear();
     }
 
     public class MenuInflater : Java.Lang.Object
@@ -369,7 +322,6 @@ namespace Android.Views
     [Flags]
     public enum SystemUiFlags
     {
-        Visible = 0,
         LayoutStable = 256,
         LayoutFullscreen = 1024,
         LightStatusBar = 8192,
@@ -378,8 +330,6 @@ namespace Android.Views
     [Flags]
     public enum StatusBarVisibility
     {
-        Visible = 0,
-        Hidden = 1,
     }
 
     public class Window : Java.Lang.Object
@@ -403,20 +353,13 @@ namespace Android.Views.InputMethods
     public enum ImeAction
     {
         Unspecified = 0,
-        None = 1,
-        Go = 2,
         Search = 3,
-        Send = 4,
-        Next = 5,
-        Done = 6,
     }
 
     [Flags]
     public enum HideSoftInputFlags
     {
         None = 0,
-        ImplicitOnly = 1,
-        NotAlways = 2,
     }
 
     public class InputMethodManager : Java.Lang.Object
@@ -438,8 +381,6 @@ namespace Android.Util
     /// <summary>The XML attributes of a view element, handed to view constructors by the inflater.</summary>
     public interface IAttributeSet : IJavaObject
     {
-        int AttributeCount { get; }
-        string GetAttributeValue(string namespaceUri, string name);
     }
 
     /// <summary>Android's log: the device keeps no log.</summary>

@@ -13,10 +13,8 @@ namespace Android.Webkit
 {
     public enum CacheModes
     {
-        Default = -1,
         NoCache = 2,
         CacheElseNetwork = 1,
-        CacheOnly = 3,
     }
 
     public class WebSettings : Java.Lang.Object
@@ -35,17 +33,13 @@ namespace Android.Webkit
 
         public enum LayoutAlgorithm
         {
-            Normal = 0,
             SingleColumn = 1,
-            NarrowColumns = 2,
         }
     }
 
     public interface IWebResourceRequest : IJavaObject
     {
         Android.Net.Uri Url { get; }
-        string Method { get; }
-        bool IsForMainFrame { get; }
     }
 
     public class WebViewClient : Java.Lang.Object
@@ -75,8 +69,6 @@ namespace Android.Webkit
         internal readonly Dictionary<string, Java.Lang.Object> JsInterfaces = new Dictionary<string, Java.Lang.Object>();
         internal WebViewClient Client;
         internal WebChromeClient ChromeClient;
-
-        public WebView(Context context) : base(context) { }
 
         public WebView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
@@ -119,7 +111,6 @@ namespace Android.Webkit
 
     public interface IValueCallback : IJavaObject
     {
-        void OnReceiveValue(Java.Lang.Object value);
     }
 
     /// <summary>The WebView's cookie store, per host/domain of the original (not rewritten) addresses.</summary>

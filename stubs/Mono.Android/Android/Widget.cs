@@ -20,8 +20,6 @@ namespace Android.Widget
 
         public TextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
-        public TextView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
-
         public virtual string Text
         {
             get => text;
@@ -50,10 +48,6 @@ namespace Android.Widget
 
         public void SetText(Java.Lang.ICharSequence text, BufferType type) => Text = text?.ToString();
 
-        public void SetText(string text) => Text = text;
-
-        public void SetText(int resid) => Text = Device.Res.GetString(resid);
-
         public void SetTextColor(Color color) { }
 
         public void SetCompoundDrawables(Drawable left, Drawable top, Drawable right, Drawable bottom) { }
@@ -69,9 +63,7 @@ namespace Android.Widget
 
         public enum BufferType
         {
-            Normal = 0,
             Spannable = 1,
-            Editable = 2,
         }
 
         public class EditorActionEventArgs : EventArgs
@@ -97,13 +89,11 @@ namespace Android.Widget
 
     public class EditText : TextView
     {
-        public EditText(Context context) : base(context) { }
         public EditText(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
     public class CompoundButton : Button
     {
-        public CompoundButton(Context context) : base(context) { }
         public CompoundButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
         public bool Checked { get; set; }
@@ -113,7 +103,6 @@ namespace Android.Widget
 
     public class CheckBox : CompoundButton
     {
-        public CheckBox(Context context) : base(context) { }
         public CheckBox(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
@@ -121,8 +110,6 @@ namespace Android.Widget
     {
         public ImageView(Context context) : base(context) { }
         public ImageView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public ImageView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
-        protected ImageView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         /// <summary>What the view shows: an image URL (from Glide), a resource name or a bitmap's origin.</summary>
         internal string ImageSource { get; set; }
@@ -143,7 +130,6 @@ namespace Android.Widget
 
     public class ImageButton : ImageView
     {
-        public ImageButton(Context context) : base(context) { }
         public ImageButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
@@ -151,7 +137,6 @@ namespace Android.Widget
     {
         public FrameLayout(Context context) : base(context) { }
         public FrameLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public FrameLayout(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
     }
 
     public class LinearLayout : ViewGroup
@@ -162,13 +147,11 @@ namespace Android.Widget
 
     public class RelativeLayout : ViewGroup
     {
-        public RelativeLayout(Context context) : base(context) { }
         public RelativeLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
     public class ProgressBar : View
     {
-        public ProgressBar(Context context) : base(context) { }
         public ProgressBar(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
         public int Max { get; set; } = 100;
@@ -192,8 +175,6 @@ namespace Android.Widget
 
         public static Toast MakeText(Context context, string text, ToastLength duration) => new Toast(text);
 
-        public static Toast MakeText(Context context, int resId, ToastLength duration) => MakeText(context, Device.Res.GetString(resId), duration);
-
         public void SetText(string s) => text = s;
 
         public void Show() => Device.Toast(text);
@@ -204,7 +185,6 @@ namespace Android.Widget
 {
     public class HorizontalScrollView : FrameLayout
     {
-        public HorizontalScrollView(Context context) : base(context) { }
         public HorizontalScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 }

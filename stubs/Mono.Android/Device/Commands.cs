@@ -89,8 +89,6 @@ namespace AndroidDevice
                         var list = v as RecyclerView ?? Tree(v).OfType<RecyclerView>().FirstOrDefault();
                         if (list != null)
                             list.ScrollToEnd();
-                        else if (v.ScrollChangeListener != null)
-                            v.ScrollChangeListener.OnScrollChange(v, 0, 100000, 0, 0);
                         else
                             Device.Print("! " + Name(v) + " does not scroll");
                     });
@@ -221,9 +219,6 @@ namespace AndroidDevice
                 Device.Print("! no id '" + name + "' in Resource.Id");
                 return;
             }
-            foreach (var toolbar in Tree(Root(top)).OfType<Android.Support.V7.Widget.Toolbar>().Where(Shown))
-                if (toolbar.ClickMenuItem(id))
-                    return;
             if (top.OptionsMenu == null)
                 Device.Activities.CreateOptionsMenu(top);
             var item = top.OptionsMenu.FindItem(id);

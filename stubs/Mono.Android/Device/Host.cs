@@ -185,32 +185,12 @@ namespace AndroidDevice
                 return values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.String ? v.GetString() : defValue;
         }
 
-        public int GetInt(string key, int defValue)
-        {
-            lock (values)
-                return values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number ? v.GetInt32() : defValue;
-        }
-
-        public bool GetBoolean(string key, bool defValue)
-        {
-            lock (values)
-                return values.TryGetValue(key, out var v) && (v.ValueKind == JsonValueKind.True || v.ValueKind == JsonValueKind.False) ? v.GetBoolean() : defValue;
-        }
-
-        public bool Contains(string key)
-        {
-            lock (values)
-                return values.ContainsKey(key);
-        }
-
         public ISharedPreferencesEditor Edit() => new Editor(this);
 
-        void Commit(Dictionary<string, object> changes, bool clear)
+        void Commit(Dictionary<string, object> changes)
         {
             lock (values)
             {
-                if (clear)
-                    values.Clear();
                 foreach (var kv in changes)
                 {
                     if (kv.Value == null)
@@ -226,7 +206,6 @@ namespace AndroidDevice
         {
             readonly SharedPreferences prefs;
             readonly Dictionary<string, object> changes = new Dictionary<string, object>();
-            bool clear;
 
             public Editor(SharedPreferences prefs)
             {
@@ -234,12 +213,7 @@ namespace AndroidDevice
             }
 
             public ISharedPreferencesEditor PutString(string key, string value) { changes[key] = value; return this; }
-            public ISharedPreferencesEditor PutInt(string key, int value) { changes[key] = value; return this; }
-            public ISharedPreferencesEditor PutBoolean(string key, bool value) { changes[key] = value; return this; }
-            public ISharedPreferencesEditor Remove(string key) { changes[key] = null; return this; }
-            public ISharedPreferencesEditor Clear() { clear = true; return this; }
-            public void Apply() => prefs.Commit(changes, clear);
-            public bool Commit() { prefs.Commit(changes, clear); return true; }
+            public void Apply() => prefs.Commit(changes);
         }
     }
 }

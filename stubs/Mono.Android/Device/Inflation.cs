@@ -78,7 +78,7 @@ namespace AndroidDevice
         {
             var tag = element.Name.LocalName == "view" ? (string)element.Attribute("class") : element.Name.LocalName;
             var type = Resolve(tag) ?? (element.HasElements ? typeof(FrameLayout) : typeof(View));
-            var attrs = new AttributeSet(element);
+            var attrs = new AttributeSet();
             var withAttrs = type.GetConstructor(new[] { typeof(Context), typeof(IAttributeSet) });
             if (withAttrs != null)
                 return (View)Invoke(withAttrs, context, attrs);
@@ -173,17 +173,6 @@ namespace AndroidDevice
 
         sealed class AttributeSet : Java.Lang.Object, IAttributeSet
         {
-            readonly XElement element;
-
-            public AttributeSet(XElement element)
-            {
-                this.element = element;
-            }
-
-            public int AttributeCount => element.Attributes().Count();
-
-            public string GetAttributeValue(string namespaceUri, string name) =>
-                (string)(namespaceUri == null ? element.Attributes().FirstOrDefault(a => a.Name.LocalName == name) : element.Attribute(XName.Get(name, namespaceUri)));
         }
     }
 
@@ -197,8 +186,6 @@ namespace AndroidDevice
         readonly List<DeviceMenuItem> items = new List<DeviceMenuItem>();
 
         public int Size() => items.Count;
-
-        public IMenuItem GetItem(int index) => items[index];
 
         public IMenuItem FindItem(int id) => items.FirstOrDefault(i => i.ItemId == id);
 
@@ -231,12 +218,6 @@ namespace AndroidDevice
         public IMenuItem SetVisible(bool visible)
         {
             IsVisible = visible;
-            return this;
-        }
-
-        public IMenuItem SetTitle(string title)
-        {
-            TitleFormatted = title;
             return this;
         }
     }

@@ -80,8 +80,6 @@ namespace AndroidDevice
 
         public string NameOf(int id) => names.TryGetValue(id, out var n) ? n.Name : id == Device.HomeId ? "home" : "0x" + id.ToString("x");
 
-        public string KindOf(int id) => names.TryGetValue(id, out var n) ? n.Kind : null;
-
         public string LayoutFile(int id) => File(id, "layout");
 
         public string MenuFile(int id) => File(id, "menu");

@@ -156,10 +156,6 @@ namespace AndroidDevice
             }
 
             public Android.Net.Uri Url { get; }
-
-            public string Method => "GET";
-
-            public bool IsForMainFrame => true;
         }
     }
 }

@@ -11,8 +11,6 @@ namespace Com.Flyco.Tablayout
     {
         ViewPager pager;
 
-        public SlidingTabLayout(Context context) : base(context) { }
-
         public SlidingTabLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
         public void SetViewPager(ViewPager vp)

@@ -47,7 +47,6 @@ namespace Java.Nio.FileNio
 {
     public class NoSuchFileException : Java.Lang.Throwable
     {
-        public NoSuchFileException(string file) : base(file) { }
     }
 }
 

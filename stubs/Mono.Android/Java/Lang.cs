@@ -1,4 +1,4 @@
-// Stand-in for Xamarin.Android's Java.Lang binding (Object, Throwable, String, Integer, Double, Thread, ICharSequence).
+// Stand-in for Xamarin.Android's Java.Lang binding (Object, Throwable, String, Double, Thread, ICharSequence).
 using System;
 using Android.Runtime;
 using Java.Interop;
@@ -47,8 +47,6 @@ namespace Java.Lang
         protected virtual void Dispose(bool disposing)
         {
         }
-
-        public static implicit operator Object(string value) => value == null ? null : new String(value);
     }
 
     public class Throwable : System.Exception, IJavaObject, IJavaPeerable
@@ -78,22 +76,6 @@ namespace Java.Lang
         }
 
         public override string ToString() => value;
-    }
-
-    public sealed class Integer : Object
-    {
-        readonly int value;
-
-        public Integer(int value)
-        {
-            this.value = value;
-        }
-
-        public int IntValue() => value;
-
-        public override string ToString() => value.ToString();
-
-        public static implicit operator Integer(int value) => new Integer(value);
     }
 
     public sealed class Double : Object

@@ -111,7 +111,6 @@ namespace CN.Jpush.Android.Service
 
     public class JCommonService : global::Android.App.Service
     {
-        public override IBinder OnBind(Intent intent) => null;
     }
 }
 

@@ -14,16 +14,12 @@ namespace Android.Support.Design.Widget
     public class TabLayout : FrameLayout
     {
         public const int GravityFill = 0;
-        public const int GravityCenter = 1;
-        public const int ModeScrollable = 0;
         public const int ModeFixed = 1;
 
         readonly List<Tab> tabs = new List<Tab>();
         readonly List<IOnTabSelectedListener> listeners = new List<IOnTabSelectedListener>();
         ViewPager pager;
         int selected = -1;
-
-        public TabLayout(Context context) : base(context) { }
 
         public TabLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
@@ -122,8 +118,6 @@ namespace Android.Support.Design.Widget
 
     public class CollapsingToolbarLayout : FrameLayout
     {
-        public CollapsingToolbarLayout(Context context) : base(context) { }
-
         public CollapsingToolbarLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
         public string Title { get; set; }
@@ -141,12 +135,6 @@ namespace Android.Support.Design.Widget
 
     public class FloatingActionButton : ImageButton
     {
-        public FloatingActionButton(Context context) : base(context) { }
-
         public FloatingActionButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
-
-        public void Show() => Visibility = ViewStates.Visible;
-
-        public void Hide() => Visibility = ViewStates.Gone;
     }
 }

@@ -20,8 +20,6 @@ namespace Android.Support.V4.App
 
         public Fragment() { }
 
-        protected Fragment(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
         public FragmentActivity Activity { get; internal set; }
 
         public Context Context => Activity;
@@ -42,13 +40,9 @@ namespace Android.Support.V4.App
 
         public bool IsHidden { get; internal set; }
 
-        public bool IsVisible => IsAdded && !IsHidden && View != null;
-
         public LayoutInflater LayoutInflater => new LayoutInflater(Activity);
 
         public Resources Resources => Activity.Resources;
-
-        public string GetString(int resId) => Activity.Resources.GetString(resId);
 
         public virtual void OnAttach(Context context) { }
         public virtual void OnCreate(Bundle savedInstanceState) { }
@@ -56,17 +50,11 @@ namespace Android.Support.V4.App
         public virtual void OnViewCreated(Android.Views.View view, Bundle savedInstanceState) { }
         public virtual void OnStart() { }
         public virtual void OnResume() { }
-        public virtual void OnPause() { }
-        public virtual void OnDestroy() { }
         public virtual void OnHiddenChanged(bool hidden) { }
         public virtual void OnActivityResult(int requestCode, int resultCode, Intent data) { }
         public virtual void OnCreateOptionsMenu(IMenu menu, MenuInflater inflater) { }
         public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
         public virtual bool OnContextItemSelected(IMenuItem item) => false;
-
-        public void StartActivity(Intent intent) => Activity.StartActivity(intent);
-
-        public void StartActivityForResult(Intent intent, int requestCode) => Device.Activities.Start(intent, this, requestCode);
     }
 
     public class FragmentActivity : Android.App.Activity
@@ -74,8 +62,6 @@ namespace Android.Support.V4.App
         FragmentManager manager;
 
         public FragmentActivity() { }
-
-        protected FragmentActivity(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public FragmentManager SupportFragmentManager => manager ?? (manager = new FragmentManager(this, null));
 
@@ -134,16 +120,6 @@ namespace Android.Support.V4.App
                 Device.Activities.CreateOptionsMenu(host);
         }
 
-        internal void Remove(Fragment f)
-        {
-            if (!fragments.Remove(f))
-                return;
-            f.OnPause();
-            Detach(f);
-            f.OnDestroy();
-            f.IsAdded = false;
-        }
-
         internal void Detach(Fragment f)
         {
             if (f.View?.Parent is ViewGroup parent)
@@ -184,25 +160,6 @@ namespace Android.Support.V4.App
         public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag)
         {
             ops.Add(() => manager.Add(fragment, containerViewId, tag));
-            return this;
-        }
-
-        public FragmentTransaction Replace(int containerViewId, Fragment fragment) => Replace(containerViewId, fragment, null);
-
-        public FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag)
-        {
-            ops.Add(() =>
-            {
-                foreach (var f in manager.Fragments.Where(f => f.View?.Parent is Android.Views.View p && p.Id == containerViewId))
-                    manager.Remove(f);
-                manager.Add(fragment, containerViewId, tag);
-            });
-            return this;
-        }
-
-        public FragmentTransaction Remove(Fragment fragment)
-        {
-            ops.Add(() => manager.Remove(fragment));
             return this;
         }
 
@@ -284,7 +241,5 @@ namespace Android.Support.V4.Content
         public static Permission CheckSelfPermission(Context context, string permission) => Permission.Granted;
 
         public static Android.Graphics.Color GetColor(Context context, int id) => context.Resources.GetColor(id);
-
-        public static Android.Graphics.Drawables.Drawable GetDrawable(Context context, int id) => context.Resources.GetDrawable(id);
     }
 }

@@ -13,9 +13,7 @@ namespace Android.Support.V4.View
     public abstract class PagerAdapter : Java.Lang.Object
     {
         public const int POSITION_NONE = -2;
-        public const int PositionNone = -2;
         public const int POSITION_UNCHANGED = -1;
-        public const int PositionUnchanged = -1;
 
         internal readonly List<ViewPager> Pagers = new List<ViewPager>();
 
@@ -50,8 +48,6 @@ namespace Android.Support.V4.View
         int current;
         int offscreenLimit = 1;
         bool populatePending;
-
-        public ViewPager(Context context) : base(context) { }
 
         public ViewPager(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
@@ -180,8 +176,6 @@ namespace Android.Support.V4.Widget
     public class SwipeRefreshLayout : ViewGroup
     {
         IOnRefreshListener listener;
-
-        public SwipeRefreshLayout(Context context) : base(context) { }
 
         public SwipeRefreshLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
 

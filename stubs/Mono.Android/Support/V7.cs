@@ -17,8 +17,6 @@ namespace Android.Support.V7.App
     {
         public AppCompatActivity() { }
 
-        protected AppCompatActivity(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
         public ActionBar SupportActionBar { get; private set; }
 
         public void SetSupportActionBar(Android.Support.V7.Widget.Toolbar toolbar)
@@ -53,28 +51,18 @@ namespace Android.Support.V7.Widget
 {
     public class CardView : FrameLayout
     {
-        public CardView(Context context) : base(context) { }
         public CardView(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
     public class Toolbar : ViewGroup
     {
         internal Android.Support.V7.App.AppCompatActivity ActionBarOf;
-        DeviceMenu menu;
-
-        public Toolbar(Context context) : base(context) { }
 
         public Toolbar(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
         public string Title { get; set; }
 
-        public string Subtitle { get; set; }
-
-        public IMenu Menu => menu ?? (menu = new DeviceMenu());
-
         public event EventHandler<NavigationClickEventArgs> NavigationClick;
-
-        public event EventHandler<MenuItemClickEventArgs> MenuItemClick;
 
         public void SetNavigationIcon(int resId) { }
 
@@ -87,32 +75,10 @@ namespace Android.Support.V7.Widget
                 ActionBarOf?.OnOptionsItemSelected(new DeviceMenuItem(Device.HomeId, "home"));
         }
 
-        /// <summary>A tap on one of the toolbar's own menu items; false when the toolbar has no such item.</summary>
-        internal bool ClickMenuItem(int id)
-        {
-            var item = menu?.FindItem(id);
-            if (item == null)
-                return false;
-            MenuItemClick?.Invoke(this, new MenuItemClickEventArgs(true, item));
-            return true;
-        }
-
-        internal override string Describe() => Title == null ? null : "\"" + Title + "\"" + (menu != null && menu.Size() > 0 ? " menu=" + menu.Describe() : "");
+        internal override string Describe() => Title == null ? null : "\"" + Title + "\"";
 
         public class NavigationClickEventArgs : EventArgs
         {
-        }
-
-        public class MenuItemClickEventArgs : EventArgs
-        {
-            public MenuItemClickEventArgs(bool handled, IMenuItem item)
-            {
-                Handled = handled;
-                Item = item;
-            }
-
-            public bool Handled { get; set; }
-            public IMenuItem Item { get; }
         }
 
     }
@@ -124,7 +90,6 @@ namespace Android.Support.V7.Widget
 
         public const int ScrollStateIdle = 0;
         public const int ScrollStateDragging = 1;
-        public const int ScrollStateSettling = 2;
 
         readonly List<ViewHolder> holders = new List<ViewHolder>();
         readonly List<OnScrollListener> scrollListeners = new List<OnScrollListener>();
@@ -156,8 +121,6 @@ namespace Android.Support.V7.Widget
             }
             RequestLayout();
         }
-
-        public Adapter GetAdapter() => adapter;
 
         public void SetLayoutManager(LayoutManager layout)
         {
@@ -260,13 +223,9 @@ namespace Android.Support.V7.Widget
 
             protected Adapter() { }
 
-            protected Adapter(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
             public abstract int ItemCount { get; }
 
             public virtual int GetItemViewType(int position) => 0;
-
-            public virtual long GetItemId(int position) => -1;
 
             public abstract ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType);
 
@@ -315,8 +274,6 @@ namespace Android.Support.V7.Widget
         public abstract class LayoutManager : Java.Lang.Object
         {
             internal RecyclerView RecyclerView;
-
-            public int ItemCount => RecyclerView?.Count ?? 0;
         }
 
         public abstract class OnScrollListener : Java.Lang.Object
@@ -333,7 +290,6 @@ namespace Android.Support.V7.Widget
 
     public class LinearLayoutManager : RecyclerView.LayoutManager
     {
-        public const int Horizontal = 0;
         public const int Vertical = 1;
 
         public LinearLayoutManager(Context context) : this(context, Vertical, false) { }
@@ -363,11 +319,6 @@ namespace Android.Support.V7.Widget.Helper
         public const int Down = 2;
         public const int Left = 4;
         public const int Right = 8;
-        public const int Start = 16;
-        public const int End = 32;
-        public const int ActionStateIdle = 0;
-        public const int ActionStateSwipe = 1;
-        public const int ActionStateDrag = 2;
 
         readonly Callback callback;
 

@@ -38,7 +38,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
             // The footer joins category, views, recommendations and date into one line. E.g.
             // category "C#" with 120 views and 4 recommendations gives "C#  浏览120  推荐4  " followed
             // by the date.
-            titleview.Text = item.KnowledgeCategoryName + "  浏览" + item.ViewCount + "  推荐" + item.Diggcount + "  " + item.DateAdded.ToString("yyyy-MM-dd HH:ss");
+            titleview.Text = item.KnowledgeCategoryName + "  浏览" + item.ViewCount + "  推荐" + item.Diggcount + "  " + item.DateAdded.ToString("yyyy-MM-dd HH:mm");
             var summaryview = viewHolder.GetView(Resource.Id.tv_item_knowledge_summary) as TextView;
             summaryview.SetText(HtmlUtil.GetHtml(item.Summary, FromHtmlOptions.ModeCompact), TextView.BufferType.Spannable);
             var titleView = viewHolder.GetView(Resource.Id.ITEM_Title) as TextView;

@@ -8,12 +8,13 @@ using Android.Widget;
 using taltetia.xamarinandroid.Adapter.RecyclerViewBaseAdapter;
 using taltetia.xamarinandroid.Widgets;
 using pelvodex.spiders.Model;
+using pelvodex.spiders.Utils;
 
 namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
 {
     /// <summary>
-    /// Ranking list. A user entry opens the blogger's home page, and every other type opens the
-    /// blog post.
+    /// Ranking list. A user entry opens the blogger's home page, a collected news item, knowledge
+    /// article or other link its own screen, and every other entry the blog post.
     /// </summary>
     public class TopAdapter : BaseQuickAdapter<TopModel>, View.IOnClickListener
     {
@@ -34,8 +35,8 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
 
                 BlogModel blogModel = new BlogModel();
 
-                // Any TopType other than UserDetail, including new ones, is treated as a blog post
-                // through the default case.
+                // Any other TopType, including new ones and collected posts, is treated as a blog
+                // post through the default case.
                 switch (model.TopType)
                 {
                     case TopType.UserBlog:
@@ -54,6 +55,23 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
 
                         ActivityRoute.GotoBloggerHomeActivity(context, userModel);
 
+                        break;
+
+                    case TopType.CollectionNumberIn30Days when UrlParseUtil.GetModelModuleByUrl(model.Link) != UrlModule.Blog:
+                        // A collected item that is not a post opens the screen for its link, as a
+                        // bookmark does.
+                        switch (UrlParseUtil.GetModelModuleByUrl(model.Link))
+                        {
+                            case UrlModule.News:
+                                ActivityRoute.GotoNewsContentActivity(context, new NewsModel() { Title = model.Title, NewsId = UrlParseUtil.GetNewsIdByUrl(model.Link) });
+                                break;
+                            case UrlModule.Knowledge:
+                                ActivityRoute.GotoKnowledgeDetailActivity(context, new KnowledgeModel() { Title = model.Title, Id = UrlParseUtil.GetKnowledgeIdByString(model.Link) });
+                                break;
+                            default:
+                                ActivityRoute.GotoWebViewActivity(context, model.Link);
+                                break;
+                        }
                         break;
 
                     default:
