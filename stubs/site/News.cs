@@ -44,8 +44,8 @@ public static partial class Site
                 var u = st.User(x.Author);
                 var parent = st.NewsComments.FirstOrDefault(y => y.Id == x.Parent);
                 var reply = parent == null ? "" : $"<a title=\"查看所回复的评论\">@</a>{E(st.User(parent.Author).Name)}<br/>";
-                return $"<div class=\"user_comment\" id=\"span_{x.Id}\"><a class=\"comment-author\" href=\"//home.pelvodex.com/u/{u.Id}/\">{E(u.Name)}</a><span class=\"time\">发表于 {D(x.Date)}</span>" +
-                    $"<div class=\"comment_main\">{reply}{Regex.Replace(E(x.Body), @"\[quote\]\n?(.*?)\n?\[/quote\]\n?", "<fieldset class=\"comment_quote\">$1</fieldset>", RegexOptions.Singleline)}</div><span id=\"agree_{x.Id}\">{x.Digg}</span><span id=\"anti_{x.Id}\">{x.Bury}</span></div>";
+                return $"<div class=\"user_comment\" id=\"span_{x.Id}\"><a class=\"comment-author\" href=\"//home.pelvodex.com/u/{u.Id}/\">{E(u.Name)}</a><span class=\"time\">发表于 {D(x.Date)}</span>{reply}" +
+                    $"<div class=\"comment_main\">{Regex.Replace(E(x.Body), @"\[quote\]\n?(.*?)\n?\[/quote\]\n?", "<fieldset class=\"comment_quote\">$1</fieldset>", RegexOptions.Singleline)}</div><span id=\"agree_{x.Id}\">{x.Digg}</span><span id=\"anti_{x.Id}\">{x.Bury}</span></div>";
             })));
         });
         g.MapPost("/Comment/InsertComment", async (HttpContext c) =>

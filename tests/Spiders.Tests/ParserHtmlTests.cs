@@ -155,14 +155,14 @@ namespace Spiders.Tests
         public void Comments_Blog_ReplyAndVotes_News()
         {
             var b = HtmlParseUtil.BlogCommentListParse(@"<div class=""feedbackItem""><div class=""feedbackListSubtitle""><a href=""#4567"" class=""layer"">#1楼</a> <span class=""comment_date"">2020-01-02 10:20</span> <a id=""a_comment_author_4567"" href=""https://www.pelvodex.com/alice/"">Alice</a></div>
- <div class=""feedbackCon""><div id=""comment_body_4567""><a href=""#4560"" title=""查看所回复的评论"" onclick=""commentManager.renderComments(0,50,4560);"">@</a>Bob<br/>nice post</div>
+ <div class=""feedbackCon""><div id=""comment_body_4567""><a href=""#4560"" title=""查看所回复的评论"" onclick=""commentManager.renderComments(0,50,4560);"">@</a>Bob<br/><blockquote>nice</blockquote>nice post</div>
  <div class=""comment_vote""><a class=""comment_digg"">支持(1)</a> <a class=""comment_burry"">反对(0)</a></div><span id=""comment_4567_avatar"" style=""display:none"">https://img/alice.png</span></div></div>").Single();
-            Assert.Equal((4567, D, "alice", "Bob", 4560, "nice post", 1, 0, "https://img/alice.png"),
-                (b.CommentId, b.CommentDateTime, b.UserId, b.ReplyUserDisplayName, b.ParentCommentId, b.CommentText, b.DiggCount, b.BuryCount, b.UserAvatarUrl));
+            Assert.Equal((4567, D, "alice", "Bob", 4560, "nice post", 1, 0, "https://img/alice.png", "nice"),
+                (b.CommentId, b.CommentDateTime, b.UserId, b.ReplyUserDisplayName, b.ParentCommentId, b.CommentText, b.DiggCount, b.BuryCount, b.UserAvatarUrl, b.QuoteText));
 
-            var n = HtmlParseUtil.NewsCommentListParse(@"<div class=""user_comment"" id=""span_789""><div class=""comment_option""><a class=""comment-author"" href=""//home.pelvodex.com/u/12345/"">Alice</a> <span class=""time"">发表于 2020-01-02 10:20</span></div>
- <div class=""comment_main"">news comment</div><div class=""comment_vote""><span id=""agree_789"">2</span><span id=""anti_789"">0</span></div></div>").Single();
-            Assert.Equal((789, D, 12345, "Alice", "news comment", 2, 0), (n.CommentId, n.CommentDateTime, n.UserIdInt, n.UserDisplayName, n.CommentText, n.DiggCount, n.BuryCount));
+            var n = HtmlParseUtil.NewsCommentListParse(@"<div class=""user_comment"" id=""span_789""><div class=""comment_option""><a class=""comment-author"" href=""//home.pelvodex.com/u/12345/"">Alice</a> <span class=""time"">发表于 2020-01-02 10:20</span></div><a title=""查看所回复的评论"">@</a>Bob<br/>
+ <div class=""comment_main"">@Bob<br/><fieldset class=""comment_quote"">Indeed</fieldset>Indeed, thanks @Bob</div><div class=""comment_vote""><span id=""agree_789"">2</span><span id=""anti_789"">0</span></div></div>").Single();
+            Assert.Equal((789, D, 12345, "Alice", "Bob", "Indeed", "Indeed, thanks @Bob", 2, 0), (n.CommentId, n.CommentDateTime, n.UserIdInt, n.UserDisplayName, n.ReplyUserDisplayName, n.QuoteText, n.CommentText, n.DiggCount, n.BuryCount));
         }
     }
 }

@@ -1334,12 +1334,12 @@ namespace pelvodex.spiders.Utils
                     {
                         foreach (var quote in quoteNode)
                         {
-                            // QuoteText accumulates across the quotes. Each pass removes the
-                            // accumulated text, not just the current quote, so with several quotes
-                            // only text matching the combined string is removed.
+                            // QuoteText accumulates across the quotes. Each pass removes the first
+                            // occurrence of the accumulated text, not just the current quote, so with
+                            // several quotes only text matching the combined string is removed.
                             model.QuoteText += quote.InnerText;
                             model.QuoteText = model.QuoteText.Trim();
-                            model.CommentText = model.CommentText.Replace(model.QuoteText, "");
+                            model.CommentText = new Regex(Regex.Escape(model.QuoteText)).Replace(model.CommentText, "", 1);
                         }
                     }
                     result.Add(model);
@@ -1401,9 +1401,9 @@ namespace pelvodex.spiders.Utils
                         {
                             var replyUserName = replyNode.NextSibling.InnerText.Replace("\n", "");
                             model.ReplyUserDisplayName = replyUserName;
-                            // Only "@name" is removed here. Unlike blog comments, the parent
+                            // Only the first "@name" is removed here. Unlike blog comments, the parent
                             // comment id is not extracted.
-                            model.CommentText = model.CommentText.Replace("@" + replyUserName, "");
+                            model.CommentText = new Regex(Regex.Escape("@" + replyUserName)).Replace(model.CommentText, "", 1);
                         }
                     }
                     var quote = nodeM.SelectNodes(".//fieldset[@class='comment_quote']");
@@ -1412,7 +1412,7 @@ namespace pelvodex.spiders.Utils
                         foreach (var quoteNode in quote)
                         {
                             model.QuoteText += quoteNode.InnerText.Trim();
-                            model.CommentText = model.CommentText.Replace(model.QuoteText, "");
+                            model.CommentText = new Regex(Regex.Escape(model.QuoteText)).Replace(model.CommentText, "", 1);
                         }
                     }
                     result.Add(model);
