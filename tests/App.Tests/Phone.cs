@@ -29,9 +29,27 @@ namespace App.Tests
             Environment.SetEnvironmentVariable("ANDROID_DEVICE_DATA", data);
             var output = new StringWriter();
             AndroidDevice.Device.Run(typeof(taltetia.xamarinandroid.MyApplication).Assembly,
-                new StringReader(string.Join("\n", lines) + "\nquit\n"), output);
+                new Lines(string.Join("\n", lines) + "\nquit\n"), output);
             Assert.DoesNotContain("! crash:", output.ToString());
             return output.ToString().Replace("\r\n", "\n");
+        }
+
+        // The lines as the device reads them; "site down" and "site up" take the site away and give it back, as a lost network does.
+        sealed class Lines : StringReader
+        {
+            string site;
+            public Lines(string text) : base(text) { }
+
+            public override string ReadLine()
+            {
+                var line = base.ReadLine();
+                if (line != "site down" && line != "site up")
+                    return line;
+                if (line == "site down")
+                    site = Environment.GetEnvironmentVariable("PELVODEX_SITE");
+                Environment.SetEnvironmentVariable("PELVODEX_SITE", line == "site down" ? "http://127.0.0.1:9" : site);
+                return "# " + line;
+            }
         }
 
         // A date of stubs/site/seed.json as the app shows it: this year's as MM-dd, another year's in full; with the time when given.
