@@ -91,10 +91,12 @@ namespace taltetia.xamarinandroid {
         {
             try
             {
-               // The field is static, so the target object is null.
-               typeof(Typeface).GetField(fieldName).SetValue(null, value);
+               // The Java field is static, so the target object is null.
+               var field = Java.Lang.Class.FromType(typeof(Typeface)).GetDeclaredField(fieldName);
+               field.Accessible = true;
+               field.Set(null, (Java.Lang.Object)value);
             }
-            catch (Java.Nio.FileNio.NoSuchFileException  e)
+            catch (Java.Lang.NoSuchFieldException  e)
             {
               
             }

@@ -56,6 +56,16 @@ namespace App.Tests
             Assert.Contains("tabs *首页 | 阅读榜 | 推荐榜 | .NET | 求职面试 | Java | Android | 程序人生 | Python\n", s[3]);
         }
 
+        // A category deleted in edit mode stays deleted when the editor is left with back or the toolbar arrow before 完成.
+        [Fact]
+        public void Categories_DeleteInEditModeThenLeave_KeepsTheRemoval()
+        {
+            var s = Run(null, "click ib_category", "click tv_edit", "click imageButtonCategoryDelete 8", "back", "screen",
+                "click ib_category", "click tv_edit", "click imageButtonCategoryDelete 7", "click toolbar_title", "screen").Split("> screen\n");
+            Assert.Contains("tabs *首页 | 阅读榜 | 推荐榜 | .NET | 求职面试 | Java | Android | 程序人生\n", s[1]);
+            Assert.Contains("tabs *首页 | 阅读榜 | 推荐榜 | .NET | 求职面试 | Java | Android\n", s[2]);
+        }
+
         [Fact]
         public void ReadPost_HeaderAndBody_RefreshKeepsThem()
         {
@@ -139,6 +149,24 @@ namespace App.Tests
             Assert.DoesNotContain("Me too", s[3]);
         }
 
+        // 52 comments make two pages: rows of page 1 can still be deleted and voted on once page 2 is loaded, and pull-to-refresh works after a failed load-more.
+        [Fact]
+        public void CommentList_TwoPages_EarlierRowsDeleteAndVote_RefreshAfterFailedLoadMore()
+        {
+            var post = Enumerable.Range(1, 50).SelectMany(i => new[] { "click btnCommentWindow", $"type et_Comment Comment {i}", "click btn_confirm" });
+            var s = Run("carol", new[] { OpenAsync, "click btn_BlogComment" }.Concat(post).Concat(new[] { "more rv_list", "screen",
+                "click TextView_blog_or_news_comment_delete 0", "click btn_confirm", "screen", "site down", "more rv_list", "site up", "refresh swipe_refresh", "screen" }).ToArray())
+                .Split("> screen\n");
+            Assert.Contains("items 41-50 of 53\n      [41] LinearLayout", s[1]); // page 2 loaded; row 41 is on page 1
+            Assert.Contains("\"Comment 40\"", s[1]);
+            Assert.Contains("toast: 删除评论成功", s[1]);
+            Assert.DoesNotContain("\"Comment 40\"", s[2]);
+            Assert.DoesNotContain("disabled", s[2] + s[3]);
+            Assert.Contains("SwipeRefreshLayout #swipe_refresh\n    RecyclerView #rv_list items 41-50 of 51\n", s[3]); // page 1 again
+            var o = Run("bob", OpenAsync, "click btn_BlogComment", "more rv_list", "click TextView_item_blog_or_news_comment_support 0");
+            Assert.Contains("toast: 支持成功", o);
+        }
+
         [Fact]
         public void Collect_FromDetailMenu_SecondTimeServerSaysDone()
         {
@@ -158,6 +186,17 @@ namespace App.Tests
             Assert.DoesNotContain("Compiler release notes", s[2]);
             Assert.Contains("== BlogDetailActivity", s[3]);
             Assert.Contains("TextView #tv_BlogTitle \"Android layouts by hand\"", s[3]);
+        }
+
+        [Fact]
+        public void Collections_RefreshReplacesList_FailedMoreLeavesPullToRefresh()
+        {
+            var o = Run("bob", "click tv_tab_mine", "click ll_myCollect", "click cv_collect 1", "click btn_BloggerHome", "click linearLayoutUserInfoparent 0",
+                "click cv_collect 0", "menu menu_collect", "back", "back", "back", "back", "refresh srl", "screen", "site down", "more rcv", "site up", "refresh srl", "screen");
+            var s = o.Split("> screen\n");
+            Assert.Contains("[0] CardView #cv_collect\n        TextView #tv_blog_title \"Recycler views explained\"", s[1]); // newest first, as the site lists them
+            Assert.DoesNotContain("! #srl is disabled", o);
+            Assert.Contains("SwipeRefreshLayout #srl\n", s[2]);
         }
 
         [Fact]

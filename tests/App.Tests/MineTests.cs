@@ -37,6 +37,18 @@ namespace App.Tests
             Assert.Contains(Row(5, "Recycler views explained") + "TextView #textViewItemBlogTag \"0\"", s[2]);
         }
 
+        // A failed load-more on the home 阅读榜 and 推荐榜 tabs and on the find 阅读榜, 推荐榜 and 收藏榜 tabs leaves pull-to-refresh working.
+        [Fact]
+        public void Rankings_LoadMoreFails_PullStillRefreshes()
+        {
+            var o = Run(new Phone(), new[] { "click btn_confirm" }.Concat(Enumerable.Range(1, 2).SelectMany(i => new[] {
+                $"tab stl_home {i}", "refresh recyclerView", "site down", "more recyclerView", "site up", "screen", "refresh recyclerView" }))
+                .Append("click tv_tab_find").Concat(Enumerable.Range(0, 3).SelectMany(i => new[] {
+                $"tab tabLayoutTop {i}", "site down", "more swipeLayout", "site up", "screen", "refresh swipeLayout" })).Append("screen").ToArray());
+            Assert.DoesNotContain("disabled", o);
+            Assert.Equal(5, o.Split("FrameLayout #load_more_load_fail_view\n").Length - 1);
+        }
+
         [Fact]
         public void SignedOut_GatedEntryShowsLoginDialog_ItsButtonOpensSignIn()
         {

@@ -64,6 +64,24 @@ namespace App.Tests
         }
 
         [Fact]
+        public void MomentLists_FailedPublishOrLoadMore_RetryWorksAndPullStillRefreshes()
+        {
+            // Bob sends his first post again after it failed; with 29 more he has 31 moments (two pages), all 31 naming Alice.
+            string[] More(string list, string swipe, string n) => new[] { "site down", "more " + list, "site up", "refresh " + swipe, "site down", "more " + list,
+                "site up", "click load_more_retry_view " + n, "screen" };
+            var s = Run("bob", new[] { Moments, "click fabBtnPublishMonment", "type etContent Note 0 @Alice", "site down", "click btnPublish", "site up", "click btnPublish" }
+                .Concat(Enumerable.Range(1, 29).SelectMany(i => new[] { "click fabBtnPublishMonment", $"type etContent Note {i} @Alice", "click btnPublish" }))
+                .Concat(More("recyclerView 1", "swipe 2", "1")).Concat(new[] { "click MORE_CardView 0", "click ivAuthorAvatar", "click linearLayoutUserInfoparent 1" })
+                .Concat(More("recyclerView", "swipe", "0")).ToArray()).Split("> screen\n");
+            var a = Run("alice", new[] { Moments, "click ibReplyMe", "tab tab 1" }.Concat(More("rvMain", "swipe", "0")).ToArray());
+            Assert.Contains("toast: 请刷新再试试\n> click btnPublish\ntoast: 发布成功", s[0]); // a failed post can be sent again
+            Assert.DoesNotContain("is disabled", string.Join("", s) + a); // pull-to-refresh works after a failed load-more
+            Assert.Contains("RecyclerView #recyclerView items 21-30 of 34", s[1]); // the retry brings the 3 moments of page 2
+            Assert.Contains("RecyclerView #recyclerView items 21-30 of 32", s[2]);
+            Assert.Contains("RecyclerView #rvMain items 21-30 of 32", a);
+        }
+
+        [Fact]
         public void MomentDetail_CommentReplyAndDeleteOwnComment()
         {
             var s = Run("bob", Moments, OpenAlicesMoment, "screen", "click ll_comment_layout 1", "type et_Comment thanks", "click btn_confirm",
@@ -169,6 +187,16 @@ namespace App.Tests
             Assert.Contains("TextView #tv_blog_title \"Async streams in CSharp\"", s[3]);
         }
 
+        // A pull on a blogger's posts asks for page 1 again: the post just read shows its new read count.
+        [Fact]
+        public void BloggerPosts_PullAfterReadingAPost_ReloadsFirstPage()
+        {
+            var o = Run("bob", AlicesHome.Concat(new[] { "click linearLayoutUserInfoparent 0", "click cv_collect 1", "back", "refresh swipe", "screen" }).ToArray());
+            Assert.Contains("TextView #tv_blog_title \"Async streams in CSharp\"", o);
+            Assert.DoesNotContain("TextView #tv_blog_read_count \"120\"", o); // read once more since the list came
+            Assert.DoesNotContain("没有更多数据", o);
+        }
+
         [Fact]
         public void SearchBloggerPosts_KeepsOnlyMatchingPosts()
         {
@@ -192,6 +220,23 @@ namespace App.Tests
             Assert.Contains("TextView #ITEM_Title \"Generators or lists\"", s[2]);
             Assert.Contains("TextView #ITEM_TvRewardScore \"50\"", s[2]);
             Assert.DoesNotContain("How to parse dates", s[2]);
+        }
+
+        [Fact]
+        public void Messages_InboxPastOnePage_RefreshShowsPageOne_LoadMoreFailLeavesPull()
+        {
+            // Alice's 20 replies fill Bob's inbox page 1 and push Layouts and Meetup to page 2.
+            Run("alice", new[] { "click ll_message", "tab msgTabLayout 1", "click cardViewItemMsgParentLayout 0" }
+                .Concat(Enumerable.Range(1, 20).SelectMany(i => new[] { $"type etMsg Reply {i}", "click btnSend" })).ToArray());
+            // 收件箱 asks for the outbox once the inbox is in, which the device may not wait for: each step is followed by a screen that lets it end.
+            var o = Run("bob", "click ll_message", "tab msgTabLayout 1", "screen", "more recyclerView", "screen", "screen", "refresh swipe", "screen", "screen",
+                "site down", "more recyclerView", "screen", "site up", "refresh swipe", "screen", "screen");
+            var s = o.Split("> screen\n");
+            Assert.Contains("TextView #textViewItemMsgTitle \"Layouts\"", s[3]); // page 2 is shown
+            Assert.Contains("TextView #textViewItemMsgTitle \"回复：Meetup\"\n          TextView #textViewMsgAuthor \"Alice\"", s[5]); // refreshed: page 1 again
+            Assert.Contains(" of 21\n", s[5]);
+            Assert.DoesNotContain("is disabled", o); // a failed load-more leaves pull-to-refresh on
+            Assert.Contains(" of 21\n", s[8]);
         }
 
         [Fact]

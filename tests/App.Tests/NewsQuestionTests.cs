@@ -111,6 +111,16 @@ namespace App.Tests
         }
 
         [Fact]
+        public void Knowledge_FailedMoreLeavesPullToRefresh()
+        {
+            var o = Run("bob", "click ll_myKnowledge", "screen", "site down", "more rv_knowledge", "site up", "refresh swipe_layout", "screen");
+            var s = o.Split("> screen\n");
+            Assert.Contains("\"HTTP caching\"", Item(s[1], 0)); // page 1, not the empty cache of a new phone
+            Assert.DoesNotContain("! #swipe_layout is disabled", o);
+            Assert.Contains("SwipeRefreshLayout #swipe_layout\n", s[2]);
+        }
+
+        [Fact]
         public void QuestionAnswers_BestFirst_AddEditDeleteOwn()
         {
             var o = Run("carol", "click ll_myblog", "click linearLayoutUserInfoparent 2", "refresh swipe", "click KnowledgeCardView 0",
@@ -157,6 +167,18 @@ namespace App.Tests
         }
 
         [Fact]
+        public void UserQuestions_LoadMoreFails_FooterRetries_PullStillRefreshes()
+        {
+            var o = Run("bob", "click ll_myblog", "click linearLayoutUserInfoparent 2", "refresh swipe", "site down", "more recyclerView", "site up",
+                "screen", "click load_more_retry_view", "screen", "refresh swipe", "screen");
+            var s = o.Split("> screen\n");
+            Assert.Contains("FrameLayout #load_more_load_fail_view\n", s[1]); // the failed page offers a retry
+            Assert.Contains("FrameLayout #load_more_load_end_view\n", s[2]); // retried: no more pages
+            Assert.DoesNotContain("is disabled", o); // pull-to-refresh works again
+            Assert.Contains("\"How to parse dates safely\"", Item(s[3], 0));
+        }
+
+        [Fact]
         public void Questions_FromMe_TabsListTheSitesQuestions_SignedOutRowAsksToSignIn()
         {
             var s = Run(null, "click ll_question", "screen", "tab tab 1", "screen", "tab tab 2", "screen", "click KnowledgeCardView 0", "screen").Split("> screen\n");
@@ -185,6 +207,15 @@ namespace App.Tests
             Assert.Contains("Button #btnAgree \"3\"", s[4]);
             Assert.Contains("TextView #tv_user_name \"Bob\"", s[5]);
             Assert.Contains("TextView #tv_user_name \"Carol\"", s[5]);
+        }
+
+        [Fact]
+        public void Search_LoadMoreFails_PullToRefreshStillReloads()
+        {
+            var o = Run(null, "click tv_tab_home", "click ib_search", "type etSearchText o", "click tvSearch",
+                "site down", "more rvMain", "site up", "refresh swipe", "screen");
+            Assert.DoesNotContain("! #swipe is disabled", o);
+            Assert.Contains("SwipeRefreshLayout #swipe\n", o);
         }
     }
 }

@@ -16,6 +16,7 @@ namespace Spiders.Tests
                         "https://q.pelvodex.com/q/125513/", "https://ing.pelvodex.com/u/bob/status/555/", "https://example.org/x" }.Select(UrlParseUtil.GetModelModuleByUrl));
             Assert.Equal("bob2", UrlParseUtil.GetUserIdByUrl("https://www.pelvodex.com/bob2/p/1001.html"));
             Assert.Equal(1001, UrlParseUtil.GetBlogIdByString("https://www.pelvodex.com/bob2/p/1001.html"));
+            Assert.Equal(1003, UrlParseUtil.GetBlogIdByString("https://www.pelvodex.com/bob/p/1003"));
             Assert.Equal(125513, UrlParseUtil.GetQuestionIdByUrl("https://q.pelvodex.com/q/125513/#ans_for_me"));
             Assert.Equal(678, UrlParseUtil.GetNewsIdByUrl("https://news.pelvodex.com/n/678/#comment"));
             Assert.Equal(12345, UrlParseUtil.GetKnowledgeIdByString("https://kb.pelvodex.com/page/12345/"));

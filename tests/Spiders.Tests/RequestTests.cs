@@ -70,7 +70,7 @@ namespace Spiders.Tests
             await RequestGet.GetContentStringAsync("https://www.pelvodex.com/bob/p/1.html", s => err = "ok", e => err = e);
             Assert.Equal("InternalServerError Internal Server Error", err);
 
-            // A caller that throws from its error callback gets the exception (UserData relies on it).
+            // A caller that throws from its error callback gets the exception.
             var ex = await Assert.ThrowsAnyAsync<Exception>(() => RequestGet.GetContentStringAsync("https://home.pelvodex.com/u/bob/", s => { }, e => throw new Exception("boom " + e)));
             Assert.Equal("boom InternalServerError Internal Server Error", ex.Message);
 

@@ -93,6 +93,11 @@ namespace taltetia.xamarinandroid.Activities
 
                     break;
                 default:
+                    // A tap on the fail or empty view reloads the list.
+                    if (v == failView || v == emptyView)
+                    {
+                        OnRefresh();
+                    }
                     break;
             }
         }

@@ -225,10 +225,13 @@ namespace taltetia.xamarinandroid.Activities
                 // back by one, and an empty page 1 leaves it at 1.
                 if (list.Count > 0)
                 {
-                    // Only the most recently fetched page is kept here, so the vote and delete
-                    // handlers can find a comment only if it was on the last page loaded. Before
-                    // the first non-empty page this field is null.
-                    adapterDataSource = list;
+                    // Page 1's list is the one the adapter keeps and appends later pages to, so the
+                    // vote and delete handlers find every loaded comment here. Before the first
+                    // non-empty page this field is null.
+                    if (pageIndex == 1)
+                    {
+                        adapterDataSource = list;
+                    }
                     pageIndex++;
                 }
                 else if (pageIndex > 1)
@@ -242,6 +245,8 @@ namespace taltetia.xamarinandroid.Activities
         {
             recyclerView.Post(() =>
             {
+                // Load-more turned swipe off; a failed page must turn it back on as well.
+                swipe.Enabled = true;
                 if (swipe.Refreshing)
                 {
                     swipe.Refreshing = false;
@@ -286,7 +291,8 @@ namespace taltetia.xamarinandroid.Activities
             recyclerView.Post(async () =>
             {
                 // Pull-to-refresh is switched off while a page is loading so a refresh cannot
-                // reset pageIndex mid-request. GetBlogCommentListSuccess turns it back on.
+                // reset pageIndex mid-request. GetBlogCommentListSuccess and GetBlogCommentListFail
+                // turn it back on.
                 swipe.Enabled = false;
                 // pageIndex already holds the next page number, set by the previous successful
                 // load.

@@ -144,8 +144,7 @@ namespace taltetia.xamarinandroid.Activities
                     item.Position = categoryModel.Position;
                 }
             });
-            // Adding saves to preferences at once. Removing an item only saves when edit mode is
-            // finished.
+            // Adding saves to preferences at once, as removing does.
             BlogCategorySharedPreferences.SaveBlogCategory(this, allCategories);
         }
 
@@ -173,6 +172,7 @@ namespace taltetia.xamarinandroid.Activities
             unSelectedCategories.Insert(0, categoryModel);
 
             unSelectedCategoryAdapter.NotifyDataSetChanged();
+            BlogCategorySharedPreferences.SaveBlogCategory(this, allCategories);
         }
 
         /// <summary>

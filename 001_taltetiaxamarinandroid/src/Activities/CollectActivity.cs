@@ -145,12 +145,13 @@ namespace taltetia.xamarinandroid.Activities
                 if (swipe.Enabled == false) swipe.Enabled = true;
                 if (swipe.Refreshing) swipe.Refreshing = false;
 
-                // A first page is merged rather than replacing the list: items whose CollectId is
-                // already present are skipped, so a refresh never duplicates rows but also never
-                // drops rows removed on the server.
+                // A first page replaces the list, since the paging starts again from page 2 after
+                // it; an item whose CollectId is already in the list is skipped.
                 if (pageIndex == 1)
                 {
                     if (swipe.Refreshing) swipe.Post(() => swipe.Refreshing = false);
+
+                    adapterDataSource.Clear();
 
                     list.ForEach(item =>
                     {
@@ -185,6 +186,7 @@ namespace taltetia.xamarinandroid.Activities
         {
             recyclerView.Post(() =>
             {
+                if (swipe.Enabled == false) swipe.Enabled = true;
                 if (swipe.Refreshing) swipe.Refreshing = false;
 
                 // Only load-more failures reset the footer; a first-page failure is shown just by
@@ -233,7 +235,7 @@ namespace taltetia.xamarinandroid.Activities
             recyclerView.Post(async () =>
             {
                 // Pull-to-refresh is disabled while a page loads so the two requests cannot reset
-                // pageIndex mid-load; success re-enables it.
+                // pageIndex mid-load; success and failure re-enable it.
                 swipe.Enabled = false;
                 await presenter.GetCollectListDataAsync(pageIndex, this);
             });

@@ -99,11 +99,15 @@ namespace taltetia.xamarinandroid.Activities
             recyclerView.Post(async () => {
                 try
                 {
-                    // Shows up to 20 cached items; if this read fails it is only reported, and the
+                    // Shows up to 20 cached items, if there are any, so an empty cache never replaces
+                    // a page 1 that came first; if this read fails it is only reported, and the
                     // network load still goes ahead.
                     var list = await SqliteDatabase.Instance().GetKnowledgeList(20);
-                    adapter.SetNewData(list);
-                    loadMoreWrapper.NotifyAddData();
+                    if (list.Count > 0)
+                    {
+                        adapter.SetNewData(list);
+                        loadMoreWrapper.NotifyAddData();
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -134,7 +138,7 @@ namespace taltetia.xamarinandroid.Activities
             recyclerView.Post(async ()=>
             {
                 // Pull-to-refresh is turned off while a further page loads and turned back on
-                // here.
+                // here, or in GetKnowledgeListFail.
                 if (!swipe.Enabled)
                 {
                     swipe.Enabled = true;
@@ -176,12 +180,19 @@ namespace taltetia.xamarinandroid.Activities
         {
             recyclerView.Post(() =>
             {
+                if (!swipe.Enabled)
+                {
+                    swipe.Enabled = true;
+                }
                 if (swipe.Refreshing)
                     swipe.Refreshing = false;
                 // Only a failed later page tells the wrapper so it can offer a retry; pageIndex is
-                // not wound back.
+                // wound back, so the retry asks for the same page.
                 if (pageIndex > 1)
+                {
                     loadMoreWrapper.LoadMoreFail();
+                    pageIndex--;
+                }
                 ToastUtil.ToastShort(this, error);
             });
         }
@@ -226,8 +237,8 @@ namespace taltetia.xamarinandroid.Activities
         }
 
         /// <summary>
-        /// pageIndex moves forward before the request, so a failed page is skipped by the next
-        /// load.
+        /// pageIndex moves forward before the request; a failure winds it back, so a failed page
+        /// is asked for again by the next load.
         /// </summary>
         public void OnLoadMoreRequested()
         {

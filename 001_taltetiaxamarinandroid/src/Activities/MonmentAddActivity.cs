@@ -67,13 +67,12 @@ namespace taltetia.xamarinandroid.Activities
                 var content = etContent.Text.Trim();
                 if (!string.IsNullOrEmpty(content))
                 {
+                    // The button is disabled before the request, so repeated taps send the post
+                    // once. AddMonmentFail enables it again.
+                    btnPublish.Enabled = false;
                     btnPublish.Post(async () =>
                     {
                         await presenter.AddMonmentAsync(content,this);
-                        // The button is disabled only after the request finishes. Until then it
-                        // stays enabled, so repeated taps can send the post more than once.
-                        // AddMonmentFail enables it again.
-                        btnPublish.Enabled = false;
                     });
                 }
                 else

@@ -106,8 +106,8 @@ namespace taltetia.xamarinandroid.Activities
                 }
                 tempList = list;
                 // Replies are addressed by the first item's ReplyMsgId rather than by the thread's
-                // MsgId.
-                replyMsgId = list.FirstOrDefault().ReplyMsgId;
+                // MsgId. An empty thread has none, which leaves 0.
+                replyMsgId = list.FirstOrDefault()?.ReplyMsgId ?? 0;
                 adapter.SetNewData(tempList);
                 adapter.NotifyDataSetChanged();
             });

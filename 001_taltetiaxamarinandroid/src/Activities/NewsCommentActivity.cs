@@ -205,7 +205,8 @@ namespace taltetia.xamarinandroid.Activities
         {
             recyclerView.Post(() =>
             {
-
+                // Load-more turned swipe off; a failed request must turn it back on as well.
+                swipe.Enabled = true;
                 if (swipe.Refreshing)
                 {
                     swipe.Refreshing = false;
@@ -239,8 +240,8 @@ namespace taltetia.xamarinandroid.Activities
         {
             recyclerView.Post(async () =>
              {
-                 // Swipe stays off until a list arrives, so a pull-to-refresh cannot overlap this
-                 // request. After a failure it is not turned back on.
+                 // Swipe stays off until the list or a failure arrives, so a pull-to-refresh cannot
+                 // overlap this request.
                  swipe.Enabled = false;
                  await presenter.GetNewsCommentListAsync(parameterNewsId, this);
              });

@@ -124,7 +124,7 @@ namespace taltetia.xamarinandroid.Activities
         /// nothing is saved until a later tap. Any failure, including the network call, is shown to
         /// the user as the exception message.
         /// </summary>
-        private void DownloadImage(string imgUrl)
+        private async void DownloadImage(string imgUrl)
         {
             try
             {
@@ -140,9 +140,8 @@ namespace taltetia.xamarinandroid.Activities
                     if (!System.IO.File.Exists(path))
                     {
                         WebClient wc = new WebClient();
-                        // Synchronous download on the UI thread, which blocks the screen until it
-                        // finishes or throws.
-                        wc.DownloadFile(new Uri(pelvodex.spiders.ClientRequest.RequestClient.SiteUrl(imgUrl)), path);
+                        // Awaited, so the UI thread is not blocked while the file downloads.
+                        await wc.DownloadFileTaskAsync(new Uri(pelvodex.spiders.ClientRequest.RequestClient.SiteUrl(imgUrl)), path);
                         ToastUtil.ToastLong(this, "已保存 " + path);
                     }
                     else

@@ -110,13 +110,13 @@ namespace taltetia.xamarinandroid.Activities
 
         public void OnLoadMoreRequested()
         {
-            // PageIndex is incremented before the request. If the request fails, the index stays
-            // advanced and the retry through RequestStart restarts from page 1.
+            // PageIndex is incremented before the request. If the request fails, the fail handler
+            // steps it back, so the footer's retry asks for the same page.
             questionCategoryModel.PageIndex += 1;
             recyclerView.Post(async () =>
             {
                 // Swipe is disabled while a page loads so that a pull cannot reset PageIndex in
-                // the middle of the load. The success handler enables it again.
+                // the middle of the load. The success and fail handlers enable it again.
                 swipe.Enabled = false;
                 await presenter.GetQuestionListDataAsync(questionCategoryModel, this);
             });
@@ -193,16 +193,22 @@ namespace taltetia.xamarinandroid.Activities
         }
 
         /// <summary>
-        /// Unlike the short-post screen, this does not mark the load-more footer as failed when a
-        /// page after the first fails.
+        /// When a page after the first fails, the load-more footer is marked as failed and
+        /// PageIndex is stepped back, so the footer's retry asks for that page again.
         /// </summary>
         public void GetQuestionListFail(string error)
         {
             recyclerView.Post(() =>
             {
+                swipe.Enabled = true;
                 if (swipe.Refreshing)
                 {
                     swipe.Refreshing = false;
+                }
+                if (questionCategoryModel.PageIndex > 1)
+                {
+                    questionCategoryModel.PageIndex -= 1;
+                    loadMoreWrapper.LoadMoreFail();
                 }
             });
             RequestEnd();

@@ -109,13 +109,13 @@ namespace taltetia.xamarinandroid.Activities
 
         public void OnLoadMoreRequested()
         {
-            // The page is advanced before the request. On failure LoadMoreFail shows the footer,
-            // and a retry through RequestStart restarts at page 1.
+            // The page is advanced before the request. On failure it steps back and LoadMoreFail
+            // shows the footer, whose retry asks for the same page again.
             monmentCategoryModel.PageIndex += 1;
             recyclerView.Post(async () =>
             {
                 // Swipe stays disabled during paging so that a pull cannot reset PageIndex
-                // mid-load.
+                // mid-load; success and failure turn it back on.
                 swipe.Enabled = false;
                 await presenter.GetMonmentListDataAsync(monmentCategoryModel, this);
             });
@@ -196,6 +196,7 @@ namespace taltetia.xamarinandroid.Activities
         {
             recyclerView.Post(() =>
             {
+                swipe.Enabled = true;
                 if (swipe.Refreshing)
                 {
                     swipe.Refreshing = false;
@@ -206,6 +207,7 @@ namespace taltetia.xamarinandroid.Activities
                 if (page>1)
                 {
                     loadMoreWrapper.LoadMoreFail();
+                    monmentCategoryModel.PageIndex--;
                 }
             });
             RequestEnd();

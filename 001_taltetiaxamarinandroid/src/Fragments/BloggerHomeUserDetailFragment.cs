@@ -82,9 +82,9 @@ namespace taltetia.xamarinandroid.Fragments
                     dataSource.Add(item);
                 }
             });
-            // Inserted only once, at index 3, between the three link rows and the blog row. This
-            // index relies on InitView having already added those four rows.
-            if (dataSource.FirstOrDefault(s => s.Key == "园龄") == null)
+            // Inserted only once, when the list has it, at index 3, between the three link rows and
+            // the blog row. This index relies on InitView having already added those four rows.
+            if (myDegree != null && dataSource.FirstOrDefault(s => s.Key == "园龄") == null)
             {
                 dataSource.Insert(3, myDegree);
             }

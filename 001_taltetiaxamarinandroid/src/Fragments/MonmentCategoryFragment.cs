@@ -200,7 +200,7 @@ namespace taltetia.xamarinandroid.Fragments
             recyclerView.Post(async () =>
             {
                 // Pull-to-refresh is disabled while a page loads, so a pull cannot reset PageIndex
-                // mid-request; success turns it back on.
+                // mid-request; success and failure turn it back on.
                 swipe.Enabled = false;
                 await presenter.GetMonmentListDataAsync(this.monmentCategoryModel, this);
             });
@@ -315,15 +315,17 @@ namespace taltetia.xamarinandroid.Fragments
         {
             recyclerView.Post(() =>
             {
+                swipe.Enabled = true;
                 if (swipe.Refreshing)
                 {
                     swipe.Refreshing = false;
                 }
-                // Only a load-more failure shows the failure footer; a failed page-1 load keeps
-                // the current list.
+                // Only a load-more failure shows the failure footer, and PageIndex steps back so a
+                // retry asks for the same page; a failed page-1 load keeps the current list.
                 if (monmentCategoryModel.PageIndex > 1)
                 {
                     loadMoreWrapper.LoadMoreFail();
+                    monmentCategoryModel.PageIndex--;
                 }
             });
             RequestEnd();

@@ -125,13 +125,13 @@ namespace taltetia.xamarinandroid.Fragments
 
         public void OnLoadMoreRequested()
         {
-            // The page number is raised before the request; a failed load-more leaves it raised,
-            // so a retry asks for the next page.
+            // The page number is raised before the request; a failed load-more steps it back, so
+            // a retry asks for the same page.
             pageIndex++;
             recyclerView.Post(async () =>
             {
                 // Pull-to-refresh is turned off while a page loads, so a refresh cannot reset
-                // pageIndex mid-request; the success handler turns it back on.
+                // pageIndex mid-request; the success and fail handlers turn it back on.
                 swipe.Enabled = false;
                 await presenter.GetMonmentReplyMeListAsync(monmentType, pageIndex, this);
             });
@@ -228,6 +228,7 @@ namespace taltetia.xamarinandroid.Fragments
         {
             recyclerView.Post(() =>
             {
+                swipe.Enabled = true;
                 if (swipe.Refreshing)
                 {
                     swipe.Refreshing = false;
@@ -237,6 +238,7 @@ namespace taltetia.xamarinandroid.Fragments
                 if (pageIndex > 1)
                 {
                     loadMoreWrapper.LoadMoreFail();
+                    pageIndex--;
                 }
             });
             RequestEnd();

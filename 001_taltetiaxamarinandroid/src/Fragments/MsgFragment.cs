@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using Android.OS;
 using Android.Support.V4.Widget;
 using Android.Support.V7.Widget;
@@ -109,6 +110,12 @@ namespace taltetia.xamarinandroid.Fragments
         {
             try
             {
+                // Once paging has gone past page 1, the cached inbox page may be a later one, so it
+                // is dropped and position 1 fetches inbox page 1 again below.
+                if (pageIndex > 1)
+                {
+                    tempInMsgList = new List<MsgModel>();
+                }
                 // Refresh always restarts paging at page 1. The success handlers then replace the
                 // list instead of appending to it.
                 pageIndex = 1;
@@ -118,9 +125,9 @@ namespace taltetia.xamarinandroid.Fragments
                         await presenter.GetMsgInListDataAsync(pageIndex, this);
                         break;
                     case 1:
-                        // Position 1 needs an inbox page to merge with. When none is cached yet,
-                        // the inbox is fetched first and the outbox after it. Otherwise the cached
-                        // inbox page is reused and only the outbox is fetched.
+                        // Position 1 needs inbox page 1 to merge with. When none is cached, the
+                        // inbox is fetched first and the outbox after it. Otherwise the cached
+                        // inbox page 1 is reused and only the outbox is fetched.
                         if (tempInMsgList.Count == 0)
                         {
                             // The outer await finishes once the continuation is started, not once
@@ -129,7 +136,7 @@ namespace taltetia.xamarinandroid.Fragments
                             await presenter.GetMsgInListDataAsync(pageIndex, this).ContinueWith(async s =>
                             {
                                 await presenter.GetMsgOutListDataAsync(pageIndex, this);
-                            });
+                            }, TaskScheduler.FromCurrentSynchronizationContext());
                         }
                         else
                         {
@@ -152,7 +159,7 @@ namespace taltetia.xamarinandroid.Fragments
             recyclerView.Post(async () =>
             {
                 // Pull-to-refresh is disabled while a page is loading, so a refresh cannot reset
-                // pageIndex mid-load. The success handlers turn it back on.
+                // pageIndex mid-load. The success and fail handlers turn it back on.
                 swipe.Enabled = false;
                 switch (position)
                 {
@@ -165,7 +172,7 @@ namespace taltetia.xamarinandroid.Fragments
                         await presenter.GetMsgInListDataAsync(pageIndex, this).ContinueWith(async s =>
                         {
                             await presenter.GetMsgOutListDataAsync(pageIndex, this);
-                        });
+                        }, TaskScheduler.FromCurrentSynchronizationContext());
                         break;
                     case 2:
                         await presenter.GetMsgUnReadListDataAsync(pageIndex, this);
@@ -234,7 +241,7 @@ namespace taltetia.xamarinandroid.Fragments
                     adapter.SetNewData(selfMsg);
                     loadMoreWrapper.NotifyAddData();
                 }
-                else if (msgList.Count > 0)
+                else if (msgList.Count > 0 || tempInMsgList.Count > 0)
                 {
                     adapter.AddData(selfMsg);
                     loadMoreWrapper.LoadMoreComplete();
@@ -244,9 +251,9 @@ namespace taltetia.xamarinandroid.Fragments
                     loadMoreWrapper.LoadMoreEndEmpty();
                 }
 
-                // The count is checked on the raw outbox page, not on the merged list, so paging
-                // continues even if the merge yields nothing new.
-                if (msgList.Count > 0)
+                // The counts are checked on the raw inbox and outbox pages, not on the merged list,
+                // so paging continues even if the merge yields nothing new.
+                if (msgList.Count > 0 || tempInMsgList.Count > 0)
                 {
                     pageIndex++;
                 }
@@ -311,9 +318,15 @@ namespace taltetia.xamarinandroid.Fragments
         {
             recyclerView.Post(() =>
             {
+                swipe.Enabled = true;
                 if (swipe.Refreshing)
                 {
                     swipe.Refreshing = false;
+                }
+                // Only a load-more failure marks the footer, whose retry asks for the same page.
+                if (pageIndex > 1)
+                {
+                    loadMoreWrapper.LoadMoreFail();
                 }
             });
             RequestEnd();
@@ -323,9 +336,15 @@ namespace taltetia.xamarinandroid.Fragments
         {
             recyclerView.Post(() =>
             {
+                swipe.Enabled = true;
                 if (swipe.Refreshing)
                 {
                     swipe.Refreshing = false;
+                }
+                // Only a load-more failure marks the footer, whose retry asks for the same page.
+                if (pageIndex > 1)
+                {
+                    loadMoreWrapper.LoadMoreFail();
                 }
             });
             RequestEnd();
@@ -421,11 +440,22 @@ namespace taltetia.xamarinandroid.Fragments
         }
 
         /// <summary>
-        /// Does nothing on failure, so a failed unread load leaves the spinner and load-more state
-        /// as they were.
+        /// Stops the spinner and turns pull-to-refresh back on, as the inbox and outbox do.
         /// </summary>
         public void GetMsgUnreadListFail(string error)
         {
+            recyclerView.Post(() =>
+            {
+                swipe.Enabled = true;
+                if (swipe.Refreshing)
+                {
+                    swipe.Refreshing = false;
+                }
+                if (pageIndex > 1)
+                {
+                    loadMoreWrapper.LoadMoreFail();
+                }
+            });
         }
 
         #endregion

@@ -269,6 +269,7 @@ namespace taltetia.xamarinandroid.Fragments
             searchAllContentActivity.tvSearch.Enabled = true;
             recyclerView.Post(() =>
             {
+                swipe.Enabled = true;
                 if (swipe.Refreshing)
                 {
                     swipe.Refreshing = false;

@@ -142,8 +142,7 @@ namespace taltetia.xamarinandroid.Fragments
             recyclerView.Post(async () =>
             {
                 // Pull-to-refresh is disabled while a page loads so a refresh cannot reset
-                // PageIndex mid-load. Both success callbacks enable it again; the fail callbacks
-                // do not.
+                // PageIndex mid-load. The success and fail callbacks enable it again.
                 swipe.Enabled = false;
                 switch (categoryModel.CategoryName)
                 {
@@ -306,6 +305,8 @@ namespace taltetia.xamarinandroid.Fragments
             {
                 if (swipe.Refreshing)
                     swipe.Refreshing = false;
+                if (!swipe.Enabled)
+                    swipe.Enabled = true;
 
                 // A failure on page 1 only stops the spinner; only load-more pages report a
                 // failure to the wrapper.
@@ -378,6 +379,8 @@ namespace taltetia.xamarinandroid.Fragments
             {
                 if (swipe.Refreshing)
                     swipe.Refreshing = false;
+                if (!swipe.Enabled)
+                    swipe.Enabled = true;
 
                 if (modelTopView.PageIndex > 1)
                 {

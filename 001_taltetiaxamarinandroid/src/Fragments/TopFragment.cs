@@ -148,7 +148,7 @@ namespace taltetia.xamarinandroid.Fragments
         }
         /// <summary>
         /// Advances both page counters before the request, so the success callback sees pageIndex
-        /// above 1 and appends.
+        /// above 1 and appends. The fail callbacks step them back.
         /// </summary>
         public
             void OnLoadMoreRequested()
@@ -160,7 +160,7 @@ namespace taltetia.xamarinandroid.Fragments
                 .Post(async () =>
                 {
                     // Pull-to-refresh is turned off while a page loads, so a refresh cannot reset
-                    // the counters mid-page. The success callbacks turn it back on.
+                    // the counters mid-page. The success and fail callbacks turn it back on.
                     swipe.Enabled = false;
                     switch (fragmentPosition)
                     {
@@ -318,13 +318,22 @@ namespace taltetia.xamarinandroid.Fragments
             recyclerView
                 .Post(() =>
                 {
-
+                    if (!swipe.Enabled)
+                    {
+                        swipe.Enabled = true;
+                    }
                     if (swipe.Refreshing)
                     {
                         swipe.Refreshing = false;
                     }
+                    // The failed page is asked for again on retry, so the counters step back.
                     if (pageIndex > 1)
+                    {
+                        pageIndex--;
+                        modelTopDigg.PageIndex -= 1;
+                        modelTopView.PageIndex -= 1;
                         loadMoreWrapper.LoadMoreFail();
+                    }
                 });
             RequestEnd();
 
@@ -400,13 +409,22 @@ namespace taltetia.xamarinandroid.Fragments
             recyclerView
                 .Post(() =>
                 {
-
+                    if (!swipe.Enabled)
+                    {
+                        swipe.Enabled = true;
+                    }
                     if (swipe.Refreshing)
                     {
                         swipe.Refreshing = false;
                     }
+                    // The failed page is asked for again on retry, so the counters step back.
                     if (pageIndex > 1)
+                    {
+                        pageIndex--;
+                        modelTopDigg.PageIndex -= 1;
+                        modelTopView.PageIndex -= 1;
                         loadMoreWrapper.LoadMoreFail();
+                    }
                 });
             RequestEnd();
 
@@ -479,13 +497,22 @@ namespace taltetia.xamarinandroid.Fragments
             recyclerView
                 .Post(() =>
                 {
-
+                    if (!swipe.Enabled)
+                    {
+                        swipe.Enabled = true;
+                    }
                     if (swipe.Refreshing)
                     {
                         swipe.Refreshing = false;
                     }
+                    // The failed page is asked for again on retry, so the counters step back.
                     if (pageIndex > 1)
+                    {
+                        pageIndex--;
+                        modelTopDigg.PageIndex -= 1;
+                        modelTopView.PageIndex -= 1;
                         loadMoreWrapper.LoadMoreFail();
+                    }
                 });
             RequestEnd();
 

@@ -195,6 +195,8 @@ namespace taltetia.xamarinandroid.Fragments
 
         public void OnRefresh()
         {
+            // A refresh always asks for page 1 again, so the list is replaced, not appended to.
+            pageIndex = 1;
             recyclerview_blog.Post(async () =>
             {
                 try

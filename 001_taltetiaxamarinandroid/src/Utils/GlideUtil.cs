@@ -106,15 +106,15 @@ namespace taltetia.xamarinandroid.Utils
         /// <param name="context"></param>
         public static void ClearImageCache(Context context)
         {
-            // Returns at once while clearing runs later, so a size read straight after may still
-            // show the old total. Errors are swallowed.
+            // The memory cache is cleared here, on the main thread. The disk cache is cleared
+            // later, so a size read straight after may still show the old total. Errors are swallowed.
+            Glide.Get(context).ClearMemory();
             Java.Lang.Thread thread = new Java.Lang.Thread(() =>
              {
                  //必须子线程清除
                  try
                  {
                      Glide.Get(context).ClearDiskCache();
-                     Glide.Get(context).ClearMemory();
                  }
                  catch (System.Exception ex)
                  {

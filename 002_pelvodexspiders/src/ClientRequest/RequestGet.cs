@@ -51,7 +51,7 @@ namespace pelvodex.spiders.ClientRequest
                 error(e.Message);
                 return;
             }
-            // error runs outside the try, so an exception it throws reaches the caller (UserData relies on it).
+            // error runs outside the try, so an exception it throws reaches the caller.
             if (response.StatusCode == 0)
             {
                 error("请打开网络连接");

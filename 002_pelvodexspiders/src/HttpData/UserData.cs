@@ -70,7 +70,6 @@ namespace pelvodex.spiders.HttpData
             try
             {
                 UserProfileModel model = null;
-                // errorAction is never called; failures surface as exceptions instead.
                 await RequestGet.GetContentStringAsync($"https://home.pelvodex.com/u/{userId}/",
                     (htmlContent) =>
                     {
@@ -87,9 +86,7 @@ namespace pelvodex.spiders.HttpData
                     },
                     (error) =>
                     {
-                        // Throwing inside the callback relies on the request helper letting the
-                        // exception reach the surrounding try.
-                        throw new Exception(error);
+                        errorAction.Invoke(error);
                     },
                     RequestClient.CnblogCookies);
             }
@@ -108,7 +105,7 @@ namespace pelvodex.spiders.HttpData
             try
             {
                 await RequestGet.GetContentStringAsync("https://passport.pelvodex.com/user/LoginInfo",
-                      async (result) =>
+                      (result) =>
                       {
                           // Strips the "('" and "')" wrapper around the payload before parsing the
                           // user id; the callback receives the stripped text as its second
@@ -119,7 +116,7 @@ namespace pelvodex.spiders.HttpData
                       },
                      (error) =>
                      {
-                         throw new Exception(error);
+                         errorAction.Invoke(error);
                      },
                      RequestClient.CnblogCookies);
             }

@@ -156,9 +156,12 @@ namespace pelvodex.spiders.Utils
             if (url.Contains("www.pelvodex.com"))
             {
                 url = url.Replace("www.pelvodex.com", "");
-                // Keeps only the text before the first '.', which removes the ".html" suffix of an
-                // article link.
-                url = url.Remove(url.IndexOf("."));
+                // Keeps only the text before the first '.', if any, which removes the ".html"
+                // suffix of an article link.
+                if (url.Contains("."))
+                {
+                    url = url.Remove(url.IndexOf("."));
+                }
             }
             url = url.Replace("/", "");
 
@@ -276,7 +279,8 @@ namespace pelvodex.spiders.Utils
 
         /// <summary>
         /// Reads the number between "status/" and the next '/', e.g. ".../status/123/" gives 123.
-        /// Throws ArgumentException when "status/" is absent or nothing follows it up to a '/'.
+        /// Throws ArgumentException when "status/" is absent, the link does not end with '/', or
+        /// nothing follows "status/" up to a '/'.
         /// </summary>
         public static int GetMonmentIdByUser(string url)
         {
@@ -284,7 +288,7 @@ namespace pelvodex.spiders.Utils
             {
                 throw new ArgumentException("url 必须包含status/");
             }
-            if (url.Substring(url.Length) == "/")
+            if (url.Substring(url.Length - 1) != "/")
             {
                 throw new ArgumentException("url 最后一个字符必须是/");
             }

@@ -40,6 +40,8 @@ namespace Android.Content
         }
 
         public virtual void StartActivity(Intent intent) => Device.Activities.Start(intent, this, -1);
+
+        public virtual void SendBroadcast(Intent intent) => Device.SendBroadcast(this, intent);
     }
 
     public class ContextWrapper : Context

@@ -1,4 +1,4 @@
-// Stand-in for Xamarin.Android's Java.IO, Java.Net, Java.Nio.FileNio, Java.Util and Java.Util.Concurrent bindings (the members the app calls).
+// Stand-in for Xamarin.Android's Java.IO, Java.Net, Java.Util and Java.Util.Concurrent bindings (the members the app calls).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -40,13 +40,6 @@ namespace Java.Net
     {
         // No Java cookie handler is installed on the device.
         public static CookieHandler Default => null;
-    }
-}
-
-namespace Java.Nio.FileNio
-{
-    public class NoSuchFileException : Java.Lang.Throwable
-    {
     }
 }
 

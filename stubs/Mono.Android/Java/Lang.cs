@@ -1,4 +1,4 @@
-// Stand-in for Xamarin.Android's Java.Lang binding (Object, Throwable, String, Double, Thread, ICharSequence).
+// Stand-in for Xamarin.Android's Java.Lang binding (Object, Throwable, String, Double, Thread, Class, ICharSequence) and Java.Lang.Reflect.Field.
 using System;
 using Android.Runtime;
 using Java.Interop;
@@ -105,6 +105,36 @@ namespace Java.Lang
                 finally { AndroidDevice.Device.OperationCompleted(); }
             }) { IsBackground = true }.Start();
         }
+    }
+}
+
+namespace Java.Lang
+{
+    public class NoSuchFieldException : Throwable { }
+
+    // A class as Java reflection sees it: its static fields are the binding type's public static fields.
+    public sealed class Class : Object
+    {
+        readonly Type type;
+        Class(Type type) { this.type = type; }
+
+        public static Class FromType(Type type) => new Class(type);
+
+        public Reflect.Field GetDeclaredField(string name) =>
+            new Reflect.Field(type.GetField(name, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static) ?? throw new NoSuchFieldException());
+    }
+}
+
+namespace Java.Lang.Reflect
+{
+    public sealed class Field : Object
+    {
+        readonly System.Reflection.FieldInfo field;
+        internal Field(System.Reflection.FieldInfo field) { this.field = field; }
+
+        public bool Accessible { get; set; }
+
+        public void Set(Object obj, Object value) => field.SetValue(obj, value);
     }
 }
 

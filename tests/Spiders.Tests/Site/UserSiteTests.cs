@@ -42,6 +42,18 @@ namespace Spiders.Tests.Site
         }
 
         [Fact]
+        public async Task SignIn_FailedProfileOrLoginInfoRequest_ReachesTheErrorCallback()
+        {
+            string err = null;
+            await UserData.GetLoginUserProfileDataAsync("nobody", m => { }, e => err = e);
+            Assert.Equal("NotFound Not Found", err);
+            System.Environment.SetEnvironmentVariable("PELVODEX_SITE", "http://127.0.0.1:1");
+            await UserData.GetUserIdByUserCookie((id, html) => { }, e => err = e);
+            System.Environment.SetEnvironmentVariable("PELVODEX_SITE", Fx.Url);
+            Assert.Equal("请打开网络连接", err);
+        }
+
+        [Fact]
         public async Task Search_NeedsTheOAuthToken_AndFindsDocumentsAndBloggers()
         {
             Token token = null;

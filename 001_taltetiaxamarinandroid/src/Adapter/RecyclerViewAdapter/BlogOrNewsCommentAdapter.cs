@@ -109,12 +109,16 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
             this.ShowCommentDialogHandler = showCommentDialogHandler;
             DeleteMySelfCommentHandler = deleteMySelfCommentHandler;
             this.currLoginUser = currLoginUser;
-            
+            // No dialog is passed in, so the adapter builds its own, whose action opens the web
+            // login page.
+            loginDialog = new LoginDialog(context, () =>
+            {
+                ActivityRoute.GotoWebLoginActivity(context);
+            });
         }
 
         /// <summary>
-        /// Same as the overload above, but also keeps the dialog that OnClick shows to signed-out
-        /// users.
+        /// Same as the overload above, but OnClick shows the given dialog to signed-out users.
         /// </summary>
         public BlogOrNewsCommentAdapter(Context context, string authorUserId, UserProfileModel currLoginUser,LoginDialog loginDialog,
             Action<BlogCommentModel> diggHandler,

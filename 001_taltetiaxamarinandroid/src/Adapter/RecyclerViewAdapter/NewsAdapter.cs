@@ -53,14 +53,16 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
             newsCardView.Tag = ObjectTypeConvert.CastToJavaObject(item);
             newsCardView.SetOnClickListener(this);
             var rcv_item_news_author_head = viewHolder.GetView(Resource.Id.rcv_item_news_author_head) as ImageView;
-            // Items without a topic icon hide the image view. Otherwise Glide loads the icon,
-            // using the same bundled drawable as placeholder and error image.
+            // Items without a topic icon hide the image view. Otherwise it is shown again (a reused
+            // row may have hidden it) and Glide loads the icon, using the same bundled drawable as
+            // placeholder and error image.
             if (String.IsNullOrEmpty(item.TopicIconUrl))
             {
                 rcv_item_news_author_head.Visibility = ViewStates.Gone;
             }
             else
             {
+                rcv_item_news_author_head.Visibility = ViewStates.Visible;
                 Glide.With(context).AsBitmap().Load(item.TopicIconUrl).Error(Resource.Drawable.udstu_icon).Placeholder(Resource.Drawable.udstu_icon).Into(rcv_item_news_author_head);
             }
 

@@ -96,6 +96,8 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
             BaseViewHolder viewHolder = helper as BaseViewHolder;
             (viewHolder.GetView(Resource.Id.textViewBlogPostTime) as TextView).Text = item.PublishTime.ToCommonString();
 
+            (viewHolder.GetView(Resource.Id.textViewBlogAuthor) as TextView).Visibility = ViewStates.Visible;
+            (viewHolder.GetView(Resource.Id.textViewCommentCount) as TextView).Visibility = ViewStates.Visible;
             // News and knowledge-base results hide the author. Knowledge-base results also hide
             // the comment count.
             if (item.SearchCategory == "News" || item.SearchCategory=="Kb")

@@ -86,8 +86,10 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
 
             var tvV = viewHolder.GetView(Resource.Id.textViewItemUserInfoValue) as TextView;
             tvV.Text = item.Value;
-            // The arrow is cleared because a recycled navigation row may still carry it.
+            // The arrow and the row's tag are cleared because a recycled navigation row may still
+            // carry them, and OnClick follows any tag it finds.
             tvV.SetCompoundDrawables(null, null, null, null);
+            viewHolder.GetView(Resource.Id.linearLayoutUserInfoparent).Tag = null;
             tvV.SetTextColor(Color.ParseColor("#222222"));
 
             var tvK = viewHolder.GetView(Resource.Id.textViewItemUserInfoKey) as TextView;

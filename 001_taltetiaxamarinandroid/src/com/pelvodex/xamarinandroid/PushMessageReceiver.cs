@@ -146,6 +146,8 @@ namespace com.pelvodex.xamarinandroid
                 string extras = customMessage.Extra;
                 Intent msgIntent = new Intent("taldefen.PELDETRA.MESSAGE_RECEIVED_ACTION");
                 msgIntent.PutExtra("message", message);
+                msgIntent.PutExtra("extras", extras);
+                context.SendBroadcast(msgIntent);
 
             }
 
