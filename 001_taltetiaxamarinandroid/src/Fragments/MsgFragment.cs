@@ -334,20 +334,7 @@ namespace taltetia.xamarinandroid.Fragments
 
         public void GetMsgInListFail(string error)
         {
-            recyclerView.Post(() =>
-            {
-                swipe.Enabled = true;
-                if (swipe.Refreshing)
-                {
-                    swipe.Refreshing = false;
-                }
-                // Only a load-more failure marks the footer, whose retry asks for the same page.
-                if (pageIndex > 1)
-                {
-                    loadMoreWrapper.LoadMoreFail();
-                }
-            });
-            RequestEnd();
+            GetMsgOutListFail(error);
         }
 
         /// <summary>
@@ -440,22 +427,11 @@ namespace taltetia.xamarinandroid.Fragments
         }
 
         /// <summary>
-        /// Stops the spinner and turns pull-to-refresh back on, as the inbox and outbox do.
+        /// Fails as the inbox and outbox do: the spinner stops and pull-to-refresh comes back on.
         /// </summary>
         public void GetMsgUnreadListFail(string error)
         {
-            recyclerView.Post(() =>
-            {
-                swipe.Enabled = true;
-                if (swipe.Refreshing)
-                {
-                    swipe.Refreshing = false;
-                }
-                if (pageIndex > 1)
-                {
-                    loadMoreWrapper.LoadMoreFail();
-                }
-            });
+            GetMsgOutListFail(error);
         }
 
         #endregion

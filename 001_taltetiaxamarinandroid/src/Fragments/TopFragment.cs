@@ -315,28 +315,7 @@ namespace taltetia.xamarinandroid.Fragments
         /// </summary>
         public void GetTop30DayCollectFail(string error)
         {
-            recyclerView
-                .Post(() =>
-                {
-                    if (!swipe.Enabled)
-                    {
-                        swipe.Enabled = true;
-                    }
-                    if (swipe.Refreshing)
-                    {
-                        swipe.Refreshing = false;
-                    }
-                    // The failed page is asked for again on retry, so the counters step back.
-                    if (pageIndex > 1)
-                    {
-                        pageIndex--;
-                        modelTopDigg.PageIndex -= 1;
-                        modelTopView.PageIndex -= 1;
-                        loadMoreWrapper.LoadMoreFail();
-                    }
-                });
-            RequestEnd();
-
+            LoadFail();
         }
         #endregion
 
@@ -406,28 +385,7 @@ namespace taltetia.xamarinandroid.Fragments
 
         public void GetTop10DayDiggBlogFail(string error)
         {
-            recyclerView
-                .Post(() =>
-                {
-                    if (!swipe.Enabled)
-                    {
-                        swipe.Enabled = true;
-                    }
-                    if (swipe.Refreshing)
-                    {
-                        swipe.Refreshing = false;
-                    }
-                    // The failed page is asked for again on retry, so the counters step back.
-                    if (pageIndex > 1)
-                    {
-                        pageIndex--;
-                        modelTopDigg.PageIndex -= 1;
-                        modelTopView.PageIndex -= 1;
-                        loadMoreWrapper.LoadMoreFail();
-                    }
-                });
-            RequestEnd();
-
+            LoadFail();
         }
         #endregion
 
@@ -493,6 +451,15 @@ namespace taltetia.xamarinandroid.Fragments
         }
 
         public void GetTop48HourViewBlogFail(string error)
+        {
+            LoadFail();
+        }
+
+        /// <summary>
+        /// A failed page of the read, digg or collect ranking: pull-to-refresh back on, the spinner
+        /// off, and after a load-more the counters step back and the footer offers a retry.
+        /// </summary>
+        private void LoadFail()
         {
             recyclerView
                 .Post(() =>
