@@ -102,7 +102,7 @@ namespace CN.Asus.Push
                 id_asyncCall_Lcn_asus_push_DataBuffer_Lcn_asus_push_IAIDLCallback_ = JNIEnv.GetMethodID(class_ref, "asyncCall", "(Lcn/asus/push/DataBuffer;Lcn/asus/push/IAIDLCallback;)V");
             JValue* __args = stackalloc JValue[2];
             // A null argument is passed to Java as a null reference rather than throwing.
-            __args[0] = new JValue((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object)p0).Handle);
+            __args[0] = new JValue((p0 == null) ? IntPtr.Zero : p0.Handle);
             __args[1] = new JValue((p1 == null) ? IntPtr.Zero : ((global::Java.Lang.Object)p1).Handle);
             JNIEnv.CallVoidMethod(Handle, id_asyncCall_Lcn_asus_push_DataBuffer_Lcn_asus_push_IAIDLCallback_, __args);
         }
@@ -126,7 +126,7 @@ namespace CN.Asus.Push
             if (id_syncCall_Lcn_asus_push_DataBuffer_ == IntPtr.Zero)
                 id_syncCall_Lcn_asus_push_DataBuffer_ = JNIEnv.GetMethodID(class_ref, "syncCall", "(Lcn/asus/push/DataBuffer;)V");
             JValue* __args = stackalloc JValue[1];
-            __args[0] = new JValue((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object)p0).Handle);
+            __args[0] = new JValue((p0 == null) ? IntPtr.Zero : p0.Handle);
             JNIEnv.CallVoidMethod(Handle, id_syncCall_Lcn_asus_push_DataBuffer_, __args);
         }
 
@@ -176,7 +176,7 @@ namespace CN.Asus.Push
             // the Java declaration exactly or lookup fails at runtime.
             const string __id = "asyncCall.(Lcn/asus/push/DataBuffer;Lcn/asus/push/IAIDLCallback;)V";
             JniArgumentValue* __args = stackalloc JniArgumentValue[2];
-            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object)p0).Handle);
+            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : p0.Handle);
             __args[1] = new JniArgumentValue((p1 == null) ? IntPtr.Zero : ((global::Java.Lang.Object)p1).Handle);
             _members.InstanceMethods.InvokeAbstractVoidMethod(__id, this, __args);
             // Keeps the managed wrappers reachable until the Java call has returned, so their
@@ -191,7 +191,7 @@ namespace CN.Asus.Push
 
             const string __id = "syncCall.(Lcn/asus/push/DataBuffer;)V";
             JniArgumentValue* __args = stackalloc JniArgumentValue[1];
-            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object)p0).Handle);
+            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : p0.Handle);
             _members.InstanceMethods.InvokeAbstractVoidMethod(__id, this, __args);
             GC.KeepAlive(p0);
         }

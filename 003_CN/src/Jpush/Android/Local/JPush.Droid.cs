@@ -40,7 +40,7 @@ namespace CN.Jpush.Android.Local
             Java.Lang.Object __ret;
             try {
                 JniArgumentValue* __args = stackalloc JniArgumentValue[4];
-                __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object)p0).Handle);
+                __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : p0.Handle);
                 __args[1] = new JniArgumentValue(native_p1);
                 __args[2] = new JniArgumentValue(p2);
                 __args[3] = new JniArgumentValue(native_p3);
@@ -71,7 +71,7 @@ namespace CN.Jpush.Android.Local
         public override unsafe CN.Jpush.Android.Local.ProxyActivityAction GetPopWinActivity(global::Android.Content.Context p0)
         {
             JniArgumentValue* __args = stackalloc JniArgumentValue[1];
-            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object)p0).Handle);
+            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : p0.Handle);
             var __result = _members.InstanceMethods.InvokeAbstractObjectMethod("getPopWinActivity.(Landroid/content/Context;)Lcn/jpush/android/local/ProxyActivityAction;", this, __args);
             var __ret = global::Java.Lang.Object.GetObject<global::CN.Jpush.Android.Local.ProxyActivityAction>(__result.Handle, JniHandleOwnership.TransferLocalRef);
             GC.KeepAlive(p0);
@@ -82,7 +82,7 @@ namespace CN.Jpush.Android.Local
         public override unsafe CN.Jpush.Android.Local.ProxyActivityAction GetPushActivity(global::Android.Content.Context p0)
         {
             JniArgumentValue* __args = stackalloc JniArgumentValue[1];
-            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object)p0).Handle);
+            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : p0.Handle);
             var __result = _members.InstanceMethods.InvokeAbstractObjectMethod("getPushActivity.(Landroid/content/Context;)Lcn/jpush/android/local/ProxyActivityAction;", this, __args);
             var __ret = global::Java.Lang.Object.GetObject<global::CN.Jpush.Android.Local.ProxyActivityAction>(__result.Handle, JniHandleOwnership.TransferLocalRef);
             GC.KeepAlive(p0);
@@ -96,7 +96,7 @@ namespace CN.Jpush.Android.Local
             Java.Lang.Object __ret;
             try {
                 JniArgumentValue* __args = stackalloc JniArgumentValue[3];
-                __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object)p0).Handle);
+                __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : p0.Handle);
                 __args[1] = new JniArgumentValue(native_p1);
                 // Java.Lang.Object arguments pass their existing handle. No new reference is made,
                 // so nothing is deleted afterwards. Only the GC.KeepAlive below protects them.
@@ -115,8 +115,8 @@ namespace CN.Jpush.Android.Local
         public override unsafe void HandleNotificationIntent(global::Android.Content.Context p0, global::Android.Content.Intent p1)
         {
             JniArgumentValue* __args = stackalloc JniArgumentValue[2];
-            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object)p0).Handle);
-            __args[1] = new JniArgumentValue((p1 == null) ? IntPtr.Zero : ((global::Java.Lang.Object)p1).Handle);
+            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : p0.Handle);
+            __args[1] = new JniArgumentValue((p1 == null) ? IntPtr.Zero : p1.Handle);
             _members.InstanceMethods.InvokeAbstractVoidMethod("handleNotificationIntent.(Landroid/content/Context;Landroid/content/Intent;)V", this, __args);
             GC.KeepAlive(p0);
             GC.KeepAlive(p1);
@@ -126,9 +126,9 @@ namespace CN.Jpush.Android.Local
         public override unsafe void OnJPushMessageReceive(global::Android.Content.Context p0, global::CN.Jpush.Android.Service.JPushMessageReceiver p1, global::Android.Content.Intent p2)
         {
             JniArgumentValue* __args = stackalloc JniArgumentValue[3];
-            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object)p0).Handle);
-            __args[1] = new JniArgumentValue((p1 == null) ? IntPtr.Zero : ((global::Java.Lang.Object)p1).Handle);
-            __args[2] = new JniArgumentValue((p2 == null) ? IntPtr.Zero : ((global::Java.Lang.Object)p2).Handle);
+            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : p0.Handle);
+            __args[1] = new JniArgumentValue((p1 == null) ? IntPtr.Zero : p1.Handle);
+            __args[2] = new JniArgumentValue((p2 == null) ? IntPtr.Zero : p2.Handle);
             _members.InstanceMethods.InvokeAbstractVoidMethod("onJPushMessageReceive.(Landroid/content/Context;Lcn/jpush/android/service/JPushMessageReceiver;Landroid/content/Intent;)V", this, __args);
             GC.KeepAlive(p0);
             GC.KeepAlive(p1);
@@ -139,9 +139,7 @@ namespace CN.Jpush.Android.Local
         public override unsafe void OnMessage(global::Android.Content.Context p0, global::CN.Jpush.Android.Api.CustomMessage p1)
         {
             JniArgumentValue* __args = stackalloc JniArgumentValue[2];
-            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object)p0).Handle);
-            // Managed peers of SDK types use Handle directly. They do not need the cast to
-            // Java.Lang.Object that interface-typed Android parameters get.
+            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : p0.Handle);
             __args[1] = new JniArgumentValue((p1 == null) ? IntPtr.Zero : p1.Handle);
             _members.InstanceMethods.InvokeAbstractVoidMethod("onMessage.(Landroid/content/Context;Lcn/jpush/android/api/CustomMessage;)V", this, __args);
             GC.KeepAlive(p0);
@@ -152,8 +150,8 @@ namespace CN.Jpush.Android.Local
         public override unsafe void OnMultiAction(global::Android.Content.Context p0, global::Android.Content.Intent p1)
         {
             JniArgumentValue* __args = stackalloc JniArgumentValue[2];
-            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object)p0).Handle);
-            __args[1] = new JniArgumentValue((p1 == null) ? IntPtr.Zero : ((global::Java.Lang.Object)p1).Handle);
+            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : p0.Handle);
+            __args[1] = new JniArgumentValue((p1 == null) ? IntPtr.Zero : p1.Handle);
             _members.InstanceMethods.InvokeAbstractVoidMethod("onMultiAction.(Landroid/content/Context;Landroid/content/Intent;)V", this, __args);
             GC.KeepAlive(p0);
             GC.KeepAlive(p1);
@@ -163,7 +161,7 @@ namespace CN.Jpush.Android.Local
         public override unsafe void OnNotifyMessageArrived(global::Android.Content.Context p0, global::CN.Jpush.Android.Api.NotificationMessage p1)
         {
             JniArgumentValue* __args = stackalloc JniArgumentValue[2];
-            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object)p0).Handle);
+            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : p0.Handle);
             __args[1] = new JniArgumentValue((p1 == null) ? IntPtr.Zero : p1.Handle);
             _members.InstanceMethods.InvokeAbstractVoidMethod("onNotifyMessageArrived.(Landroid/content/Context;Lcn/jpush/android/api/NotificationMessage;)V", this, __args);
             GC.KeepAlive(p0);
@@ -174,7 +172,7 @@ namespace CN.Jpush.Android.Local
         public override unsafe void OnNotifyMessageOpened(global::Android.Content.Context p0, global::CN.Jpush.Android.Api.NotificationMessage p1)
         {
             JniArgumentValue* __args = stackalloc JniArgumentValue[2];
-            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object)p0).Handle);
+            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : p0.Handle);
             __args[1] = new JniArgumentValue((p1 == null) ? IntPtr.Zero : p1.Handle);
             _members.InstanceMethods.InvokeAbstractVoidMethod("onNotifyMessageOpened.(Landroid/content/Context;Lcn/jpush/android/api/NotificationMessage;)V", this, __args);
             GC.KeepAlive(p0);
@@ -185,12 +183,12 @@ namespace CN.Jpush.Android.Local
         public override unsafe void OnTagAliasResponse(global::Android.Content.Context p0, long p1, int p2, global::Android.Content.Intent p3)
         {
             JniArgumentValue* __args = stackalloc JniArgumentValue[4];
-            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object)p0).Handle);
+            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : p0.Handle);
             // long and int are passed by value as JNI J and I. They have no Java peer, so they
             // need no local-reference cleanup or KeepAlive.
             __args[1] = new JniArgumentValue(p1);
             __args[2] = new JniArgumentValue(p2);
-            __args[3] = new JniArgumentValue((p3 == null) ? IntPtr.Zero : ((global::Java.Lang.Object)p3).Handle);
+            __args[3] = new JniArgumentValue((p3 == null) ? IntPtr.Zero : p3.Handle);
             _members.InstanceMethods.InvokeAbstractVoidMethod("onTagAliasResponse.(Landroid/content/Context;JILandroid/content/Intent;)V", this, __args);
             GC.KeepAlive(p0);
             GC.KeepAlive(p3);
@@ -206,7 +204,7 @@ namespace CN.Jpush.Android.Local
             IntPtr native_p2 = global::Android.Runtime.JavaSet<string>.ToLocalJniHandle(p2);
             try {
                 JniArgumentValue* __args = stackalloc JniArgumentValue[4];
-                __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object)p0).Handle);
+                __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : p0.Handle);
                 __args[1] = new JniArgumentValue(native_p1);
                 __args[2] = new JniArgumentValue(native_p2);
                 __args[3] = new JniArgumentValue((p3 == null) ? IntPtr.Zero : p3.Handle);
@@ -354,13 +352,13 @@ namespace CN.Jpush.Android.Local
         public const string EncodingUtf8 = "UTF-8";
 
         [global::Android.Runtime.Register("FORE_GROUND")]
-        public const int ForeGround = (int)0;
+        public const int ForeGround = 0;
 
         [global::Android.Runtime.Register("FORE_GROUND_NO")]
-        public const int ForeGroundNo = (int)1;
+        public const int ForeGroundNo = 1;
 
         [global::Android.Runtime.Register("FORE_GROUND_UNKNOWN")]
-        public const int ForeGroundUnknown = (int)-1;
+        public const int ForeGroundUnknown = -1;
 
         [global::Android.Runtime.Register("HTTPS_PRE")]
         public const string HttpsPre = "https://";
@@ -427,7 +425,7 @@ namespace CN.Jpush.Android.Local
         public static unsafe bool CanGetLbsInBackGround(global::Android.Content.Context p0)
         {
             JniArgumentValue* __args = stackalloc JniArgumentValue[1];
-            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object)p0).Handle);
+            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : p0.Handle);
             var __result = _members.StaticMethods.InvokeBooleanMethod("canGetLbsInBackGround.(Landroid/content/Context;)Z", __args);
             GC.KeepAlive(p0);
             return __result;
@@ -437,7 +435,7 @@ namespace CN.Jpush.Android.Local
         public static unsafe void ChangeForegroudStat(global::Android.Content.Context p0, bool p1)
         {
             JniArgumentValue* __args = stackalloc JniArgumentValue[2];
-            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object)p0).Handle);
+            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : p0.Handle);
             __args[1] = new JniArgumentValue(p1);
             _members.StaticMethods.InvokeVoidMethod("changeForegroudStat.(Landroid/content/Context;Z)V", __args);
             // p1 is a bool passed by value, so only the context is kept alive.
@@ -448,7 +446,7 @@ namespace CN.Jpush.Android.Local
         public static unsafe global::Android.Content.Context GetAppContext(global::Android.Content.Context p0)
         {
             JniArgumentValue* __args = stackalloc JniArgumentValue[1];
-            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object)p0).Handle);
+            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : p0.Handle);
             var __result = _members.StaticMethods.InvokeObjectMethod("getAppContext.(Landroid/content/Context;)Landroid/content/Context;", __args);
             var __ret = global::Java.Lang.Object.GetObject<global::Android.Content.Context>(__result.Handle, JniHandleOwnership.TransferLocalRef);
             GC.KeepAlive(p0);
@@ -459,7 +457,7 @@ namespace CN.Jpush.Android.Local
         public static unsafe string GetMessageReceiverClass(global::Android.Content.Context p0)
         {
             JniArgumentValue* __args = stackalloc JniArgumentValue[1];
-            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object)p0).Handle);
+            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : p0.Handle);
             var __result = _members.StaticMethods.InvokeObjectMethod("getMessageReceiverClass.(Landroid/content/Context;)Ljava/lang/String;", __args);
             var __ret = JNIEnv.GetString(__result.Handle, JniHandleOwnership.TransferLocalRef);
             GC.KeepAlive(p0);
@@ -470,7 +468,7 @@ namespace CN.Jpush.Android.Local
         public static unsafe global::CN.Jpush.Android.Service.JPushMessageReceiver GetPushMessageReceiver(global::Android.Content.Context p0)
         {
             JniArgumentValue* __args = stackalloc JniArgumentValue[1];
-            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object)p0).Handle);
+            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : p0.Handle);
             var __result = _members.StaticMethods.InvokeObjectMethod("getPushMessageReceiver.(Landroid/content/Context;)Lcn/jpush/android/service/JPushMessageReceiver;", __args);
             var __ret = global::Java.Lang.Object.GetObject<global::CN.Jpush.Android.Service.JPushMessageReceiver>(__result.Handle, JniHandleOwnership.TransferLocalRef);
             GC.KeepAlive(p0);
@@ -481,7 +479,7 @@ namespace CN.Jpush.Android.Local
         public static unsafe void Init(global::Android.Content.Context p0)
         {
             JniArgumentValue* __args = stackalloc JniArgumentValue[1];
-            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object)p0).Handle);
+            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : p0.Handle);
             _members.StaticMethods.InvokeVoidMethod("init.(Landroid/content/Context;)V", __args);
             GC.KeepAlive(p0);
         }
@@ -495,7 +493,7 @@ namespace CN.Jpush.Android.Local
             bool __result;
             try {
                 JniArgumentValue* __args = stackalloc JniArgumentValue[3];
-                __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object)p0).Handle);
+                __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : p0.Handle);
                 __args[1] = new JniArgumentValue(p1);
                 __args[2] = new JniArgumentValue(native_p2);
                 __result = _members.StaticMethods.InvokeBooleanMethod("isAndroidQ.(Landroid/content/Context;ZLjava/lang/String;)Z", __args);
@@ -510,7 +508,7 @@ namespace CN.Jpush.Android.Local
         public static unsafe bool IsSameProcessWithJCommonService(global::Android.Content.Context p0)
         {
             JniArgumentValue* __args = stackalloc JniArgumentValue[1];
-            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : ((global::Java.Lang.Object)p0).Handle);
+            __args[0] = new JniArgumentValue((p0 == null) ? IntPtr.Zero : p0.Handle);
             var __result = _members.StaticMethods.InvokeBooleanMethod("isSameProcessWithJCommonService.(Landroid/content/Context;)Z", __args);
             GC.KeepAlive(p0);
             return __result;
