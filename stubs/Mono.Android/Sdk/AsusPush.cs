@@ -1,4 +1,4 @@
-// Stand-in for the Asus push SDK's DataBuffer (CN.Asus.Push), the parcel that the 003_CN binding
+// Stand-in for the Asus push SDK's DataBuffer (CN.Asus.Push), the parcel that the CN binding
 // code passes through its IAIDLInvoke calls.
 namespace CN.Asus.Push
 {

@@ -1,6 +1,6 @@
 // Stand-in for the Asus push SDK's IAIDLInvoke.Stub (CN.Asus.Push.AIDLInvokeStub), the Binder base
-// of 003_CN's AIDLInvokeStubInvoker. Its signature names 003_CN's own IAIDLInvoke and IAIDLCallback,
-// so it can't be built into this assembly (003_CN references it): 003_CN/CN.csproj compiles this
+// of CN's AIDLInvokeStubInvoker. Its signature names CN's own IAIDLInvoke and IAIDLCallback,
+// so it can't be built into this assembly (CN references it): CN/CN.csproj compiles this
 // file with CN_STUBS defined; here it is empty.
 #if CN_STUBS
 using System;

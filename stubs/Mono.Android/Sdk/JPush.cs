@@ -1,6 +1,6 @@
 // Stand-in for the JPush SDK binding (CN.Jpush.Android.*): JPushInterface, the message types, the
 // JPushMessageReceiver and JCommonService bases, and the JPushAction/ProxyActivityAction types the
-// 003_CN binding code sits on. Calls print what they were asked; nothing connects to a push server.
+// CN binding code sits on. Calls print what they were asked; nothing connects to a push server.
 // (Inside CN.Jpush.* the name Android means CN.Jpush.Android, hence the usings up here.)
 using System;
 using System.Collections.Generic;
