@@ -20,7 +20,7 @@ namespace Spiders.Tests
             Assert.Equal(125513, UrlParseUtil.GetQuestionIdByUrl("https://q.pelvodex.com/q/125513/#ans_for_me"));
             Assert.Equal(678, UrlParseUtil.GetNewsIdByUrl("https://news.pelvodex.com/n/678/#comment"));
             Assert.Equal(12345, UrlParseUtil.GetKnowledgeIdByString("https://kb.pelvodex.com/page/12345/"));
-            Assert.Equal(555, UrlParseUtil.GetMonmentIdByUser("/u/bob/status/555/"));
+            Assert.Equal(555, UrlParseUtil.GetMonmentIdByUrl("/u/bob/status/555/"));
             Assert.Equal(777, UrlParseUtil.GetUserIdIntByString("varcb_blogId777cb_blogApp'bob'cb_entryId1001cb_entryCreatedDate"));
             Assert.Equal(-1, UrlParseUtil.GetUserIdIntByString("no ids"));
         }

@@ -46,7 +46,7 @@ namespace pelvodex.spiders.Data
             ApiResult<KnowledgeModel> result = null;
             await RequestGet.GetContentStringAsync($"https://kb.pelvodex.com/page/{id}/", content =>
             {
-                var model = HtmlParseUtil.KnowledgeModel(content);
+                var model = HtmlParseUtil.KnowledgeContentParse(content);
                 result = model != null ? ApiResult<KnowledgeModel>.OK(model) : ApiResult<KnowledgeModel>.Fail("解析错误");
                 return;
             }, error =>

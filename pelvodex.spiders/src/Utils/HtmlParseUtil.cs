@@ -644,7 +644,7 @@ namespace pelvodex.spiders.Utils
                     var monmentItem = new MonmentReplyMeModel();
                     //闪存id
                     var inTemp = monmentNode.SelectSingleNode(".//a[@class='comment-body-gray']").GetAttributeValue("href", "");
-                    monmentItem.MonmentId = UrlParseUtil.GetMonmentIdByUser(inTemp);
+                    monmentItem.MonmentId = UrlParseUtil.GetMonmentIdByUrl(inTemp);
                     // The post owner's id is what is left of the href once "/u/" and
                     // "/status/<id>/" are removed. For example, "/u/bob/status/42/" gives "bob".
                     monmentItem.MonmentUserId = inTemp.Replace("/u/", "").Replace("/status/" + monmentItem.MonmentId.ToString() + "/", "");
@@ -819,7 +819,7 @@ namespace pelvodex.spiders.Utils
         /// </summary>
         /// <param name="htmlContent"></param>
         /// <returns></returns>
-        public static KnowledgeModel KnowledgeModel(string htmlContent)
+        public static KnowledgeModel KnowledgeContentParse(string htmlContent)
         {
             HtmlDocument doc = new HtmlDocument();
             doc.LoadHtml(htmlContent);

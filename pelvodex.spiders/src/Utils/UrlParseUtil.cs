@@ -282,7 +282,7 @@ namespace pelvodex.spiders.Utils
         /// Throws ArgumentException when "status/" is absent, the link does not end with '/', or
         /// nothing follows "status/" up to a '/'.
         /// </summary>
-        public static int GetMonmentIdByUser(string url)
+        public static int GetMonmentIdByUrl(string url)
         {
             if (url.Contains("status/") == false)
             {
