@@ -46,7 +46,7 @@ namespace taltetia.xamarinandroid
                     // Ends the analytics account session before the UserInfoManager sign-out call.
                     Com.Umeng.Analytics.MobclickAgent.OnProfileSignOff(); //账号统计
                     // 退出相关业务逻辑
-                    UserInfoManager.Instance().Sign();
+                    UserInfoManager.Instance().SignOut();
                     ToastUtil.ToastShort(this, "退出登录成功");
 
                     //// 定义一个Intent对象

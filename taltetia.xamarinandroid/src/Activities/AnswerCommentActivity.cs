@@ -32,7 +32,7 @@ namespace taltetia.xamarinandroid.Activities
     /// interfaces below.
     /// </summary>
     [Activity(Label = "AnswerCommentActivity")]
-    public class AnswerCommentActivity : BaseActivity<IAnswerCommentlView, AnswerCommentPresenter>, IAnswerCommentlView,
+    public class AnswerCommentActivity : BaseActivity<IAnswerCommentView, AnswerCommentPresenter>, IAnswerCommentView,
         IDeleteAnswerCommentCallBack, IDiggOrBuryAnswerCommentCallBack, IGetAnswerCommentListCallBack, IAddAnswerCommentCallBack,
         View.IOnClickListener, SwipeRefreshLayout.IOnRefreshListener
     {
@@ -438,7 +438,7 @@ namespace taltetia.xamarinandroid.Activities
         {
         }
 
-        protected override AnswerCommentPresenter CreatePresenter(IAnswerCommentlView v)
+        protected override AnswerCommentPresenter CreatePresenter(IAnswerCommentView v)
         {
             return new AnswerCommentPresenter(v);
         }

@@ -28,7 +28,7 @@ namespace taltetia.xamarinandroid.Activities
     /// </summary>
     [Android.App.ActivityAttribute(Label = "BloggerHomeActivity")]
     public class BloggerHomeActivity : BaseActivity<IUserHomeView, UserHomePresenter>,
-        IUserHomeView, IGetUserProfileCallBack, IGetUserBlogCountCountCallBack, IAddFollowUserCallBack,
+        IUserHomeView, IGetUserProfileCallBack, IGetUserBlogCountCallBack, IAddFollowUserCallBack,
         IDeleteFollowUserCallBack, View.IOnClickListener, SwipeRefreshLayout.IOnRefreshListener
     {
         ViewPager viewPager;
@@ -340,12 +340,12 @@ namespace taltetia.xamarinandroid.Activities
         {
         }
 
-        public void GetUserBlogCountCountSuccess(int count)
+        public void GetUserBlogCountSuccess(int count)
         {
             blogCount = count;
         }
 
-        public void GetUserBlogCountCountFail(string error)
+        public void GetUserBlogCountFail(string error)
         {
 
             ToastUtil.ToastLong(this, error);

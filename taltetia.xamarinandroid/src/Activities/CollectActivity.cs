@@ -246,7 +246,7 @@ namespace taltetia.xamarinandroid.Activities
             collectDeleteId = collectId;
 
             commonDialog = new CommonDialog(this, "删除提示", "你确定要清除？", "确定", "取消",
-                async () => { await presenter.DeeleteCollectAsync(collectId, this); }, () => { commonDialog.Dismiss(); });
+                async () => { await presenter.DeleteCollectAsync(collectId, this); }, () => { commonDialog.Dismiss(); });
 
             commonDialog.Show();
         }

@@ -101,7 +101,7 @@ namespace taltetia.xamarinandroid.Activities
 
             // The keyword has to be set on the fragment before OnRefresh, because the refresh
             // reads it.
-            userblogFragment.tempSearckKeyword = etSearchText.Text;
+            userblogFragment.searchKeyword = etSearchText.Text;
             userblogFragment.OnRefresh();
 
             // The keyboard is hidden after each search so the results are not covered.

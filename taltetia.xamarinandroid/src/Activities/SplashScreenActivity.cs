@@ -30,7 +30,7 @@ namespace taltetia.xamarinandroid.Activities
 
             SetContentView(Resource.Layout.SplashScreenView);
 
-            StatusBarUtil.SetTransparentStausBar(this);
+            StatusBarUtil.SetTransparentStatusBar(this);
 
             context = this;
 

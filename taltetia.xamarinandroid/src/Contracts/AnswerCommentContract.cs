@@ -10,7 +10,7 @@ namespace taltetia.xamarinandroid.Contracts
     /// </summary>
     public class AnswerCommentContract
     {
-        public interface IAnswerCommentlView : IBaseView
+        public interface IAnswerCommentView : IBaseView
         {
         }
 

@@ -49,7 +49,7 @@ namespace taltetia.xamarinandroid.Contracts
             /// </summary>
             /// <param name="collectId"></param>
             /// <param name="callBack"></param>
-            Task DeeleteCollectAsync(int collectId, IDeleteCollectCallBack callBack);
+            Task DeleteCollectAsync(int collectId, IDeleteCollectCallBack callBack);
         }
 
         #endregion

@@ -22,7 +22,7 @@ namespace taltetia.xamarinandroid.Contracts
         /// <summary>
         /// Posts a short text post.
         /// </summary>
-        public interface IMonmenAddModel
+        public interface IMonmentAddModel
         {
             /// <summary>
             /// 根据类型新增不同的闪存信息

@@ -30,7 +30,7 @@ namespace taltetia.xamarinandroid.Contracts
         /// <summary>
         /// Detail for one short post: comments, deleting it and following its author.
         /// </summary>
-        public interface IMonmenDetailModel
+        public interface IMonmentDetailModel
         {
             /// <summary>
             /// Needs both the author's userId and the monmentId.

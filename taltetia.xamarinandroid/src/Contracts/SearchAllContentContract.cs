@@ -21,7 +21,7 @@ namespace taltetia.xamarinandroid.Contracts
         /// </summary>
         public interface ISearchAllContentListView : IBaseView
         {
-            void SetLocalSeachContentList();
+            void SetLocalSearchContentList();
 
         }
 

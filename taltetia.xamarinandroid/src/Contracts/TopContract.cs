@@ -42,7 +42,7 @@ namespace taltetia.xamarinandroid.Contracts
             /// </summary>
             /// <param name="callBack"></param>
             /// <returns></returns>
-            Task GetTo3000UserDataAsync(IGetTop3000UserCallBack callBack);
+            Task GetTop3000UserDataAsync(IGetTop3000UserCallBack callBack);
 
             /// <summary>
             /// 获取30天排行榜数据
@@ -50,18 +50,14 @@ namespace taltetia.xamarinandroid.Contracts
             /// <param name="callBack"></param>
             /// <param name="pageIndex"></param>
             /// <returns></returns>
-            Task GetTo30DayCollectDataAsync(IGetTo30DayCollectCallBack callBack,int pageIndex);
+            Task GetTop30DayCollectDataAsync(IGetTop30DayCollectCallBack callBack,int pageIndex);
         }
 
         #region CallBack
 
-        /// <summary>
-        /// The fail method is spelled GetTop30DayCollectFail while the success method is
-        /// GetTo30DayCollectSuccess; implementers must match both names exactly.
-        /// </summary>
-        public interface IGetTo30DayCollectCallBack
+        public interface IGetTop30DayCollectCallBack
         {
-            void GetTo30DayCollectSuccess(List<CollectTable> model);
+            void GetTop30DayCollectSuccess(List<CollectTable> model);
             void GetTop30DayCollectFail(string error);
         }
 

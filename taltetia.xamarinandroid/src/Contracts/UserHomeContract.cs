@@ -60,7 +60,7 @@ namespace taltetia.xamarinandroid.Contracts
             /// 获取全部定义博客的数量
             /// </summary>
             /// <param name="userId"></param>
-            Task GetUserBlogCountAsync(string userId, IGetUserBlogCountCountCallBack callBack);
+            Task GetUserBlogCountAsync(string userId, IGetUserBlogCountCallBack callBack);
 
             /// <summary>
             /// 添加关注用户
@@ -100,10 +100,10 @@ namespace taltetia.xamarinandroid.Contracts
             void GetMsgUnreadCountFail(string error);
         }
 
-        public interface IGetUserBlogCountCountCallBack
+        public interface IGetUserBlogCountCallBack
         {
-            void GetUserBlogCountCountSuccess(int count);
-            void GetUserBlogCountCountFail(string error);
+            void GetUserBlogCountSuccess(int count);
+            void GetUserBlogCountFail(string error);
         }
 
         public interface IAddFollowUserCallBack

@@ -23,7 +23,7 @@ namespace taltetia.xamarinandroid.Fragments
     /// The "me" tab shows the reader's header, unread-message badge and menu entries, and reloads
     /// them on pull-to-refresh.
     /// </summary>
-    public class MineFragment : BaseV4Fragment<IUserHomeView, UserHomePresenter>, View.IOnClickListener, IUserHomeView, IGetMsgUnreadCountCallBack, IGetUserProfileCallBack, SwipeRefreshLayout.IOnRefreshListener, IGetUserBlogCountCountCallBack
+    public class MineFragment : BaseV4Fragment<IUserHomeView, UserHomePresenter>, View.IOnClickListener, IUserHomeView, IGetMsgUnreadCountCallBack, IGetUserProfileCallBack, SwipeRefreshLayout.IOnRefreshListener, IGetUserBlogCountCallBack
     {
         protected override int GetLayoutId()
         {
@@ -357,12 +357,12 @@ namespace taltetia.xamarinandroid.Fragments
             RequestStart();
         }
 
-        public void GetUserBlogCountCountSuccess(int count)
+        public void GetUserBlogCountSuccess(int count)
         {
             blogCount = count;
         }
 
-        public void GetUserBlogCountCountFail(string error)
+        public void GetUserBlogCountFail(string error)
         {
             ToastUtil.ToastLong(Activity, error);
         }

@@ -88,7 +88,7 @@ namespace taltetia.xamarinandroid.Fragments
             {
                 if (!string.IsNullOrEmpty(searchDto.KeyWords))
                 {
-                    SetLocalSeachContentList();
+                    SetLocalSearchContentList();
                     RequestStart();
                 }
             });
@@ -282,7 +282,7 @@ namespace taltetia.xamarinandroid.Fragments
             RequestEnd();
         }
 
-        public void SetLocalSeachContentList()
+        public void SetLocalSearchContentList()
         {
             recyclerView.Post(async () =>
             {

@@ -26,7 +26,7 @@ namespace taltetia.xamarinandroid.Fragments
     public class TopFragment :
         BaseV4Fragment<ITopListView, TopPresenter>,
         ITopListView,
-        IGetTo30DayCollectCallBack,
+        IGetTop30DayCollectCallBack,
         IGetTop10DayDiggBlogCallBack,
         IGetTop48HourViewBlogCallBack,
         IGetTop3000UserCallBack,
@@ -142,8 +142,8 @@ namespace taltetia.xamarinandroid.Fragments
             {
                 case 0: await presenter.GetTop48HourViewBlogDataAsync(this, modelTopView); break;
                 case 1: await presenter.GetTop10DayDiggBlogDataAsync(this, modelTopDigg); break;
-                case 2: await presenter.GetTo30DayCollectDataAsync(this, pageIndex); break;
-                case 3: await presenter.GetTo3000UserDataAsync(this); break;
+                case 2: await presenter.GetTop30DayCollectDataAsync(this, pageIndex); break;
+                case 3: await presenter.GetTop3000UserDataAsync(this); break;
             }
         }
         /// <summary>
@@ -171,7 +171,7 @@ namespace taltetia.xamarinandroid.Fragments
                             await presenter.GetTop10DayDiggBlogDataAsync(this, modelTopDigg);
                             break;
                         case 2:
-                            await presenter.GetTo30DayCollectDataAsync(this, pageIndex);
+                            await presenter.GetTop30DayCollectDataAsync(this, pageIndex);
                             break;
                         case 3:
                             // The user ranking comes in one page.
@@ -241,14 +241,14 @@ namespace taltetia.xamarinandroid.Fragments
                 });
         }
 
-        #region IGetTo30DayCollectCallBack
+        #region IGetTop30DayCollectCallBack
 
         /// <summary>
         /// Builds rows ordered by collect count and numbers them from the shared rank counter.
         /// Sorting covers this batch only, so ranks are ordered within a page, not across pages.
         /// </summary>
         public
-            void GetTo30DayCollectSuccess(List<CollectTable> list)
+            void GetTop30DayCollectSuccess(List<CollectTable> list)
         {
             refreshTime = DateTime.Now;
             // A first page is numbered from 1 even when two refreshes were in flight at once.

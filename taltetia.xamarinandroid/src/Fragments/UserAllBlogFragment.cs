@@ -36,7 +36,7 @@ namespace taltetia.xamarinandroid.Fragments
         private int pageIndex;
         BaseUserInfoModel parameterBaseUserModel;
         private bool isSearch;
-        public string tempSearckKeyword;
+        public string searchKeyword;
 
         protected override int GetLayoutId()
         {
@@ -89,12 +89,12 @@ namespace taltetia.xamarinandroid.Fragments
         public void GetUserAllBlogSuccess(List<BlogModel> blogList)
         {
             //这里对项目代码进行异常：不管是哪个状态，需要根据自己的用户信息情况判断是否登录
-            if (isSearch && !string.IsNullOrEmpty(tempSearckKeyword))
+            if (isSearch && !string.IsNullOrEmpty(searchKeyword))
             {
                 // Search filters each fetched page on the client by title or description. Only
                 // pages returned by the service are searched. A null Title or Description throws
                 // here.
-                blogList=blogList.Where(s => s.Title.Contains(tempSearckKeyword)|| s.Description.Contains(tempSearckKeyword)).ToList();
+                blogList=blogList.Where(s => s.Title.Contains(searchKeyword)|| s.Description.Contains(searchKeyword)).ToList();
             }
             refreshTime = DateTime.Now;
             if (blogList.Count > 0)
@@ -213,7 +213,7 @@ namespace taltetia.xamarinandroid.Fragments
                         {
                             srlBlog.Refreshing = false;
                         }
-                        if (!string.IsNullOrEmpty(tempSearckKeyword))
+                        if (!string.IsNullOrEmpty(searchKeyword))
                         {
                             srlBlog.Refreshing = true;
                             await presenter.GetUserAllBlogListAsync(parameterBaseUserModel.UserId, pageIndex, this);
@@ -245,7 +245,7 @@ namespace taltetia.xamarinandroid.Fragments
                     }
                     else
                     {
-                        if (!string.IsNullOrEmpty(tempSearckKeyword))
+                        if (!string.IsNullOrEmpty(searchKeyword))
                             await presenter.GetUserAllBlogListAsync(parameterBaseUserModel.UserId, pageIndex, this);
                     }
                 }

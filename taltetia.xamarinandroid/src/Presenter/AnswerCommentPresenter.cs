@@ -10,9 +10,9 @@ namespace taltetia.xamarinandroid.Presenter
     /// <summary>
     /// Presenter for an answer's comments; the comments are taken out of the full question detail.
     /// </summary>
-    public class AnswerCommentPresenter : BasePresenter<IAnswerCommentlView>, IAnswerCommentModel
+    public class AnswerCommentPresenter : BasePresenter<IAnswerCommentView>, IAnswerCommentModel
     {
-        public AnswerCommentPresenter(IAnswerCommentlView View) : base(View)
+        public AnswerCommentPresenter(IAnswerCommentView View) : base(View)
         {
             view = View;
         }

@@ -18,7 +18,7 @@ namespace taltetia.xamarinandroid.Presenter {
         /// The string in Data is discarded. The success callback only signals that the delete went
         /// through.
         /// </summary>
-        public async Task DeeleteCollectAsync(int collectId, IDeleteCollectCallBack callBack) {
+        public async Task DeleteCollectAsync(int collectId, IDeleteCollectCallBack callBack) {
             ApiResult<string> result = await CollectData.DeleteCollectAsync(collectId);
             if (result.Success) {
                 callBack.DeleteSuccess();

@@ -8,7 +8,7 @@ namespace taltetia.xamarinandroid.Presenter
     /// Presenter for publishing a short post; the text is sent as is, with no length or empty check
     /// here.
     /// </summary>
-    public class MonmentAddPresenter : BasePresenter<IMonmentAddView>, IMonmenAddModel
+    public class MonmentAddPresenter : BasePresenter<IMonmentAddView>, IMonmentAddModel
     {
         public MonmentAddPresenter(IMonmentAddView monmentView) : base(monmentView)
         {

@@ -8,7 +8,7 @@ namespace taltetia.xamarinandroid.Presenter
     /// <summary>
     /// Presenter for short-post detail: load, comment, delete and follow the author.
     /// </summary>
-    public class MonmentDetailPresenter : BasePresenter<IMonmentDetailView>, IMonmenDetailModel
+    public class MonmentDetailPresenter : BasePresenter<IMonmentDetailView>, IMonmentDetailModel
     {
         public MonmentDetailPresenter(IMonmentDetailView monmentView) : base(monmentView)
         {

@@ -19,7 +19,7 @@ namespace taltetia.xamarinandroid.Presenter {
         /// <summary>
         /// Takes no page index, so the whole ranked user list comes back in one call.
         /// </summary>
-        public async Task GetTo3000UserDataAsync(IGetTop3000UserCallBack callBack) {
+        public async Task GetTop3000UserDataAsync(IGetTop3000UserCallBack callBack) {
             ApiResult<List<TopUserModel>> result = await UserData.GetTop3000UserListAsync();
             if (result.Success) {
                 callBack.GetTop3000UserSuccess(result.Data);
@@ -32,10 +32,10 @@ namespace taltetia.xamarinandroid.Presenter {
         /// <summary>
         /// pageIndex is passed straight through, so the data layer decides how pages are counted.
         /// </summary>
-        public async Task GetTo30DayCollectDataAsync(IGetTo30DayCollectCallBack callBack, int pageIndex) {
+        public async Task GetTop30DayCollectDataAsync(IGetTop30DayCollectCallBack callBack, int pageIndex) {
             ApiResult<List<CollectTable>> result = await CollectData.GetCollectModelListTop30DayAsync(pageIndex);
             if (result.Success) {
-                callBack.GetTo30DayCollectSuccess(result.Data);
+                callBack.GetTop30DayCollectSuccess(result.Data);
             }
             else {
                 callBack.GetTop30DayCollectFail(result.Error);

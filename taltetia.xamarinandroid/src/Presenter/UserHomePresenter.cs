@@ -62,16 +62,16 @@ namespace taltetia.xamarinandroid.Presenter
         /// <summary>
         /// The blog count arrives only through the callback; nothing is cached here.
         /// </summary>
-        public async Task GetUserBlogCountAsync(string userId, IGetUserBlogCountCountCallBack callBack)
+        public async Task GetUserBlogCountAsync(string userId, IGetUserBlogCountCallBack callBack)
         {
             var userBlogCountResult = await BlogData.GetUserBlogCountAsync(userId);
             if (userBlogCountResult.Success)
             {
-                callBack.GetUserBlogCountCountSuccess(userBlogCountResult.Data);
+                callBack.GetUserBlogCountSuccess(userBlogCountResult.Data);
             }
             else
             {
-                callBack.GetUserBlogCountCountFail(userBlogCountResult.Error);
+                callBack.GetUserBlogCountFail(userBlogCountResult.Error);
             }
         }
 

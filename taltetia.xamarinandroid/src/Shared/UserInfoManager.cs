@@ -70,7 +70,7 @@ namespace taltetia.xamarinandroid.Shared
         /// <summary>
         /// Signs out: the user and the cookies are removed, including those of the web views.
         /// </summary>
-        public void Sign()
+        public void SignOut()
         {
             SaveLoginUserInfo(null);
             SaveCookie(null);

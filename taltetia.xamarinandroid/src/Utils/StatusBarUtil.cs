@@ -16,7 +16,7 @@ namespace taltetia.xamarinandroid.Utils
         /// The layout runs under a transparent status bar. On stock Android 6.0 and later the bar's
         /// icons are turned dark so they stay visible on a light screen.
         /// </summary>
-        public static void SetTransparentStausBar(Activity activity)
+        public static void SetTransparentStatusBar(Activity activity)
         {
             if (Build.VERSION.SdkInt < BuildVersionCodes.Lollipop)
             {

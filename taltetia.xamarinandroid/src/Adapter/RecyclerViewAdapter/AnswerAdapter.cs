@@ -117,7 +117,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
 
             this.loginDialog = loginDialog;
         }
-        protected override void ConvertAsync(RecyclerView.ViewHolder helper, AnswerModel item)
+        protected override void Convert(RecyclerView.ViewHolder helper, AnswerModel item)
         {
            
             // A single Java wrapper is shared as the tag by every clickable view in the row.

@@ -55,7 +55,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
             {
                 item = ObjectTypeConvert.Cast<BlogCommentModel>(v.Tag);
             }
-            // The avatar gets no Tag in ConvertAsync, so the comment is read from its grandparent
+            // The avatar gets no Tag in Convert, so the comment is read from its grandparent
             // instead. That grandparent must be a LinearLayout whose Tag holds the comment.
             if (v.Id == Resource.Id.ITEM_ItemBlogOrNewsRecyclerViews_authorImg)
             {
@@ -136,7 +136,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
 
         }
 
-        protected override void ConvertAsync(Android.Support.V7.Widget.RecyclerView.ViewHolder helper, BlogCommentModel item)
+        protected override void Convert(Android.Support.V7.Widget.RecyclerView.ViewHolder helper, BlogCommentModel item)
         {
             // The comment is wrapped once as a Java object so it can be stored in the Tag of
             // several views and cast back in OnClick.

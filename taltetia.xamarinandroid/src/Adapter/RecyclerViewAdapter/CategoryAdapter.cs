@@ -61,7 +61,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
         /// Rows are recycled, so every branch sets visibility and background again instead of
         /// keeping what the last item left.
         /// </summary>
-        protected override void ConvertAsync(RecyclerView.ViewHolder helper, BlogCategoryModel item)
+        protected override void Convert(RecyclerView.ViewHolder helper, BlogCategoryModel item)
         {
             BaseViewHolder viewHolder = helper as BaseViewHolder;
             (viewHolder.GetView(Resource.Id.textViewCategoryName) as TextView).Text = item.CategoryName;

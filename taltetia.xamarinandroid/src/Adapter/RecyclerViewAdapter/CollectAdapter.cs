@@ -74,7 +74,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
             this.DeleteCollectHandler = deleteCollectHandler;
         }
 
-        protected override void ConvertAsync(RecyclerView.ViewHolder helper, CollectTable item)
+        protected override void Convert(RecyclerView.ViewHolder helper, CollectTable item)
         {
             BaseViewHolder viewHolder = helper as BaseViewHolder;
             ((helper as BaseViewHolder).GetView(Resource.Id.tv_collect_total) as TextView).Text = "收藏总人数 " + item.CollectTotal.ToString();

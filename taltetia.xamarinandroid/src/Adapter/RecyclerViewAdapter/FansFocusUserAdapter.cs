@@ -69,7 +69,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
             this.DeleteFocusHandler = deleteFocusHandler;
         }
 
-        protected override void ConvertAsync(RecyclerView.ViewHolder helper, FansFocusUserModel item)
+        protected override void Convert(RecyclerView.ViewHolder helper, FansFocusUserModel item)
         {
             var viewHolder = helper as BaseViewHolder;
             (viewHolder.GetView(Resource.Id.tv_user_id)as TextView).Text = item.UserId;

@@ -51,7 +51,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
             this.context = context;
         }
 
-        protected override void ConvertAsync(RecyclerView.ViewHolder helper, ReadHistoryModel item)
+        protected override void Convert(RecyclerView.ViewHolder helper, ReadHistoryModel item)
         {
             var viewHolder = helper as BaseViewHolder;
             (viewHolder.GetView(Resource.Id.tv_blog_post_date)as TextView).Text = item.PostDate.ToString("yyyy-MM-dd HH:mm");

@@ -31,7 +31,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
             this.context = context;
         }
 
-        protected override void ConvertAsync(Android.Support.V7.Widget.RecyclerView.ViewHolder helper, KnowledgeModel item)
+        protected override void Convert(Android.Support.V7.Widget.RecyclerView.ViewHolder helper, KnowledgeModel item)
         {
             var viewHolder = helper as BaseViewHolder;
             var titleview = viewHolder.GetView(Resource.Id.ITEM_Footer) as TextView;

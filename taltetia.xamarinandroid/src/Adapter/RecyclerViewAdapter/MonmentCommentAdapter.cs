@@ -87,7 +87,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
             this.currLoginUser = currLoginUser;
         }
 
-        protected override void ConvertAsync(RecyclerView.ViewHolder helper, MonmentCommentModel item)
+        protected override void Convert(RecyclerView.ViewHolder helper, MonmentCommentModel item)
         {
             // One Java wrapper is shared by the comment layout and the delete button.
             var data = item.CastToJavaObject();

@@ -45,7 +45,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
             this.context = context;
             currLoginUser = model;
         }
-        protected override void ConvertAsync(RecyclerView.ViewHolder helper, MonmentReplyMeModel item)
+        protected override void Convert(RecyclerView.ViewHolder helper, MonmentReplyMeModel item)
         {
             BaseViewHolder viewHolder = helper as BaseViewHolder;
             (viewHolder.GetView(Resource.Id.textViewMonmentTime) as TextView).Text = item.DateAdded.ToCommonString(true);

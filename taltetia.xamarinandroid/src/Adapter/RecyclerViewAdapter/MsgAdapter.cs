@@ -30,7 +30,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
         {
             this.context = context;
         }
-        protected override void ConvertAsync(RecyclerView.ViewHolder helper, MsgModel item)
+        protected override void Convert(RecyclerView.ViewHolder helper, MsgModel item)
         {
             BaseViewHolder viewHolder = helper as BaseViewHolder;
             (viewHolder.GetView(Resource.Id.textViewMsgPostTime) as TextView).Text = item.PostDate.ToCommonString();

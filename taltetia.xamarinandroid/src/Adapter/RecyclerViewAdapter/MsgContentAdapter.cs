@@ -63,7 +63,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
             this.currLoginUserName = currLoginUserName;
         }
 
-        protected override void ConvertAsync(RecyclerView.ViewHolder helper, MsgContentModel item)
+        protected override void Convert(RecyclerView.ViewHolder helper, MsgContentModel item)
         {
             BaseViewHolder viewHolder = helper as BaseViewHolder;
 

@@ -35,7 +35,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
             this.context = context;
         }
 
-        protected override void ConvertAsync(Android.Support.V7.Widget.RecyclerView.ViewHolder helper, NewsModel item)
+        protected override void Convert(Android.Support.V7.Widget.RecyclerView.ViewHolder helper, NewsModel item)
         {
             var viewHolder = helper as BaseViewHolder;
             var ITEM_DateAdded = viewHolder.GetView(Resource.Id.ITEM_DateAdded) as TextView;

@@ -66,7 +66,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
         }
 
 
-        protected override void ConvertAsync(Android.Support.V7.Widget.RecyclerView.ViewHolder helper, QuestionModel item)
+        protected override void Convert(Android.Support.V7.Widget.RecyclerView.ViewHolder helper, QuestionModel item)
         {
             var viewHolder = helper as BaseViewHolder;
             var ITEM_DateAdded = viewHolder.GetView(Resource.Id.ITEM_DateAdded) as TextView;

@@ -91,7 +91,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
         {
             this.context = context;
         }
-        protected override void ConvertAsync(RecyclerView.ViewHolder helper, SearchContentModel item)
+        protected override void Convert(RecyclerView.ViewHolder helper, SearchContentModel item)
         {
             BaseViewHolder viewHolder = helper as BaseViewHolder;
             (viewHolder.GetView(Resource.Id.textViewBlogPostTime) as TextView).Text = item.PublishTime.ToCommonString();

@@ -49,7 +49,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
             shapeHot = context.Resources.GetDrawable(Resource.Drawable.blog_ranking_left_hot);
             shapeDefault = context.Resources.GetDrawable(Resource.Drawable.blog_ranking_left_default);
         }
-        protected override void ConvertAsync(RecyclerView.ViewHolder helper, BlogModel item)
+        protected override void Convert(RecyclerView.ViewHolder helper, BlogModel item)
         {
             BaseViewHolder viewHolder = helper as BaseViewHolder;
 

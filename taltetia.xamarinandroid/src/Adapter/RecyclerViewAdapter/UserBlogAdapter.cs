@@ -34,7 +34,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
             this.context = context;
         }
 
-        protected override void ConvertAsync(RecyclerView.ViewHolder helper, BlogModel item)
+        protected override void Convert(RecyclerView.ViewHolder helper, BlogModel item)
         {
             BaseViewHolder viewHolder = helper as BaseViewHolder;
             ((helper as BaseViewHolder).GetView(Resource.Id.tv_blog_post_date) as TextView).Text = item.PostDate.ToString("yyyy-MM-dd HH:mm");

@@ -37,7 +37,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
             this.userModel = userModel;
         }
 
-        protected override void ConvertAsync(RecyclerView.ViewHolder helper, UserBlogCategoryModel item)
+        protected override void Convert(RecyclerView.ViewHolder helper, UserBlogCategoryModel item)
         {
             BaseViewHolder viewHolder = helper as BaseViewHolder;
             (viewHolder.GetView(Resource.Id.tv_other_user_message_left_date) as TextView).Text = item.Name;

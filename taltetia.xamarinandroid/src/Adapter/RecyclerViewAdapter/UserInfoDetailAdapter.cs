@@ -62,7 +62,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
 
             userModel = model;
         }
-        protected override void ConvertAsync(RecyclerView.ViewHolder helper, KeyValueModel item)
+        protected override void Convert(RecyclerView.ViewHolder helper, KeyValueModel item)
         {
             BaseViewHolder viewHolder = helper as BaseViewHolder;
 

@@ -90,7 +90,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
             this.context = context;
         }
 
-        protected override void ConvertAsync(RecyclerView.ViewHolder helper, UserMonmentModel item)
+        protected override void Convert(RecyclerView.ViewHolder helper, UserMonmentModel item)
         {
             BaseViewHolder viewHolder = helper as BaseViewHolder;
             (viewHolder.GetView(Resource.Id.tv_monment_date) as TextView).Text = DatetimeUtil.ToCommonString(item.CreateDate) + "  " + item.MonmentType.GetDescription();

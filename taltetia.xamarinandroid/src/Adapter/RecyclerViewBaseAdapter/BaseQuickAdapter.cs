@@ -6,7 +6,7 @@ using Android.Widget;
 namespace taltetia.xamarinandroid.Adapter.RecyclerViewBaseAdapter
 {
     /// <summary>
-    /// Base of the list adapters: one item layout per adapter, rows bound by ConvertAsync. While
+    /// Base of the list adapters: one item layout per adapter, rows bound by Convert. While
     /// the data is empty and an empty view is set, the list shows that view as its only row.
     /// </summary>
     public abstract class BaseQuickAdapter<T> : RecyclerView.Adapter
@@ -23,7 +23,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewBaseAdapter
             this.data = new List<T>();
         }
 
-        protected abstract void ConvertAsync(RecyclerView.ViewHolder helper, T item);
+        protected abstract void Convert(RecyclerView.ViewHolder helper, T item);
 
         /// <summary>
         /// The list is kept, not copied, so callers that change it later only need to notify.
@@ -80,7 +80,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewBaseAdapter
             {
                 return;
             }
-            ConvertAsync(holder, data[position]);
+            Convert(holder, data[position]);
         }
     }
 }
