@@ -40,8 +40,7 @@ namespace pelvodex.spiders.ClientRequest
                 response = await client.ExecuteGetTaskAsync(request);
                 if (response.StatusCode == HttpStatusCode.OK)
                 {
-                    string content = response.Content;
-                    success(content);
+                    success(response.Content);
                     return;
                 }
             }

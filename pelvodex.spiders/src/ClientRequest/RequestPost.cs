@@ -95,8 +95,7 @@ namespace pelvodex.spiders.ClientRequest
                 IRestResponse response = await client.ExecutePostTaskAsync(request);
                 if (response.StatusCode == HttpStatusCode.OK)
                 {
-                    string content = response.Content;
-                    success(content);
+                    success(response.Content);
                 }
                 else
                 {
@@ -151,8 +150,7 @@ namespace pelvodex.spiders.ClientRequest
                 IRestResponse response = await client.ExecutePostTaskAsync(request);
                 if (response.StatusCode == HttpStatusCode.OK)
                 {
-                    string content = response.Content;
-                    success(content);
+                    success(response.Content);
                 }
                 else
                 {

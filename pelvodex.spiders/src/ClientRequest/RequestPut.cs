@@ -39,8 +39,7 @@ namespace pelvodex.spiders.ClientRequest
                 IRestResponse response = await client.ExecuteTaskAsync(request);
                 if (response.StatusCode == HttpStatusCode.OK)
                 {
-                    string content = response.Content;
-                    success(content);
+                    success(response.Content);
                 }
                 else
                 {

@@ -142,9 +142,9 @@ namespace pelvodex.spiders.Data
                 {
                     // A body that is not a plain integer, such as a login page or a JSON wrapper,
                     // becomes a Fail carrying that body instead of a count of zero.
-                    if (int.TryParse(content, out int num))
+                    if (int.TryParse(content, out int unreadCount))
                     {
-                        result = ApiResult<int>.OK(num);
+                        result = ApiResult<int>.OK(unreadCount);
                     }
                     else
                     {

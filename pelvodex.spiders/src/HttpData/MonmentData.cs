@@ -27,14 +27,14 @@ namespace pelvodex.spiders.HttpData
             await RequestGet.GetContentStringAjaxAsync(url,
                 (content) =>
                 {
-                    var model = HtmlParseUtil.MonmentList(content);
-                    if (model == null)
+                    var monmentList = HtmlParseUtil.MonmentList(content);
+                    if (monmentList == null)
                     {
                         result = ApiResult<List<MonmentModel>>.Fail("解析错误");
                     }
                     else
                     {
-                        result = ApiResult<List<MonmentModel>>.OK(model);
+                        result = ApiResult<List<MonmentModel>>.OK(monmentList);
                     }
                 },
                 (error) =>
@@ -61,14 +61,14 @@ namespace pelvodex.spiders.HttpData
                 (content) =>
                 {
                     // A null model from the parser is reported as a parse error.
-                    var model = HtmlParseUtil.MonmentReplyMyList(content);
-                    if (model == null)
+                    var replyMeList = HtmlParseUtil.MonmentReplyMyList(content);
+                    if (replyMeList == null)
                     {
                         result = ApiResult<List<MonmentReplyMeModel>>.Fail("解析错误");
                     }
                     else
                     {
-                        result = ApiResult<List<MonmentReplyMeModel>>.OK(model);
+                        result = ApiResult<List<MonmentReplyMeModel>>.OK(replyMeList);
                     }
                 },
                 (error) =>

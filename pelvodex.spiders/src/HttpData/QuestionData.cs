@@ -29,16 +29,16 @@ namespace pelvodex.spiders.HttpData
             await RequestGet.GetContentStringAsync(url,
                 (content) =>
                 {
-                    var model = HtmlParseUtil.QuestionList(content);
+                    var questionList = HtmlParseUtil.QuestionList(content);
                     // A null model from the parser means the HTML did not match the expected
                     // layout, which is reported as a parse error rather than an empty list.
-                    if (model == null)
+                    if (questionList == null)
                     {
                         result = ApiResult<List<QuestionModel>>.Fail("解析错误");
                     }
                     else
                     {
-                        result = ApiResult<List<QuestionModel>>.OK(model);
+                        result = ApiResult<List<QuestionModel>>.OK(questionList);
                     }
                 },
                 (error) =>
@@ -103,7 +103,7 @@ namespace pelvodex.spiders.HttpData
                     // is thrown.
                     try
                     {
-                        var answerId = UrlParseUtil.GetNumberByString(content);
+                        UrlParseUtil.GetNumberByString(content);
                         result = ApiResult<bool>.OK(true);
                     }
                     catch (Exception)

@@ -37,8 +37,8 @@ namespace pelvodex.spiders.HttpData
                      {
                          // A JSON body of "null" yields a null list and the ForEach throws inside
                          // the callback.
-                         var model = JsonConvert.DeserializeObject<List<SearchContentModel>>(content);
-                         model.ForEach(f =>
+                         var searchContentList = JsonConvert.DeserializeObject<List<SearchContentModel>>(content);
+                         searchContentList.ForEach(f =>
                          {
                              f.SearchCategory = dto.Category;
                              // Only question results get an Id, taken from their Uri; other
@@ -49,7 +49,7 @@ namespace pelvodex.spiders.HttpData
                              }
                          });
 
-                         result = ApiResult<List<SearchContentModel>>.OK(model);
+                         result = ApiResult<List<SearchContentModel>>.OK(searchContentList);
                      },
                     (error) =>
                     {
@@ -80,8 +80,8 @@ namespace pelvodex.spiders.HttpData
             await RequestGet.GetContentStringAsync($"http://wcf.open.pelvodex.com/blog/bloggers/search?t={System.Net.WebUtility.UrlEncode(userName)}",
                  (content) =>
                  {
-                     var model = XmlParseUtil.UserListParse(content);
-                     result = ApiResult<List<FansFocusUserModel>>.OK(model);
+                     var userList = XmlParseUtil.UserListParse(content);
+                     result = ApiResult<List<FansFocusUserModel>>.OK(userList);
                  },
                (error) =>
                {

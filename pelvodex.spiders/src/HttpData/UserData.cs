@@ -105,14 +105,14 @@ namespace pelvodex.spiders.HttpData
             try
             {
                 await RequestGet.GetContentStringAsync("https://passport.pelvodex.com/user/LoginInfo",
-                      (result) =>
+                      (content) =>
                       {
                           // Strips the "('" and "')" wrapper around the payload before parsing the
                           // user id; the callback receives the stripped text as its second
                           // argument.
-                          result = result.Replace("('", "").Replace("')", "");
-                          var userId = HtmlParseUtil.UserIdParse(result);
-                          successAction.Invoke(userId, result);
+                          content = content.Replace("('", "").Replace("')", "");
+                          var userId = HtmlParseUtil.UserIdParse(content);
+                          successAction.Invoke(userId, content);
                       },
                      (error) =>
                      {
@@ -195,8 +195,8 @@ namespace pelvodex.spiders.HttpData
                 reqDto,
                 (htmlContent) =>
                 {
-                    var model = HtmlParseUtil.UserMonmentParse(htmlContent);
-                    result = ApiResult<List<UserMonmentModel>>.OK(model);
+                    var userMonmentList = HtmlParseUtil.UserMonmentParse(htmlContent);
+                    result = ApiResult<List<UserMonmentModel>>.OK(userMonmentList);
                 },
                 (error) =>
                 {
@@ -220,8 +220,8 @@ namespace pelvodex.spiders.HttpData
             await RequestGet.GetContentStringAsync("https://www.pelvodex.com/AllBloggers.aspx",
                 (htmlContent) =>
                 {
-                    var model = HtmlParseUtil.ListTopUserParse(htmlContent);
-                    result = ApiResult<List<TopUserModel>>.OK(model);
+                    var topUserList = HtmlParseUtil.ListTopUserParse(htmlContent);
+                    result = ApiResult<List<TopUserModel>>.OK(topUserList);
                 },
                 (error) =>
                 {

@@ -83,17 +83,17 @@ namespace pelvodex.spiders.Utils
                     var titleNode = doc.DocumentNode.SelectSingleNode("//title");
                     if (titleNode != null)
                     {
-                        var tempUserdisplayName = titleNode.InnerText;
-                        var titleNode2 = doc.DocumentNode.SelectSingleNode("//a[@id='cb_post_title_url']");
-                        if (titleNode2 != null)
+                        var pageTitle = titleNode.InnerText;
+                        var postTitleNode = doc.DocumentNode.SelectSingleNode("//a[@id='cb_post_title_url']");
+                        if (postTitleNode != null)
                         {
-                            var title = titleNode2.InnerText.Replace("\n", "").Trim();
+                            var title = postTitleNode.InnerText.Replace("\n", "").Trim();
                             // The display name is whatever is left of the page title after
                             // removing the post title, hyphens and the site name. For example, a
                             // title of "My Post - alice - 博客园" with post title "My Post" leaves "
                             // alice " here. Surrounding spaces are trimmed, and any hyphen inside the
                             // name itself is removed as well.
-                            blogModel.UserDisplayName = tempUserdisplayName.Replace(title, "").Replace("-", "").Replace("博客园", "").Trim();
+                            blogModel.UserDisplayName = pageTitle.Replace(title, "").Replace("-", "").Replace("博客园", "").Trim();
                         }
                     }
                     // The post date span is required. A missing node or an unparseable date throws
@@ -104,13 +104,13 @@ namespace pelvodex.spiders.Utils
                     // SelectNodes returns null when there are no images, so ImgUrlList then stays
                     // unset rather than empty.
                     var imgNodeArray = doc.DocumentNode.SelectSingleNode("//div[@id='pelvodex_post_body']").SelectNodes(".//img");
-                    var tokenNodey = doc.DocumentNode.SelectSingleNode("//input[@id='antiforgery_token']");
+                    var tokenNode = doc.DocumentNode.SelectSingleNode("//input[@id='antiforgery_token']");
 
-                    if (tokenNodey != null)
+                    if (tokenNode != null)
                     {
                         // The antiforgery token is optional. When the input is missing, the
                         // property keeps its default value.
-                        blogModel.AntiforgeryToken = tokenNodey.GetAttributeValue("value", "");
+                        blogModel.AntiforgeryToken = tokenNode.GetAttributeValue("value", "");
                     }
 
                     if (imgNodeArray != null)
@@ -136,11 +136,11 @@ namespace pelvodex.spiders.Utils
                         if (node.InnerText.Contains("cb_blogUserGuid"))
                         {
 
-                            string str = node.InnerText.Trim().Replace(" ", "").Replace("=", "").Replace(",", "");
+                            string scriptText = node.InnerText.Trim().Replace(" ", "").Replace("=", "").Replace(",", "");
                             // GetGuidByStr returns an empty string when no GUID-shaped text is
                             // found, so UserGuid can end up empty.
-                            blogModel.UserGuid = GetGuidByStr(str);
-                            blogModel.UserIdInt = UrlParseUtil.GetUserIdIntByString(str);
+                            blogModel.UserGuid = GetGuidByStr(scriptText);
+                            blogModel.UserIdInt = UrlParseUtil.GetUserIdIntByString(scriptText);
                             break;
                         }
                     }
@@ -222,11 +222,11 @@ namespace pelvodex.spiders.Utils
                     count = -1;
                     return count;
                 }
-                var blogCount = blogCountNode.InnerText.Trim();
-                int tempCount;
-                if (int.TryParse(blogCount, out tempCount))
+                var blogCountText = blogCountNode.InnerText.Trim();
+                int parsedCount;
+                if (int.TryParse(blogCountText, out parsedCount))
                 {
-                    count = tempCount;
+                    count = parsedCount;
                 }
             }
             catch (Exception ex)
@@ -265,10 +265,10 @@ namespace pelvodex.spiders.Utils
                     // The blog id is taken from whatever follows the last underscore in the span
                     // id. For example, "digg_count_12345" gives 12345.
                     blogItemModel.BlogId = int.Parse(idString.Substring(idString.LastIndexOf('_') + 1, idString.Length - idString.LastIndexOf('_') - 1));
-                    var commentCount = blogNode.SelectSingleNode(".//span[@class='article_comment']");
+                    var commentCountNode = blogNode.SelectSingleNode(".//span[@class='article_comment']");
                     // Text such as "评论(3)" becomes 3 once the label and the brackets are removed.
                     // A value with other leftover characters makes int.Parse throw.
-                    blogItemModel.CommentCount = int.Parse(commentCount.InnerText.Trim().Replace("评论", "").Replace("(", "").Replace(")", ""));
+                    blogItemModel.CommentCount = int.Parse(commentCountNode.InnerText.Trim().Replace("评论", "").Replace("(", "").Replace(")", ""));
                     var viewCountNode = blogNode.SelectSingleNode(".//span[@class='article_view']");
                     blogItemModel.ReadCount = int.Parse(viewCountNode.InnerText.Trim().Replace("阅读", "").Replace("(", "").Replace(")", ""));
                     var linkNode = blogNode.SelectSingleNode(".//a[@class='lightblue']");
@@ -344,14 +344,14 @@ namespace pelvodex.spiders.Utils
                     // list throws.
                     blogItemModel.PostDate = DateTime.Parse(bottomDiv.SelectSingleNode(".//a[@title='permalink']").InnerText);
                     //评论
-                    var comNodeT = blogNode.SelectSingleNode(".//span[@class='post-comment-count']").InnerText.Replace("评论", "").Replace("(", "").Replace(")", "");
+                    var commentCountText = blogNode.SelectSingleNode(".//span[@class='post-comment-count']").InnerText.Replace("评论", "").Replace("(", "").Replace(")", "");
                     // For the three counts, the label and brackets are removed, and the remaining
                     // text is converted through UrlParseUtil.StringToInt.
-                    blogItemModel.CommentCount = UrlParseUtil.StringToInt(comNodeT);
-                    var viewNodeT = blogNode.SelectSingleNode(".//span[@class='post-view-count']").InnerText.Replace("阅读", "").Replace("(", "").Replace(")", "");
-                    blogItemModel.ReadCount = UrlParseUtil.StringToInt(viewNodeT);
-                    var diggNodeT = blogNode.SelectSingleNode(".//span[@class='post-digg-count']").InnerText.Replace("推荐", "").Replace("(", "").Replace(")", "");
-                    blogItemModel.AgreeCount = UrlParseUtil.StringToInt(diggNodeT);
+                    blogItemModel.CommentCount = UrlParseUtil.StringToInt(commentCountText);
+                    var viewCountText = blogNode.SelectSingleNode(".//span[@class='post-view-count']").InnerText.Replace("阅读", "").Replace("(", "").Replace(")", "");
+                    blogItemModel.ReadCount = UrlParseUtil.StringToInt(viewCountText);
+                    var diggCountText = blogNode.SelectSingleNode(".//span[@class='post-digg-count']").InnerText.Replace("推荐", "").Replace("(", "").Replace(")", "");
+                    blogItemModel.AgreeCount = UrlParseUtil.StringToInt(diggCountText);
                     result.Add(blogItemModel);
 
                 }
@@ -384,10 +384,10 @@ namespace pelvodex.spiders.Utils
                 // The header title node is required once the day blocks are found, because its
                 // text, with the site name and spaces removed, is used to strip the author from
                 // the "posted @ ... author" line.
-                var tmpUserNameNode = doc.DocumentNode.SelectSingleNode("//a[@id='Header1_HeaderTitle']");
+                var headerTitleNode = doc.DocumentNode.SelectSingleNode("//a[@id='Header1_HeaderTitle']");
                 // All spaces are removed from the user name. A name that contains spaces will
                 // therefore not match the text in the post line.
-                var tempUserName = tmpUserNameNode.InnerText.Replace("博客园", "").Replace(" ", "");
+                var userName = headerTitleNode.InnerText.Replace("博客园", "").Replace(" ", "");
                 foreach (var blogNode in blogNodes)
                 {
                     var blogItemModel = new BlogModel();
@@ -405,25 +405,25 @@ namespace pelvodex.spiders.Utils
                         blogItemModel.Description = blogItemModel.Description.Replace("阅读全文", "");
                     }
                     //发表信息
-                    var timeTemp = blogNode.SelectSingleNode(".//div[@class='postDesc']").ChildNodes[0].InnerText.Replace("posted", "").Replace("@", "").Replace(tempUserName, "").Replace("\n", "").Trim();
-                    DateTime tempTime;
+                    var postDescText = blogNode.SelectSingleNode(".//div[@class='postDesc']").ChildNodes[0].InnerText.Replace("posted", "").Replace("@", "").Replace(userName, "").Replace("\n", "").Trim();
+                    DateTime postTime;
                     // If the post line does not yield a date, the day heading is used instead.
                     // That fallback uses DateTime.Parse, so it throws when it fails too.
-                    if (DateTime.TryParse(timeTemp, out tempTime))
+                    if (DateTime.TryParse(postDescText, out postTime))
                     {
-                        blogItemModel.PostDate = tempTime;
+                        blogItemModel.PostDate = postTime;
                     }
                     else
                     {
                         var tempString = blogNode.SelectSingleNode(".//div[@class='dayTitle']").InnerText.Replace("\n", "").Trim();
                         blogItemModel.PostDate = DateTime.Parse(tempString);
                     }
-                    var comNodeT = blogNode.SelectSingleNode(".//span[@class='post-comment-count']").InnerText.Replace("评论", "").Replace("(", "").Replace(")", "");
-                    blogItemModel.CommentCount = UrlParseUtil.StringToInt(comNodeT);
-                    var viewNodeT = blogNode.SelectSingleNode(".//span[@class='post-view-count']").InnerText.Replace("阅读", "").Replace("(", "").Replace(")", "");
-                    blogItemModel.ReadCount = UrlParseUtil.StringToInt(viewNodeT);
-                    var diggNodeT = blogNode.SelectSingleNode(".//span[@class='post-digg-count']").InnerText.Replace("推荐", "").Replace("(", "").Replace(")", "");
-                    blogItemModel.AgreeCount = UrlParseUtil.StringToInt(diggNodeT);
+                    var commentCountText = blogNode.SelectSingleNode(".//span[@class='post-comment-count']").InnerText.Replace("评论", "").Replace("(", "").Replace(")", "");
+                    blogItemModel.CommentCount = UrlParseUtil.StringToInt(commentCountText);
+                    var viewCountText = blogNode.SelectSingleNode(".//span[@class='post-view-count']").InnerText.Replace("阅读", "").Replace("(", "").Replace(")", "");
+                    blogItemModel.ReadCount = UrlParseUtil.StringToInt(viewCountText);
+                    var diggCountText = blogNode.SelectSingleNode(".//span[@class='post-digg-count']").InnerText.Replace("推荐", "").Replace("(", "").Replace(")", "");
+                    blogItemModel.AgreeCount = UrlParseUtil.StringToInt(diggCountText);
                     result.Add(blogItemModel);
                 }
             }
@@ -459,43 +459,43 @@ namespace pelvodex.spiders.Utils
                 }
                 foreach (var newsNode in newsNodes)
                 {
-                    var blogItemModel = new NewsModel();
+                    var newsItemModel = new NewsModel();
                     //推荐人数
                     var agreeCountNode = newsNode.SelectSingleNode(".//span[@class='diggnum']");
-                    blogItemModel.AgreeCount = int.Parse(agreeCountNode.InnerText);
+                    newsItemModel.AgreeCount = int.Parse(agreeCountNode.InnerText);
                     var idString = agreeCountNode.GetAttributeValue("id", "");
                     // The id span is expected to look like "digg_num_<id>". For example,
                     // "digg_num_678" gives 678.
-                    blogItemModel.NewsId = int.Parse(idString.Replace("digg_num_", ""));
+                    newsItemModel.NewsId = int.Parse(idString.Replace("digg_num_", ""));
 
                     //评论数
-                    var commentCount = newsNode.SelectSingleNode(".//span[@class='comment']");
-                    blogItemModel.CommentCount = int.Parse(commentCount.InnerText.Trim().Replace("评论", "").Replace("(", "").Replace(")", ""));
+                    var commentCountNode = newsNode.SelectSingleNode(".//span[@class='comment']");
+                    newsItemModel.CommentCount = int.Parse(commentCountNode.InnerText.Trim().Replace("评论", "").Replace("(", "").Replace(")", ""));
                     //浏览数
                     var viewCountNode = newsNode.SelectSingleNode(".//span[@class='view']");
                     // The view count text is expected as a number followed by "人浏览". For example,
                     // "120人浏览" gives 120.
-                    blogItemModel.ViewCount = int.Parse(viewCountNode.InnerText.Trim().Replace("人浏览", ""));
+                    newsItemModel.ViewCount = int.Parse(viewCountNode.InnerText.Trim().Replace("人浏览", ""));
                     //标题
-                    blogItemModel.Title = newsNode.SelectSingleNode(".//h2[@class='news_entry']").InnerText.Replace("\n", "").Trim();
+                    newsItemModel.Title = newsNode.SelectSingleNode(".//h2[@class='news_entry']").InnerText.Replace("\n", "").Trim();
                     //简要
-                    blogItemModel.Summary = newsNode.SelectSingleNode(".//div[@class='entry_summary']").InnerText.Replace("\n", "").Trim();
+                    newsItemModel.Summary = newsNode.SelectSingleNode(".//div[@class='entry_summary']").InnerText.Replace("\n", "").Trim();
                     //小图
-                    blogItemModel.TopicIconUrl = newsNode.SelectSingleNode(".//img")?.GetAttributeValue("src", "");
-                    if (blogItemModel.TopicIconUrl != null)
+                    newsItemModel.TopicIconUrl = newsNode.SelectSingleNode(".//img")?.GetAttributeValue("src", "");
+                    if (newsItemModel.TopicIconUrl != null)
                     {
                         // Protocol-relative image URLs are given an https scheme. A URL that
                         // already contains "https:" anywhere is left as it is. One starting with
                         // "http:" would be prefixed anyway.
-                        if (!blogItemModel.TopicIconUrl.Contains("https:"))
+                        if (!newsItemModel.TopicIconUrl.Contains("https:"))
                         {
-                            blogItemModel.TopicIconUrl = "https:" + blogItemModel.TopicIconUrl;
+                            newsItemModel.TopicIconUrl = "https:" + newsItemModel.TopicIconUrl;
                         }
                     }
                     //发表时间
 
-                    blogItemModel.DateAdded = DateTime.Parse(newsNode.SelectSingleNode(".//span[@class='gray']").InnerText);
-                    result.Add(blogItemModel);
+                    newsItemModel.DateAdded = DateTime.Parse(newsNode.SelectSingleNode(".//span[@class='gray']").InnerText);
+                    result.Add(newsItemModel);
                 }
                 return result;
             }
@@ -571,9 +571,9 @@ namespace pelvodex.spiders.Utils
                 {
                     var monmentItem = new MonmentModel();
                     //闪存id
-                    var inTemp = monmentNode.SelectSingleNode(".//div[@class='feed_body']").GetAttributeValue("id", "");
+                    var feedBodyId = monmentNode.SelectSingleNode(".//div[@class='feed_body']").GetAttributeValue("id", "");
                     // The post id is expected as "feed_content_<id>" on the feed_body div.
-                    monmentItem.MonmentId = int.Parse(inTemp.Replace("feed_content_", ""));
+                    monmentItem.MonmentId = int.Parse(feedBodyId.Replace("feed_content_", ""));
                     //内容
                     monmentItem.Content = monmentNode.SelectSingleNode(".//span[@class='ing_body']").InnerHtml;
                     //发表日期
@@ -586,25 +586,25 @@ namespace pelvodex.spiders.Utils
                     }
                     monmentItem.DateAdded = DatetimeUtil.StringToDateTime(timeNode.InnerText);
                     //评论计数
-                    var comment = monmentNode.SelectSingleNode(".//a[@class='ing_reply gray']");
-                    if (comment == null)
+                    var replyLinkNode = monmentNode.SelectSingleNode(".//a[@class='ing_reply gray']");
+                    if (replyLinkNode == null)
                     {
-                        comment = monmentNode.SelectSingleNode(".//a[@class='ing_reply']");
+                        replyLinkNode = monmentNode.SelectSingleNode(".//a[@class='ing_reply']");
                     }
                     // The reply link holds the bare label when there are no replies. Only text
                     // longer than two characters is taken to contain a count, so CommentCount
                     // otherwise stays at its default.
-                    if (comment.InnerText.Length > 2)
+                    if (replyLinkNode.InnerText.Length > 2)
                     {
-                        monmentItem.CommentCount = int.Parse(comment.InnerText.Replace("回应", ""));
+                        monmentItem.CommentCount = int.Parse(replyLinkNode.InnerText.Replace("回应", ""));
                     }
                     //用户名称
                     var userNode = monmentNode.SelectSingleNode(".//a[@class='ing-author']");
                     monmentItem.UserDisplayName = userNode.InnerText;
-                    var userString = userNode.GetAttributeValue("href", "");
+                    var userHref = userNode.GetAttributeValue("href", "");
                     // The user id is cut from a fixed position: it skips 22 characters and drops
                     // the last one. For example, 22 prefix characters plus "bob/" gives "bob".
-                    monmentItem.UserId = userString.Substring(22, userString.Length - 23);
+                    monmentItem.UserId = userHref.Substring(22, userHref.Length - 23);
                     //头像
                     monmentItem.UserAvatarUrl = monmentNode.SelectSingleNode(".//div[@class='feed_avatar']").SelectSingleNode("a[1]").SelectSingleNode("img[1]").GetAttributeValue("src", "");
                     result.Add(monmentItem);
@@ -643,11 +643,11 @@ namespace pelvodex.spiders.Utils
                 {
                     var monmentItem = new MonmentReplyMeModel();
                     //闪存id
-                    var inTemp = monmentNode.SelectSingleNode(".//a[@class='comment-body-gray']").GetAttributeValue("href", "");
-                    monmentItem.MonmentId = UrlParseUtil.GetMonmentIdByUrl(inTemp);
+                    var statusHref = monmentNode.SelectSingleNode(".//a[@class='comment-body-gray']").GetAttributeValue("href", "");
+                    monmentItem.MonmentId = UrlParseUtil.GetMonmentIdByUrl(statusHref);
                     // The post owner's id is what is left of the href once "/u/" and
                     // "/status/<id>/" are removed. For example, "/u/bob/status/42/" gives "bob".
-                    monmentItem.MonmentUserId = inTemp.Replace("/u/", "").Replace("/status/" + monmentItem.MonmentId.ToString() + "/", "");
+                    monmentItem.MonmentUserId = statusHref.Replace("/u/", "").Replace("/status/" + monmentItem.MonmentId.ToString() + "/", "");
                     //发表日期
                     var timeNode = monmentNode.SelectSingleNode(".//a[@class='ing_time gray']");
                     if (timeNode == null)
@@ -659,17 +659,17 @@ namespace pelvodex.spiders.Utils
                     //用户名称
                     var userNode = monmentNode.SelectSingleNode(".//a[@class='big_font blue']");
                     monmentItem.UserDisplayName = userNode.InnerText;
-                    var userString = userNode.GetAttributeValue("href", "");
+                    var userHref = userNode.GetAttributeValue("href", "");
                     // The reply author's id is the href with the home host prefix and all slashes
                     // removed.
-                    monmentItem.UserId = userString.Replace("//home.pelvodex.com/u/", "").Replace("/", "");
+                    monmentItem.UserId = userHref.Replace("//home.pelvodex.com/u/", "").Replace("/", "");
                     //头像
                     monmentItem.UserAvatarUrl = monmentNode.SelectSingleNode(".//div[@class='feed_avatar']/a/img").GetAttributeValue("src", "");
                     // The text node right after the author link tells the two cases apart. If it
                     // mentions "评论", this is a reply to a comment. Anything else is taken as a
                     // reply to the post itself. Exactly one of the two flags is set.
-                    var flagString = userNode.NextSibling.InnerText.Replace("\n", "").Replace("\r", "").Trim();
-                    if (flagString.Contains("评论"))
+                    var actionText = userNode.NextSibling.InnerText.Replace("\n", "").Replace("\r", "").Trim();
+                    if (actionText.Contains("评论"))
                     {
                         monmentItem.IsReplyComment = true;
                     }
@@ -710,12 +710,12 @@ namespace pelvodex.spiders.Utils
             {
                 // Each one_entity block is one question. When there are none, an empty list is
                 // returned.
-                var list = doc.DocumentNode.SelectNodes("//div[@class='one_entity']");
-                if (list == null)
+                var questionNodes = doc.DocumentNode.SelectNodes("//div[@class='one_entity']");
+                if (questionNodes == null)
                 {
                     return result;
                 }
-                foreach (var node in list)
+                foreach (var node in questionNodes)
                 {
                     var model = new QuestionModel();
                     var qIdStr = node.SelectSingleNode(".//div[@class='news_item']").GetAttributeValue("id", "");
@@ -767,9 +767,9 @@ namespace pelvodex.spiders.Utils
                         // both a newline and "浏览(". A later match overwrites an earlier one.
                         if (item.InnerText.Contains("\n") && item.InnerText.Contains("浏览("))
                         {
-                            var is1View = item.InnerText.Replace("\n", "").Trim().Replace("(", "").Replace(")", "").Replace("浏览", "");
+                            var viewCountText = item.InnerText.Replace("\n", "").Trim().Replace("(", "").Replace(")", "").Replace("浏览", "");
                             int view = 0;
-                            if (int.TryParse(is1View, out view))
+                            if (int.TryParse(viewCountText, out view))
                             {
                                 model.ViewCount = view;
                             }
@@ -855,9 +855,9 @@ namespace pelvodex.spiders.Utils
             try
             {
                 // A page with no items gives an empty list.
-                var aiticleItemArray = doc.DocumentNode.SelectNodes("//div[@class='aiticle_item']");
-                if (aiticleItemArray == null) return list;
-                foreach (var articleItem in aiticleItemArray)
+                var articleItemNodes = doc.DocumentNode.SelectNodes("//div[@class='aiticle_item']");
+                if (articleItemNodes == null) return list;
+                foreach (var articleItem in articleItemNodes)
                 {
                     var model = new KnowledgeModel();
                     //文章id
@@ -913,10 +913,10 @@ namespace pelvodex.spiders.Utils
                 var userNode = doc.DocumentNode.SelectSingleNode("//a[@id='user_nav_blog_link']");
                 if (userNode == null)
                 {
-                    var node2 = doc.DocumentNode.SelectSingleNode("//a");
-                    if (node2 != null && node2.GetAttributeValue("href", "").Contains("home.pelvodex.com"))
+                    var firstLinkNode = doc.DocumentNode.SelectSingleNode("//a");
+                    if (firstLinkNode != null && firstLinkNode.GetAttributeValue("href", "").Contains("home.pelvodex.com"))
                     {
-                        return node2.GetAttributeValue("href", "").Replace("https", "").Replace("http", "").Replace("://home.pelvodex.com/u/", "").Replace("/", "");
+                        return firstLinkNode.GetAttributeValue("href", "").Replace("https", "").Replace("http", "").Replace("://home.pelvodex.com/u/", "").Replace("/", "");
                     }
                     // An empty string means no user id could be found.
                     return "";
@@ -965,13 +965,12 @@ namespace pelvodex.spiders.Utils
                 user.UserAvatarUrl = "https:" + parentNode.SelectSingleNode(".//img[@class='img_avatar']").GetAttributeValue("src", "");
                 //基本信息
                 var infoList = parentNode.SelectSingleNode(".//ul[@class='user_profile']").SelectNodes(".//li");
-                foreach (var node1 in doc.DocumentNode.Descendants("script"))
+                foreach (var scriptNode in doc.DocumentNode.Descendants("script"))
                 {
-                    if (node1.InnerText.Contains("currentUserId"))
+                    if (scriptNode.InnerText.Contains("currentUserId"))
                     {
 
-                        string str = node1.InnerText;
-                        user.UserGuid = GetGuidByStr(str);
+                        user.UserGuid = GetGuidByStr(scriptNode.InnerText);
                         break;
                     }
                 }
@@ -1046,14 +1045,14 @@ namespace pelvodex.spiders.Utils
                     // and link come from the anchor variant and from the reply link's id.
                     if (datetimeNode == null)
                     {
-                        var datetimeNode1 = node.SelectSingleNode(".//a[@class='feed_date']");
+                        var dateLinkNode = node.SelectSingleNode(".//a[@class='feed_date']");
                         var userNode = node.SelectSingleNode(".//a[@class='feed_author']");
                         model.OriginAuthorUserId = userNode.GetAttributeValue("href", "").Replace("/u/", "").Replace("/", "");
                         model.MonmentType = UserMonmentType.AddMonment;
                         // The status id comes from the reply link id, written as "a_<id>".
                         model.ContentId = int.Parse(node.SelectSingleNode(".//a[@class='ing_reply gray']").GetAttributeValue("id", "").Replace("a_", ""));
-                        model.ContentUrl = "https:" + datetimeNode1.GetAttributeValue("href", "");
-                        model.CreateDate = DateTime.Parse(datetimeNode1.InnerText);
+                        model.ContentUrl = "https:" + dateLinkNode.GetAttributeValue("href", "");
+                        model.CreateDate = DateTime.Parse(dateLinkNode.InnerText);
                         var titleNode = node.SelectSingleNode(".//div[@class='feed_title']");
                         var aNodes = titleNode.SelectNodes(".//a");
                         // All anchors inside the title are removed, so that only the status text
@@ -1169,22 +1168,22 @@ namespace pelvodex.spiders.Utils
                 foreach (var node in listNodes)
                 {
                     var model = new CollectTable();
-                    var node1 = node.SelectSingleNode(".//div[@class='wz_item_content']");
+                    var itemContentNode = node.SelectSingleNode(".//div[@class='wz_item_content']");
                     // The favourite id is expected on the list_block div as "link_<id>".
-                    model.CollectId = int.Parse(node1.SelectSingleNode(".//div[@class='list_block']").GetAttributeValue("id", "").Replace("link_", ""));
-                    var h2Node = node1.SelectSingleNode(".//h2");
+                    model.CollectId = int.Parse(itemContentNode.SelectSingleNode(".//div[@class='list_block']").GetAttributeValue("id", "").Replace("link_", ""));
+                    var h2Node = itemContentNode.SelectSingleNode(".//h2");
                     var aNode = h2Node.SelectSingleNode(".//a");
                     // The title text is HTML-decoded here. The link href is stored exactly as it
                     // appears.
                     model.Title = System.Net.WebUtility.HtmlDecode(aNode.InnerText);
                     model.Link = aNode.GetAttributeValue("href", "");
-                    var node2 = node1.SelectSingleNode(".//div[@class='link_memo']");
-                    var node2P = node2.SelectSingleNode(".//span[@class='date']");
+                    var linkMemoNode = itemContentNode.SelectSingleNode(".//div[@class='link_memo']");
+                    var dateNode = linkMemoNode.SelectSingleNode(".//span[@class='date']");
                     // The full date is read from the title attribute of the date span, not from
                     // its visible text.
-                    model.CollectDateTime = DateTime.Parse(node2P.GetAttributeValue("title", ""));
-                    var node2S = node2.SelectSingleNode(".//span[@class='wz_item_count']");
-                    model.CollectTotal = int.Parse(node2S.InnerText);
+                    model.CollectDateTime = DateTime.Parse(dateNode.GetAttributeValue("title", ""));
+                    var countNode = linkMemoNode.SelectSingleNode(".//span[@class='wz_item_count']");
+                    model.CollectTotal = int.Parse(countNode.InnerText);
                     result.Add(model);
                 }
             }
@@ -1208,22 +1207,22 @@ namespace pelvodex.spiders.Utils
             try
             {
                 // Each li in the avatar list is one user.
-                var nodesM = doc.DocumentNode.SelectNodes("//div[@class='avatar_list']/ul/li");
-                if (nodesM == null)
+                var userNodes = doc.DocumentNode.SelectNodes("//div[@class='avatar_list']/ul/li");
+                if (userNodes == null)
                 {
                     return result;
                 }
-                foreach (var nodeT in nodesM)
+                foreach (var userNode in userNodes)
                 {
                     var model = new FansFocusUserModel();
                     // This relies on child index 1 being the profile link. Index 0 is typically
                     // the whitespace text node before it.
-                    var node0 = nodeT.ChildNodes[1];
-                    model.UserId = node0.GetAttributeValue("href", "").Replace("/u/", "").Replace("/", "");
+                    var profileLinkNode = userNode.ChildNodes[1];
+                    model.UserId = profileLinkNode.GetAttributeValue("href", "").Replace("/u/", "").Replace("/", "");
                     // The li's id attribute is stored as the user's GUID.
-                    model.UserGuid = nodeT.GetAttributeValue("id", "");
-                    model.UserAvatarUrl = "https:" + nodeT.SelectSingleNode(".//div[@class='avatar_pic']").SelectSingleNode(".//img").GetAttributeValue("src", "");
-                    model.UserDisplayName = nodeT.SelectSingleNode(".//div[@class='avatar_name']").InnerText.Replace("\n", "").Trim();
+                    model.UserGuid = userNode.GetAttributeValue("id", "");
+                    model.UserAvatarUrl = "https:" + userNode.SelectSingleNode(".//div[@class='avatar_pic']").SelectSingleNode(".//img").GetAttributeValue("src", "");
+                    model.UserDisplayName = userNode.SelectSingleNode(".//div[@class='avatar_name']").InnerText.Replace("\n", "").Trim();
                     result.Add(model);
                 }
             }
@@ -1259,28 +1258,28 @@ namespace pelvodex.spiders.Utils
                         return result;
                     }
                 }
-                foreach (var nodeM in nodes)
+                foreach (var commentNode in nodes)
                 {
                     var model = new BlogCommentModel();
                     // The comment id is the anchor fragment of the layer link. For example,
                     // "#4567" gives 4567. The later node lookups are built from this id.
-                    model.CommentId = int.Parse(nodeM.SelectSingleNode(".//a[@class='layer']").GetAttributeValue("href", "").Replace("#", ""));
-                    model.CommentDateTime = DateTime.Parse(nodeM.SelectSingleNode(".//span[@class='comment_date']").InnerText);
-                    string userIdh = "a_comment_author_" + model.CommentId.ToString();
-                    var node2 = nodeM.SelectSingleNode(".//a[@id='" + userIdh + "']");
-                    model.UserId = node2.GetAttributeValue("href", "").Replace("https://www.pelvodex.com/", "").Replace("/", "");
-                    model.UserDisplayName = node2.InnerText;
-                    string bodyStr = "comment_body_" + model.CommentId.ToString();
-                    var node3 = nodeM.SelectSingleNode(".//div[@id='" + bodyStr + "']");
+                    model.CommentId = int.Parse(commentNode.SelectSingleNode(".//a[@class='layer']").GetAttributeValue("href", "").Replace("#", ""));
+                    model.CommentDateTime = DateTime.Parse(commentNode.SelectSingleNode(".//span[@class='comment_date']").InnerText);
+                    string authorLinkId = "a_comment_author_" + model.CommentId.ToString();
+                    var authorNode = commentNode.SelectSingleNode(".//a[@id='" + authorLinkId + "']");
+                    model.UserId = authorNode.GetAttributeValue("href", "").Replace("https://www.pelvodex.com/", "").Replace("/", "");
+                    model.UserDisplayName = authorNode.InnerText;
+                    string bodyId = "comment_body_" + model.CommentId.ToString();
+                    var bodyNode = commentNode.SelectSingleNode(".//div[@id='" + bodyId + "']");
                     // The body is found by its id first, then by the commenter-body-content class.
                     // If neither exists, a fixed placeholder text is stored in place of the
                     // comment.
-                    if (node3 == null)
+                    if (bodyNode == null)
                     {
-                        node3 = nodeM.SelectSingleNode(".//div[@class='commenter-body-content']");
-                        if (node3 != null)
+                        bodyNode = commentNode.SelectSingleNode(".//div[@class='commenter-body-content']");
+                        if (bodyNode != null)
                         {
-                            model.CommentText = System.Net.WebUtility.HtmlDecode(node3.InnerText.Trim());
+                            model.CommentText = System.Net.WebUtility.HtmlDecode(bodyNode.InnerText.Trim());
                         }
                         else
                         {
@@ -1289,20 +1288,20 @@ namespace pelvodex.spiders.Utils
                     }
                     else
                     {
-                        model.CommentText = System.Net.WebUtility.HtmlDecode(node3.InnerText.Trim());
+                        model.CommentText = System.Net.WebUtility.HtmlDecode(bodyNode.InnerText.Trim());
                     }
                     // Support and oppose counts are read after their labels and brackets are
                     // removed. Either one failing to parse makes the whole list throw.
-                    model.DiggCount = int.Parse(nodeM.SelectSingleNode(".//a[@class='comment_digg']").InnerText.Replace("支持(", "").Replace(")", "").Trim());
-                    model.BuryCount = int.Parse(nodeM.SelectSingleNode(".//a[@class='comment_burry']").InnerText.Replace("反对(", "").Replace(")", "").Trim());
+                    model.DiggCount = int.Parse(commentNode.SelectSingleNode(".//a[@class='comment_digg']").InnerText.Replace("支持(", "").Replace(")", "").Trim());
+                    model.BuryCount = int.Parse(commentNode.SelectSingleNode(".//a[@class='comment_burry']").InnerText.Replace("反对(", "").Replace(")", "").Trim());
                     string imgIdStr = "comment_" + model.CommentId.ToString() + "_avatar";
-                    if (nodeM.SelectSingleNode(".//span[@id='" + imgIdStr + "']") != null)
+                    if (commentNode.SelectSingleNode(".//span[@id='" + imgIdStr + "']") != null)
                     {
                         // The avatar URL is taken from the text of a span, not from an img
                         // attribute.
-                        model.UserAvatarUrl = nodeM.SelectSingleNode(".//span[@id='" + imgIdStr + "']").InnerText.Trim().Replace("\n", "");
+                        model.UserAvatarUrl = commentNode.SelectSingleNode(".//span[@id='" + imgIdStr + "']").InnerText.Trim().Replace("\n", "");
                     }
-                    var replyNode = nodeM.SelectSingleNode(".//a[@title='查看所回复的评论']");
+                    var replyNode = commentNode.SelectSingleNode(".//a[@title='查看所回复的评论']");
                     if (replyNode != null)
                     {
                         if (replyNode.InnerText == "@")
@@ -1325,14 +1324,14 @@ namespace pelvodex.spiders.Utils
                     }
                     // Quotes come either as fieldsets or as blockquotes. Blockquotes are used only
                     // when no fieldset quote exists.
-                    var quoteNode = nodeM.SelectNodes(".//fieldset[@class='comment_quote']");
-                    if (quoteNode == null)
+                    var quoteNodes = commentNode.SelectNodes(".//fieldset[@class='comment_quote']");
+                    if (quoteNodes == null)
                     {
-                        quoteNode = nodeM.SelectNodes(".//blockquote");
+                        quoteNodes = commentNode.SelectNodes(".//blockquote");
                     }
-                    if (quoteNode != null)
+                    if (quoteNodes != null)
                     {
-                        foreach (var quote in quoteNode)
+                        foreach (var quote in quoteNodes)
                         {
                             // QuoteText accumulates across the quotes. Each pass removes the first
                             // occurrence of the accumulated text, not just the current quote, so with
@@ -1375,26 +1374,26 @@ namespace pelvodex.spiders.Utils
                     return result;
                 }
 
-                foreach (var nodeM in nodes)
+                foreach (var commentNode in nodes)
                 {
                     var model = new BlogCommentModel();
                     // The comment id is expected on the div as "span_<id>".
-                    model.CommentId = int.Parse(nodeM.GetAttributeValue("id", "").Replace("span_", ""));
-                    model.CommentDateTime = DateTime.Parse(nodeM.SelectSingleNode(".//span[@class='time']").InnerText.Replace("发表于", "").TrimEnd().TrimStart());
-                    var node2 = nodeM.SelectSingleNode(".//a[@class='comment-author']");
-                    var idStr = node2.GetAttributeValue("href", "");
+                    model.CommentId = int.Parse(commentNode.GetAttributeValue("id", "").Replace("span_", ""));
+                    model.CommentDateTime = DateTime.Parse(commentNode.SelectSingleNode(".//span[@class='time']").InnerText.Replace("发表于", "").TrimEnd().TrimStart());
+                    var authorNode = commentNode.SelectSingleNode(".//a[@class='comment-author']");
+                    var authorHref = authorNode.GetAttributeValue("href", "");
                     // News comment authors are identified by a numeric id from the home profile
                     // href. A non-numeric id throws.
-                    model.UserIdInt = int.Parse(idStr.Replace("//home.pelvodex.com/u/", "").Replace("/", ""));
-                    model.UserDisplayName = node2.InnerText;
-                    model.CommentText = System.Net.WebUtility.HtmlDecode(nodeM.SelectSingleNode(".//div[@class='comment_main']").InnerText.Trim());
+                    model.UserIdInt = int.Parse(authorHref.Replace("//home.pelvodex.com/u/", "").Replace("/", ""));
+                    model.UserDisplayName = authorNode.InnerText;
+                    model.CommentText = System.Net.WebUtility.HtmlDecode(commentNode.SelectSingleNode(".//div[@class='comment_main']").InnerText.Trim());
                     string diggIdStr = "agree_" + model.CommentId.ToString();
                     string buryIdStr = "anti_" + model.CommentId.ToString();
-                    model.DiggCount = int.Parse(nodeM.SelectSingleNode(".//span[@id='" + diggIdStr + "']").InnerText);
-                    model.BuryCount = int.Parse(nodeM.SelectSingleNode(".//span[@id='" + buryIdStr + "']").InnerText);
+                    model.DiggCount = int.Parse(commentNode.SelectSingleNode(".//span[@id='" + diggIdStr + "']").InnerText);
+                    model.BuryCount = int.Parse(commentNode.SelectSingleNode(".//span[@id='" + buryIdStr + "']").InnerText);
                     // The ".." step searches from the parent of comment_main for the reply-to
                     // link.
-                    var replyNode = nodeM.SelectSingleNode(".//div[@class='comment_main']").SelectSingleNode("..//a[@title='查看所回复的评论']");
+                    var replyNode = commentNode.SelectSingleNode(".//div[@class='comment_main']").SelectSingleNode("..//a[@title='查看所回复的评论']");
                     if (replyNode != null)
                     {
                         if (replyNode.InnerText == "@")
@@ -1406,10 +1405,10 @@ namespace pelvodex.spiders.Utils
                             model.CommentText = new Regex(Regex.Escape("@" + replyUserName)).Replace(model.CommentText, "", 1);
                         }
                     }
-                    var quote = nodeM.SelectNodes(".//fieldset[@class='comment_quote']");
-                    if (quote != null)
+                    var quoteNodes = commentNode.SelectNodes(".//fieldset[@class='comment_quote']");
+                    if (quoteNodes != null)
                     {
-                        foreach (var quoteNode in quote)
+                        foreach (var quoteNode in quoteNodes)
                         {
                             model.QuoteText += quoteNode.InnerText.Trim();
                             model.CommentText = new Regex(Regex.Escape(model.QuoteText)).Replace(model.CommentText, "", 1);
@@ -1447,24 +1446,24 @@ namespace pelvodex.spiders.Utils
                 }
                 foreach (var node in nodes)
                 {
-                    var urlT = node.GetAttributeValue("href", "");
-                    if (urlT.Contains("category"))
+                    var href = node.GetAttributeValue("href", "");
+                    if (href.Contains("category"))
                     {
                         // Matches "/<digits>.html". The Replace calls below then strip "/" and
                         // ".html" to get the id.
-                        var matchs = Regex.Match(urlT, @"/[0-9]+\.html", RegexOptions.IgnoreCase);
-                        if (matchs.Success)
+                        var idMatch = Regex.Match(href, @"/[0-9]+\.html", RegexOptions.IgnoreCase);
+                        if (idMatch.Success)
                         {
                             var model = new UserBlogCategoryModel();
-                            model.CategoryId = int.Parse(matchs.Value.Replace("/", "").Replace(".html", ""));
+                            model.CategoryId = int.Parse(idMatch.Value.Replace("/", "").Replace(".html", ""));
                             model.Name = node.InnerText.Trim().Replace("\n", "").Replace("(", "").Replace(")", "");
                             // The post count is the first run of digits left in the raw text once
                             // the name is removed. If there is none, BlogCount stays at 0.
-                            var isT = Regex.Match(node.InnerText.Replace(model.Name, ""), @"[0-9]+");
-                            if (isT.Success)
+                            var countMatch = Regex.Match(node.InnerText.Replace(model.Name, ""), @"[0-9]+");
+                            if (countMatch.Success)
                             {
                                 int count = 0;
-                                if (int.TryParse(isT.Value, out count))
+                                if (int.TryParse(countMatch.Value, out count))
                                 {
                                     model.BlogCount = count;
                                 }
@@ -1565,10 +1564,10 @@ namespace pelvodex.spiders.Utils
                     // The comment id is expected on the li as "comment_<id>". The author link id
                     // is built from it.
                     mcModel.CommentId = int.Parse(commentNode.GetAttributeValue("id", "").Replace("comment_", ""));
-                    string idStr = "comment_author_" + mcModel.CommentId.ToString();
-                    mcModel.UserDisplayName = commentNode.SelectSingleNode(".//a[@id='" + idStr + "']").InnerText;
+                    string authorLinkId = "comment_author_" + mcModel.CommentId.ToString();
+                    mcModel.UserDisplayName = commentNode.SelectSingleNode(".//a[@id='" + authorLinkId + "']").InnerText;
                     mcModel.UserAvatarUrl = commentNode.SelectSingleNode(".//img[@class='ing_comment_face']").GetAttributeValue("src", "");
-                    mcModel.UserId = commentNode.SelectSingleNode(".//a[@id='" + idStr + "']").GetAttributeValue("href", "").Replace("//home.pelvodex.com/u/", "").Replace("/", "");
+                    mcModel.UserId = commentNode.SelectSingleNode(".//a[@id='" + authorLinkId + "']").GetAttributeValue("href", "").Replace("//home.pelvodex.com/u/", "").Replace("/", "");
                     comments.Add(mcModel);
                 }
             }
@@ -1627,9 +1626,9 @@ namespace pelvodex.spiders.Utils
                     // The best answer's id is expected as "span_<id>" on its inner div.
                     answerItemModel.AnswerId = int.Parse(answerBestItem.SelectSingleNode(".//div[@class='qitem_best_answer_inner qclear']").GetAttributeValue("id", "").Replace("span_", ""));
                     answerItemModel.DiggCount = int.Parse(answerBestItem.SelectSingleNode(".//span[@class='q_diggbury_count']").InnerText.Trim());
-                    var conentNode = answerBestItem.SelectSingleNode(".//div[@class='q_content']");
-                    answerItemModel.ContentHtml = conentNode.InnerHtml;
-                    answerItemModel.Content = conentNode.InnerText;
+                    var contentNode = answerBestItem.SelectSingleNode(".//div[@class='q_content']");
+                    answerItemModel.ContentHtml = contentNode.InnerHtml;
+                    answerItemModel.Content = contentNode.InnerText;
                     //作者园豆数
                     var authorYuanDouNode = answerBestItem.SelectSingleNode(".//span[@class='red']");
                     if (authorYuanDouNode != null)
@@ -1641,23 +1640,23 @@ namespace pelvodex.spiders.Utils
                     answerItemModel.UserDisplayName = answerByLinkNode.InnerText.Trim();
                     answerItemModel.UserId = answerByLinkNode.GetAttributeValue("href", "").Replace("/u/", "").Replace("/", "");
                     //园豆、发表日期
-                    var dateBytesStr = answerByNode.InnerText.Replace("\n", "").Replace("：", "");
+                    var authorInfoText = answerByNode.InnerText.Replace("\n", "").Replace("：", "");
                     // The answerer's score is the text between "园豆" and "|" once spaces, newlines
                     // and full-width colons are removed. If it does not parse, the value stays at
                     // 0.
-                    var yuanDouCount = UrlParseUtil.GetValue(dateBytesStr.Replace(" ", ""), "园豆", @"\|");
+                    var yuanDouText = UrlParseUtil.GetValue(authorInfoText.Replace(" ", ""), "园豆", @"\|");
                     int yuandouCount = 0;
-                    if (int.TryParse(yuanDouCount, out yuandouCount))
+                    if (int.TryParse(yuanDouText, out yuandouCount))
                     {
                         answerItemModel.YuanDouCount = yuandouCount;
                     }
                     // The answer date is whatever follows the last "|". If there is no "|",
                     // LastIndexOf returns -1 and Substring throws.
-                    var answerTimeStr = dateBytesStr.Substring(dateBytesStr.LastIndexOf('|')).Replace("|", "").Trim();
-                    DateTime tempReplyDate;
-                    if (DateTime.TryParse(answerTimeStr, out tempReplyDate))
+                    var answerTimeStr = authorInfoText.Substring(authorInfoText.LastIndexOf('|')).Replace("|", "").Trim();
+                    DateTime answerDate;
+                    if (DateTime.TryParse(answerTimeStr, out answerDate))
                     {
-                        answerItemModel.PostDate = tempReplyDate;
+                        answerItemModel.PostDate = answerDate;
                     }
                     answerItemModel.CommentList = GetAnswerCommentList(answerBestItem);
                     answerList.Add(answerItemModel);
@@ -1685,10 +1684,10 @@ namespace pelvodex.spiders.Utils
                     // Both the score and the date are read three siblings past a fixed anchor, and
                     // either throws if the layout has fewer nodes. The date here is required,
                     // unlike for the best answer.
-                    var ydNode = answerByLinkNode.NextSibling.NextSibling.NextSibling.InnerText.Trim().Replace("\n", "");
-                    answerItemModel.YuanDouCount = UrlParseUtil.StringToInt(ydNode);
-                    var bottomNode = answerByNode.SelectSingleNode(".//a[@class='graylink']").NextSibling.NextSibling.NextSibling.InnerText.Trim().Replace("\n", "").Replace("\r", "");
-                    answerItemModel.PostDate = DateTime.Parse(bottomNode);
+                    var yuanDouText = answerByLinkNode.NextSibling.NextSibling.NextSibling.InnerText.Trim().Replace("\n", "");
+                    answerItemModel.YuanDouCount = UrlParseUtil.StringToInt(yuanDouText);
+                    var postDateText = answerByNode.SelectSingleNode(".//a[@class='graylink']").NextSibling.NextSibling.NextSibling.InnerText.Trim().Replace("\n", "").Replace("\r", "");
+                    answerItemModel.PostDate = DateTime.Parse(postDateText);
                     answerItemModel.CommentList = GetAnswerCommentList(answerNode);
                     answerList.Add(answerItemModel);
                 }
@@ -1716,30 +1715,25 @@ namespace pelvodex.spiders.Utils
                     var commentModel = new BlogCommentModel();
                     commentModel.CommentId = int.Parse(node.GetAttributeValue("id", "").Replace("c_", ""));
                     commentModel.CommentText = node.SelectSingleNode(".//div[@class='q_comment_body q_content']").InnerText;
-                    string diggStr = "digg_";
-                    var digNodel = node.SelectSingleNode(".//a[@id='" + diggStr + (commentModel.CommentId).ToString() + "']/span");
-                    if (digNodel != null)
+                    var diggNode = node.SelectSingleNode(".//a[@id='digg_" + (commentModel.CommentId).ToString() + "']/span");
+                    if (diggNode != null)
                     {
-                        var digt = digNodel.InnerText;
                         int dig = 0;
-                        if (int.TryParse(digt, out dig))
+                        if (int.TryParse(diggNode.InnerText, out dig))
                         {
                             commentModel.DiggCount = dig;
                         }
                     }
-                    string buryStr = "bury_";
-                    var buryNodel = node.SelectSingleNode(".//a[@id='" + buryStr + (commentModel.CommentId).ToString() + "']/span");
-                    if (buryNodel != null)
+                    var buryNode = node.SelectSingleNode(".//a[@id='bury_" + (commentModel.CommentId).ToString() + "']/span");
+                    if (buryNode != null)
                     {
-                        var buryCount = buryNodel.InnerText;
                         int bury = 0;
-                        if (int.TryParse(buryCount, out bury))
+                        if (int.TryParse(buryNode.InnerText, out bury))
                         {
                             commentModel.BuryCount = bury;
                         }
                     }
-                    string idStr = "q_a_comment_author_";
-                    var aNode = node.SelectSingleNode(".//a[@id='" + idStr + (commentModel.CommentId).ToString() + "']");
+                    var aNode = node.SelectSingleNode(".//a[@id='q_a_comment_author_" + (commentModel.CommentId).ToString() + "']");
                     commentModel.UserDisplayName = aNode.InnerText;
                     commentModel.UserId = aNode.GetAttributeValue("href", "").Replace("/u/", "").Replace("/", "");
                     // The last child of answer_author holds the comment time. If it does not
@@ -1788,17 +1782,17 @@ namespace pelvodex.spiders.Utils
                     {
                         //消息id
                         model.MsgId = int.Parse(node.GetAttributeValue("id", "").Replace("msg_item_", ""));
-                        var temp1 = node.SelectNodes(".//td")[0];
+                        var firstCell = node.SelectNodes(".//td")[0];
                         // A leading read or unread status cell is removed first, so that index 0
                         // becomes the name cell. The title and date cells then sit at indexes 1
                         // and 2.
-                        if (temp1.InnerText == "已读" || temp1.InnerText == "未读")
+                        if (firstCell.InnerText == "已读" || firstCell.InnerText == "未读")
                         {
-                            temp1.Remove();
+                            firstCell.Remove();
                         }
-                        var temp2 = node.SelectNodes(".//td")[0];
+                        var nameCell = node.SelectNodes(".//td")[0];
                         //接受用户名称
-                        model.ReceiveUserName = temp2.InnerText.Replace("\r", "").Replace("\n", "").Trim();
+                        model.ReceiveUserName = nameCell.InnerText.Replace("\r", "").Replace("\n", "").Trim();
                         // The sender name alone decides the team and system message types. Any
                         // other name leaves MsgType at its default.
                         if (model.ReceiveUserName == "博客园团队")
@@ -1886,15 +1880,14 @@ namespace pelvodex.spiders.Utils
                 // the thread. The link is required once any message is found.
                 if (result.Count > 0)
                 {
-                    var reNode = doc.DocumentNode.SelectSingleNode("//a[@class='hand']");
-                    var reString = reNode.GetAttributeValue("onclick", "");
-                    var matchs = Regex.Match(reString, @"[0-9]+");
-                    if (matchs.Success)
+                    var replyLinkNode = doc.DocumentNode.SelectSingleNode("//a[@class='hand']");
+                    var replyIdMatch = Regex.Match(replyLinkNode.GetAttributeValue("onclick", ""), @"[0-9]+");
+                    if (replyIdMatch.Success)
                     {
-                        var tempReplyId = int.Parse(matchs.Value);
+                        var replyMsgId = int.Parse(replyIdMatch.Value);
                         result.ForEach(f =>
                         {
-                            f.ReplyMsgId = tempReplyId;
+                            f.ReplyMsgId = replyMsgId;
                         });
                     }
                 }
@@ -1923,8 +1916,8 @@ namespace pelvodex.spiders.Utils
                 // Every td in the first tbody is one ranked user. A missing tbody or td set
                 // throws.
                 var tbodyNode = doc.DocumentNode.SelectSingleNode("//tbody");
-                var tdNodeTemp = tbodyNode.SelectNodes(".//td");
-                foreach (var td in tdNodeTemp)
+                var tdNodes = tbodyNode.SelectNodes(".//td");
+                foreach (var td in tdNodes)
                 {
                     var model = new TopUserModel();
                     var smallNodes = td.SelectNodes(".//small");
@@ -1936,9 +1929,9 @@ namespace pelvodex.spiders.Utils
                     model.UserId = aNode.GetAttributeValue("href", "").Replace("https://www.pelvodex.com/", "").Replace("/", "");
                     // The score is the last comma-separated field of the second small element,
                     // once spaces and ")" are removed. For example, "(120,4567)" gives 4567.
-                    var str = smallNodes[1].InnerText.Replace(" ", "").Replace(")", "");
-                    var index = str.LastIndexOf(',');
-                    model.BlogScore = int.Parse(str.Substring(index + 1));
+                    var scoreText = smallNodes[1].InnerText.Replace(" ", "").Replace(")", "");
+                    var index = scoreText.LastIndexOf(',');
+                    model.BlogScore = int.Parse(scoreText.Substring(index + 1));
                     result.Add(model);
                 }
                 return result;

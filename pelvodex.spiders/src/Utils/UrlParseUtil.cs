@@ -86,8 +86,7 @@ namespace pelvodex.spiders.Utils
                 // Index 0 is excluded, so a link that starts with '#' keeps its fragment.
                 if (index > 0)
                 {
-                    string temp = url.Substring(index);
-                    url = url.Replace(temp, "");
+                    url = url.Replace(url.Substring(index), "");
                 }
             }
             // Throws FormatException when no digit is left, and OverflowException when the digits
@@ -171,10 +170,10 @@ namespace pelvodex.spiders.Utils
             if (m.Success)
             {
                 string id = m.Value.Replace("p", "");
-                if (int.TryParse(id, out int Id))
+                if (int.TryParse(id, out int parsedId))
                 {
 
-                    blogId = Id;
+                    blogId = parsedId;
                 }
                 else
                 {
@@ -195,9 +194,9 @@ namespace pelvodex.spiders.Utils
             // markers are absent and GetValue returns an empty string.
             int userId = 0;
             string id = GetValue(str, "cb_blogId", "cb_");
-            if (int.TryParse(id, out int ID))
+            if (int.TryParse(id, out int parsedId))
             {
-                userId = ID;
+                userId = parsedId;
             }
             else
             {
@@ -238,9 +237,9 @@ namespace pelvodex.spiders.Utils
             if (m.Success)
             {
                 string id = m.Value.Replace("e", "");
-                if (int.TryParse(id, out int Id))
+                if (int.TryParse(id, out int parsedId))
                 {
-                    contentId = Id;
+                    contentId = parsedId;
                 }
                 else
                 {
@@ -265,9 +264,9 @@ namespace pelvodex.spiders.Utils
             if (m.Success)
             {
                 string id = m.Value.Replace("n", "");
-                if (int.TryParse(id, out int result))
+                if (int.TryParse(id, out int parsedId))
                 {
-                    newsId = result;
+                    newsId = parsedId;
                 }
                 else
                 {
@@ -292,9 +291,8 @@ namespace pelvodex.spiders.Utils
             {
                 throw new ArgumentException("url 最后一个字符必须是/");
             }
-            string pattern1 = @"(?<=(status/))[.\s\S]*?(?=(/))";
-            Regex pattern = new Regex(pattern1, RegexOptions.IgnoreCase);
-            Match match = pattern.Match(url);
+            Regex regex = new Regex(@"(?<=(status/))[.\s\S]*?(?=(/))", RegexOptions.IgnoreCase);
+            Match match = regex.Match(url);
             if (match.Success)
             {
                 // int.Parse throws when the text between the slashes is not a plain number.

@@ -69,19 +69,19 @@ namespace pelvodex.spiders.Utils
                 {
                     if (node.Name == "entry") //博客
                     {
-                        BlogModel newListModel = new BlogModel();
+                        BlogModel blogModel = new BlogModel();
                         // Fields are read by position, so a change in the entry's child order
                         // breaks parsing; children 4 to 6 are not used.
-                        XmlNodeList childNodeList = ((XmlElement)node).ChildNodes;
-                        newListModel.BlogId = int.Parse(childNodeList.Item(0).InnerText);
-                        newListModel.Title = childNodeList.Item(1).InnerText;
-                        newListModel.Description = childNodeList.Item(2).InnerText;
+                        XmlNodeList childNodeList = node.ChildNodes;
+                        blogModel.BlogId = int.Parse(childNodeList.Item(0).InnerText);
+                        blogModel.Title = childNodeList.Item(1).InnerText;
+                        blogModel.Description = childNodeList.Item(2).InnerText;
                         // DateTime.Parse uses the current culture, so the date text must match it.
-                        newListModel.PostDate = DateTime.Parse(childNodeList.Item(3).InnerText);
-                        newListModel.AgreeCount = int.Parse(childNodeList.Item(7).InnerText);
-                        newListModel.ReadCount = int.Parse(childNodeList.Item(8).InnerText);
-                        newListModel.CommentCount = int.Parse(childNodeList.Item(9).InnerText);
-                        BlogList.Add(newListModel);
+                        blogModel.PostDate = DateTime.Parse(childNodeList.Item(3).InnerText);
+                        blogModel.AgreeCount = int.Parse(childNodeList.Item(7).InnerText);
+                        blogModel.ReadCount = int.Parse(childNodeList.Item(8).InnerText);
+                        blogModel.CommentCount = int.Parse(childNodeList.Item(9).InnerText);
+                        BlogList.Add(blogModel);
                     }
                 }
                 return BlogList;
@@ -118,12 +118,12 @@ namespace pelvodex.spiders.Utils
                 {
                     if (node.Name == "entry")
                     {
-                        FansFocusUserModel newListModel = new FansFocusUserModel();
-                        XmlNodeList childNodeList = ((XmlElement)node).ChildNodes;
-                        newListModel.UserId = childNodeList.Item(0).InnerText.Replace("http://www.pelvodex.com/", "").Replace("/", "");
-                        newListModel.UserDisplayName = childNodeList.Item(1).InnerText;
-                        newListModel.UserAvatarUrl = childNodeList.Item(5).InnerText;
-                        focusUserList.Add(newListModel);
+                        FansFocusUserModel userModel = new FansFocusUserModel();
+                        XmlNodeList childNodeList = node.ChildNodes;
+                        userModel.UserId = childNodeList.Item(0).InnerText.Replace("http://www.pelvodex.com/", "").Replace("/", "");
+                        userModel.UserDisplayName = childNodeList.Item(1).InnerText;
+                        userModel.UserAvatarUrl = childNodeList.Item(5).InnerText;
+                        focusUserList.Add(userModel);
 
 
                     }
