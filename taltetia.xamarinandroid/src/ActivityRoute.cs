@@ -346,12 +346,12 @@ namespace taltetia.xamarinandroid
         /// 跳转到添加闪存界面,OnActivityResult返回值
         /// </summary>
         /// <param name="context"></param>
-        public static void GotoMonmentAddActivityForResult(Context context, int value)
+        public static void GotoMonmentAddActivityForResult(Context context, int requestCode)
         {
             // The cast assumes the caller is MainActivity; any other context makes the cast null,
             // and the call then throws a NullReferenceException.
             var intent = new Intent(context, typeof(Activities.MonmentAddActivity));
-            (context as MainActivity).StartActivityForResult(intent, value);
+            (context as MainActivity).StartActivityForResult(intent, requestCode);
         }
 
         /// <summary>

@@ -216,17 +216,16 @@ namespace taltetia.xamarinandroid
         private void OnClickWebImage(object sender, WebViewJSInterface.CallFromPageReceivedEventArgs e)
         {
             //点击图片时,图片序号
-            var imgArrary = e.Result.Remove(0, 1).Split(new Char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-            List<string> fileNameList = new List<string>();
-            foreach (var item in imgArrary)
+            var imgSrcs = e.Result.Remove(0, 1).Split(new Char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            List<string> imgUrlList = new List<string>();
+            foreach (var item in imgSrcs)
             {
-                var url = item;
-                if (url.Contains("//") && url.Contains("http") && url.Contains("."))
+                if (item.Contains("//") && item.Contains("http") && item.Contains("."))
                 {
-                    fileNameList.Add(item);
+                    imgUrlList.Add(item);
                 }
             }
-            ActivityRoute.GotoPhotoViewActivity(this, fileNameList.ToArray(), e.Index - 1);
+            ActivityRoute.GotoPhotoViewActivity(this, imgUrlList.ToArray(), e.Index - 1);
         }
 
 
@@ -628,21 +627,21 @@ namespace taltetia.xamarinandroid
             {
                 CookieSyncManager.CreateInstance(context);
             }
-            var cookieStrings = CookieManager.Instance.GetCookie("https://www.pelvodex.com/");
-            if (string.IsNullOrWhiteSpace(cookieStrings))
+            var cookieString = CookieManager.Instance.GetCookie("https://www.pelvodex.com/");
+            if (string.IsNullOrWhiteSpace(cookieString))
                 return;
-            var ps = cookieStrings.Split(new[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
+            var cookiePairs = cookieString.Split(new[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
             var cookies = new List<RestSharp.HttpCookie>();
-            foreach (var item in ps)
+            foreach (var item in cookiePairs)
             {
                 if (string.IsNullOrWhiteSpace(item))
                     continue;
-                var s = item.Trim();
-                var c = new RestSharp.HttpCookie();
-                var index = s.IndexOf("=");
-                c.Name = s.Substring(0, index);
-                c.Value = s.Substring(index + 1, s.Length - index - 1);
-                cookies.Add(c);
+                var pair = item.Trim();
+                var cookie = new RestSharp.HttpCookie();
+                var index = pair.IndexOf("=");
+                cookie.Name = pair.Substring(0, index);
+                cookie.Value = pair.Substring(index + 1, pair.Length - index - 1);
+                cookies.Add(cookie);
             }
             UserInfoManager.Instance().SaveCookie(cookies);
             CookieSyncManager.Instance.Sync();

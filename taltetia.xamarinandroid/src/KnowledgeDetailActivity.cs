@@ -126,8 +126,7 @@ namespace taltetia.xamarinandroid
         public void GetKnowledgeContentSuccess(KnowledgeModel model)
         {
 
-            var text = HtmlUtil.ReadHtml("knowledgeContent.html", this.Assets);
-            var htmlText = text.Replace("#内容#", model.Content).Replace("#分类#", WebUtility.HtmlEncode(this.knowledgeModel.KnowledgeCategoryName)).Replace("#标题#", WebUtility.HtmlEncode(this.knowledgeModel.Title))
+            var htmlText = HtmlUtil.ReadHtml("knowledgeContent.html", this.Assets).Replace("#内容#", model.Content).Replace("#分类#", WebUtility.HtmlEncode(this.knowledgeModel.KnowledgeCategoryName)).Replace("#标题#", WebUtility.HtmlEncode(this.knowledgeModel.Title))
                 .Replace("#阅读次数#",this.knowledgeModel.ViewCount+"次阅读").Replace("#发布时间#",
                     this.knowledgeModel.DateAdded.ToString("yyyy-MM-dd HH:mm"));
             this.wbContent.LoadDataWithBaseURL("file:///android_asset/", htmlText, "text/html", "utf-8", null);
@@ -196,8 +195,8 @@ namespace taltetia.xamarinandroid
                     });
                     break;
                 case Resource.Id.btnShare:
-                    var _url = "https://kb.pelvodex.com/page/" + this.knowledgeModel.Id.ToString();
-                    shareUtil.Open(_url,this.knowledgeModel.Title,this.knowledgeModel.Title,"");
+                    var shareUrl = "https://kb.pelvodex.com/page/" + this.knowledgeModel.Id.ToString();
+                    shareUtil.Open(shareUrl,this.knowledgeModel.Title,this.knowledgeModel.Title,"");
                     break;
                 default:
                     break;

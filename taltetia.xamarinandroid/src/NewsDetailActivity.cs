@@ -189,8 +189,7 @@ namespace taltetia.xamarinandroid
         }
         public void GetNewsContentSuccess(string htmlContent)
         {
-            var text = HtmlUtil.ReadHtml("newsContent.html", this.Assets);
-            var htmlText = text.Replace("#newsContent#", htmlContent);
+            var htmlText = HtmlUtil.ReadHtml("newsContent.html", this.Assets).Replace("#newsContent#", htmlContent);
             htmlText = htmlText.Replace("#新闻标题#", WebUtility.HtmlEncode(newsModel.Title));
             htmlText = htmlText.Replace("#阅读次数#", newsModel.ViewCount.ToString() + "次阅读");
             htmlText = htmlText.Replace("#新闻发布时间#", DatetimeUtil.ToCommonString(newsModel.DateAdded));

@@ -140,8 +140,7 @@ namespace taltetia.xamarinandroid.Activities
             }
 
 
-            var mRefreshLayoutManager = new Android.Support.V7.Widget.LinearLayoutManager(this);
-            recyclerView.SetLayoutManager(mRefreshLayoutManager);
+            recyclerView.SetLayoutManager(new Android.Support.V7.Widget.LinearLayoutManager(this));
             // Passing the parent gives correct layout params, and attachToRoot false leaves
             // placing the view to the adapter.
             emptyView = LayoutInflater.Inflate(Resource.Layout.layout_emptydata, (ViewGroup)recyclerView.Parent, false);
@@ -323,8 +322,7 @@ namespace taltetia.xamarinandroid.Activities
                 swipe.Post(async () =>
                 {
                     // A comment is tied to both the answer and its question.
-                    var QAComment = new QuestionAnswerAddCommentModel(parameterAnswerId, parameterQuestionId, commentText);
-                    await presenter.AddAnswerCommentAsync(QAComment, this);
+                    await presenter.AddAnswerCommentAsync(new QuestionAnswerAddCommentModel(parameterAnswerId, parameterQuestionId, commentText), this);
                 });
             });
         }
@@ -394,8 +392,8 @@ namespace taltetia.xamarinandroid.Activities
         {
             // The comment is removed from the local list by id and is not reloaded from the
             // server.
-            var s = adapterDataSource.FirstOrDefault(o => o.CommentId == tempSelectedAnswerCommentModel.CommentId);
-            adapterDataSource.Remove(s);
+            var deletedComment = adapterDataSource.FirstOrDefault(o => o.CommentId == tempSelectedAnswerCommentModel.CommentId);
+            adapterDataSource.Remove(deletedComment);
             adapter.NotifyDataSetChanged();
             // The dialog closes on success and on failure alike.
             deleteCommentDialog.Hide();

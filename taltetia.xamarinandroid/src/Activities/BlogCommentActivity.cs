@@ -147,12 +147,12 @@ namespace taltetia.xamarinandroid.Activities
             // adapter exist when the first results arrive.
             recyclerView.Post(() =>
             {
-                SetLocalCollectList();
+                SetLocalBlogCommentList();
                 RequestStart();
             });
         }
 
-        public void SetLocalCollectList()
+        public void SetLocalBlogCommentList()
         {
             recyclerView.Post(async () =>
             {

@@ -46,11 +46,11 @@ namespace taltetia.xamarinandroid.Activities
         ImageView ivAvatarBg;
         int blogCount;
         /// <summary>
-        /// This is the follow record guid returned by AddFollowUserSuccess. It is null until a
+        /// This is the followed user's guid returned by AddFollowUserSuccess. It is null until a
         /// follow succeeds on this screen, and that null is what gets passed to
         /// DeleteFollowUserAsync.
         /// </summary>
-        string currentUserGuid;
+        string followedUserGuid;
         XCircleImageView ivAvatar;
         Android.Support.Design.Widget.CollapsingToolbarLayout mCollapsingToolbarLayout;
 
@@ -86,7 +86,7 @@ namespace taltetia.xamarinandroid.Activities
             {
                 ActivityCompat.FinishAfterTransition(this);
             };
-            var bg = FindViewById<FrameLayout>(Resource.Id.layout_head);
+            var headLayout = FindViewById<FrameLayout>(Resource.Id.layout_head);
             swipe = FindViewById<SwipeRefreshLayout>(Resource.Id.blogger_home_swid_refresh);
 
             mCollapsingToolbarLayout = FindViewById<Android.Support.Design.Widget.CollapsingToolbarLayout>(Resource.Id.mCollapsingToolbarLayout);
@@ -110,7 +110,7 @@ namespace taltetia.xamarinandroid.Activities
             ivAvatar = FindViewById<XCircleImageView>(Resource.Id.blogger_home_ivAvatar);
             // This is called before the avatar border and the Glide load. The blur work is posted,
             // so it actually runs later than the lines below it.
-            SetBloggerBgIamge();
+            SetBloggerBgImage();
             ivAvatar.setBorderWidth(5);
             ivAvatar.setBorderColor(Resources.GetColor(Resource.Color.white_transparent));
             ivAvatar.setBorderOverlay(true);
@@ -118,10 +118,10 @@ namespace taltetia.xamarinandroid.Activities
             Glide.With(this).AsBitmap().Load(parameterBaseUserModel.UserAvatarUrl).Error(Resource.Mipmap.image_default_avatar).Placeholder(
                 Resource.Mipmap.image_default_avatar).Into(ivAvatar);
 
-            bg.SetBackgroundColor(Color.ParseColor("#000000"));
+            headLayout.SetBackgroundColor(Color.ParseColor("#000000"));
             // A semi-transparent black foreground over black keeps the white titles readable on
             // any blurred image.
-            bg.Foreground = (new ColorDrawable(Color.ParseColor("#80000000")));   //设置遮罩层  
+            headLayout.Foreground = (new ColorDrawable(Color.ParseColor("#80000000")));   //设置遮罩层  
 
             mCollapsingToolbarLayout.SetTitle(parameterBaseUserModel.UserDisplayName); //设置toolbar标题  
             mCollapsingToolbarLayout.ExpandedTitleGravity = (int)GravityFlags.CenterHorizontal;  //扩张时标题的gravity  
@@ -147,7 +147,7 @@ namespace taltetia.xamarinandroid.Activities
         /// Sets the blurred header from the avatar. The download and blur run on a background
         /// thread, and only SetImageBitmap goes back to the UI thread.
         /// </summary>
-        private void SetBloggerBgIamge()
+        private void SetBloggerBgImage()
         {
             swipe.Post(() =>
             {
@@ -168,10 +168,10 @@ namespace taltetia.xamarinandroid.Activities
                             bitmap = BitmapFactory.DecodeResource(Resources, Resource.Mipmap.image_default_avatar);
                         }
                         // Blurring is done on the decoded bitmap on this background thread.
-                        var bmpFilter = ImageFilter.BlurBitmap(this, bitmap, 1f);
+                        var blurredBitmap = ImageFilter.BlurBitmap(this, bitmap, 1f);
                         RunOnUiThread(() =>
                         {
-                            ivAvatarBg.SetImageBitmap(bmpFilter);
+                            ivAvatarBg.SetImageBitmap(blurredBitmap);
                         });
                     }
                     catch (Exception)
@@ -246,12 +246,12 @@ namespace taltetia.xamarinandroid.Activities
                     parameterBaseUserModel.UserAvatarUrl = model.UserAvatarUrl;
                     Glide.With(this).AsBitmap().Load(parameterBaseUserModel.UserAvatarUrl).Error(Resource.Mipmap.image_default_avatar).Placeholder(
                 Resource.Mipmap.image_default_avatar).Into(ivAvatar);
-                    SetBloggerBgIamge();
+                    SetBloggerBgImage();
                 }
                 // For example, 12 fans becomes a large white "12" followed by a small grey "粉丝".
-                var single = "<font color='#ffffff'><big>{0}</big></font> <font color='#f1f1f1'><small>{1}</small></font>";
-                this.tvCountFans.SetText(HtmlUtil.GetHtml(string.Format(single, model.CountFans, "粉丝")), TextView.BufferType.Spannable);
-                this.tvCountFollow.SetText(HtmlUtil.GetHtml(string.Format(single, model.CountFollow, "关注")), TextView.BufferType.Spannable);
+                var countHtmlFormat = "<font color='#ffffff'><big>{0}</big></font> <font color='#f1f1f1'><small>{1}</small></font>";
+                this.tvCountFans.SetText(HtmlUtil.GetHtml(string.Format(countHtmlFormat, model.CountFans, "粉丝")), TextView.BufferType.Spannable);
+                this.tvCountFollow.SetText(HtmlUtil.GetHtml(string.Format(countHtmlFormat, model.CountFollow, "关注")), TextView.BufferType.Spannable);
 
                 List<KeyValueModel> keyValueModelList = new List<KeyValueModel>();
 
@@ -305,7 +305,7 @@ namespace taltetia.xamarinandroid.Activities
                             }
                             else
                             {
-                                await presenter.DeleteFollowUserAsync(currentUserGuid, this);
+                                await presenter.DeleteFollowUserAsync(followedUserGuid, this);
                             }
                         });
                         tvFocus.Enabled = false;
@@ -353,7 +353,7 @@ namespace taltetia.xamarinandroid.Activities
 
         public void AddFollowUserSuccess(string userGuid = null)
         {
-            currentUserGuid = userGuid;
+            followedUserGuid = userGuid;
             tvFocus.Enabled = true;
             tvFocus.Text = "取消关注";
             ToastUtil.ToastShort(this, "关注成功");

@@ -61,10 +61,10 @@ namespace taltetia.xamarinandroid.Activities
                 AddIndexCategory(categoryModel);
             });
             var selectedGridLayoutManager = new GridLayoutManager(this, 2);
-            var unselectedGridLayoutManager = new GridLayoutManager(this, 3);
+            var selectedLayoutManager = new GridLayoutManager(this, 3);
             // The selected list uses the three-column manager, and that same manager is passed to
             // the drag callback below.
-            selectedRecyclerView.SetLayoutManager(unselectedGridLayoutManager);
+            selectedRecyclerView.SetLayoutManager(selectedLayoutManager);
             recyclerViewAllCategory.SetLayoutManager(new GridLayoutManager(this, 2));
             allCategories = BlogCategorySharedPreferences.GetBlogCategory(this);
             selectedRecyclerView.SetAdapter(selectedCategoryAdapter);
@@ -91,7 +91,7 @@ namespace taltetia.xamarinandroid.Activities
             unSelectedCategoryAdapter.NotifyDataSetChanged();
             // The callback holds the same selectedCategories list object. Reordering it during a
             // drag changes the list the adapter and the save code use.
-            ItemTouchHelper itemHelper = new ItemTouchHelper(new ItemTouchCallBack(this, selectedCategoryAdapter, selectedCategories, unselectedGridLayoutManager));
+            ItemTouchHelper itemHelper = new ItemTouchHelper(new ItemTouchCallBack(this, selectedCategoryAdapter, selectedCategories, selectedLayoutManager));
             itemHelper.AttachToRecyclerView(selectedRecyclerView);
             tvEdit = FindViewById<TextView>(Resource.Id.tv_edit);
             tvEdit.SetOnClickListener(this);
@@ -201,8 +201,7 @@ namespace taltetia.xamarinandroid.Activities
                         // followed by the unselected items.
                         allCategories.RemoveAll(s => !string.IsNullOrEmpty( s.CategoryName));
                         selectedCategories.ForEach(item => {
-                            int pos = selectedCategories.IndexOf(item);
-                            item.Position = pos;
+                            item.Position = selectedCategories.IndexOf(item);
                             allCategories.Add(item);
                         });
 
@@ -272,12 +271,12 @@ namespace taltetia.xamarinandroid.Activities
             return isModify;
         }
 
-        private static List<T> Clone<T>(object List)
+        private static List<T> Clone<T>(object list)
         {
             using (Stream objectStream = new MemoryStream())
             {
-                XmlSerializer serializer = new XmlSerializer(List.GetType());
-                serializer.Serialize(objectStream, List);
+                XmlSerializer serializer = new XmlSerializer(list.GetType());
+                serializer.Serialize(objectStream, list);
                 objectStream.Seek(0, SeekOrigin.Begin);
                 return serializer.Deserialize(objectStream) as List<T>;
             }

@@ -255,10 +255,10 @@ namespace taltetia.xamarinandroid.Activities
         {
             commonDialog.Dismiss();
 
-            // If the id is no longer in the list, t is null and IndexOf returns -1.
-            var t = adapterDataSource.Where(s => s.CollectId == collectDeleteId).FirstOrDefault();
-            int index = adapterDataSource.IndexOf(t);
-            adapterDataSource.Remove(t);
+            // If the id is no longer in the list, deletedItem is null and IndexOf returns -1.
+            var deletedItem = adapterDataSource.Where(s => s.CollectId == collectDeleteId).FirstOrDefault();
+            int index = adapterDataSource.IndexOf(deletedItem);
+            adapterDataSource.Remove(deletedItem);
             loadMoreWrapper.NotifyItemRemoved(index);
             ToastUtil.ToastLong(this, "删除收藏成功");
         }

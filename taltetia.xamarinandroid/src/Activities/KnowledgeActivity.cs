@@ -102,7 +102,7 @@ namespace taltetia.xamarinandroid.Activities
                     // Shows up to 20 cached items, if there are any, so an empty cache never replaces
                     // a page 1 that came first; if this read fails it is only reported, and the
                     // network load still goes ahead.
-                    var list = await SqliteDatabase.Instance().GetKnowledgeList(20);
+                    var list = await SqliteDatabase.Instance().GetKnowledgeList(LocalSettting.KnowledgeListPageSize);
                     if (list.Count > 0)
                     {
                         adapter.SetNewData(list);

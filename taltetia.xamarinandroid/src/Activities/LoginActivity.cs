@@ -71,9 +71,9 @@ namespace taltetia.xamarinandroid.Activities
         {
             ProgressBar progressbar;
 
-            public LoginWebChromeClient(ProgressBar _progress)
+            public LoginWebChromeClient(ProgressBar progressBar)
             {
-                progressbar = _progress;
+                progressbar = progressBar;
             }
 
             public override void OnProgressChanged(WebView view, int newprogress)
@@ -179,21 +179,21 @@ namespace taltetia.xamarinandroid.Activities
                     return;
 
                 //保存
-                var chlidCookies = _cookie.Split(';');
+                var childCookies = _cookie.Split(';');
                 List<HttpCookie> cookiesList = new List<HttpCookie>();
 
-                foreach (var cokiesValue in chlidCookies)
+                foreach (var cookiesValue in childCookies)
                 {
                     // A part with no '=' (a flag such as HttpOnly) holds no cookie value.
-                    if (string.IsNullOrWhiteSpace(cokiesValue) || !cokiesValue.Contains("="))
+                    if (string.IsNullOrWhiteSpace(cookiesValue) || !cookiesValue.Contains("="))
                         continue;
 
-                    string tmp = cokiesValue.Trim();
-                    int separatorIndex = tmp.IndexOf('=');
+                    string cookiePart = cookiesValue.Trim();
+                    int separatorIndex = cookiePart.IndexOf('=');
                     HttpCookie newCookie = new HttpCookie
                     {
-                        Name = tmp.Substring(0, separatorIndex),
-                        Value = tmp.Substring(separatorIndex + 1, tmp.Length - separatorIndex - 1)
+                        Name = cookiePart.Substring(0, separatorIndex),
+                        Value = cookiePart.Substring(separatorIndex + 1, cookiePart.Length - separatorIndex - 1)
                     };
                     cookiesList.Add(newCookie);
                 }
@@ -243,7 +243,7 @@ namespace taltetia.xamarinandroid.Activities
                                         getLoginInfoDialog.Hide();
                                         ToastUtil.ToastLong(this.context, "获取用户信息成功");
 
-                                        Com.Umeng.Analytics.MobclickAgent.OnProfileSignIn(((BaseUserInfoModel)UserInfoManager.Instance().GetLoginUserInfo()).UserDisplayName);
+                                        Com.Umeng.Analytics.MobclickAgent.OnProfileSignIn(UserInfoManager.Instance().GetLoginUserInfo().UserDisplayName);
 
                                         // The result is set before finishing, so the caller
                                         // receives loginResult.

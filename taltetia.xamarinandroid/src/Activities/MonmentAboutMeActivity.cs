@@ -31,8 +31,6 @@ namespace taltetia.xamarinandroid.Activities
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
-            // The "baseUserModel" bundle is read here, but nothing in this screen uses it.
-            var a = this.Intent.GetBundleExtra("baseUserModel");
             InitActivityView(savedInstanceState);
         }
 

@@ -44,10 +44,10 @@ namespace taltetia.xamarinandroid.Activities
         private List<MonmentCommentModel> adapterDataSource;
         //记录删除模式和回复模式时的选中的评论
         private MonmentCommentModel tempSelectedCommentModel;
-        private MonmentModel parameterMonmentCommentModel;
+        private MonmentModel parameterMonmentModel;
         private Button btnCommentWindow;
         private BaseUserInfoModel currentMonmentUserModel;
-	    private string currentUserGuid;
+	    private string followedUserGuid;
 	    private WebView wbContent;
         private UMShareUtil shareUtil;
         protected override int LayoutResourceId
@@ -107,7 +107,7 @@ namespace taltetia.xamarinandroid.Activities
 			            deleteMonmentDialog = new CommonDialog(this, "删除提示", "你确定删除这条闪存?", "确认", "取消",
 				            async () =>
 				            {
-					            await presenter.DeleteMonmentAsync(parameterMonmentCommentModel.MonmentId, this);
+					            await presenter.DeleteMonmentAsync(parameterMonmentModel.MonmentId, this);
 				            }, () =>
 				            {
 					            deleteMonmentDialog.Hide();
@@ -120,14 +120,14 @@ namespace taltetia.xamarinandroid.Activities
 	            {
 		            swipe.Post(async () =>
 		            {
-			            await presenter.AddFollowUserAsync(parameterMonmentCommentModel.UserId, this);
+			            await presenter.AddFollowUserAsync(parameterMonmentModel.UserId, this);
 		            });
 	            }
 	            else
 	            {
 		            swipe.Post(async () =>
 		            {
-			            await presenter.DeleteFollowUserAsync(currentUserGuid,this);
+			            await presenter.DeleteFollowUserAsync(followedUserGuid,this);
 		            });
 	            }
             }
@@ -137,8 +137,8 @@ namespace taltetia.xamarinandroid.Activities
         {
 	        if (item.ItemId == Resource.Id.actionShare2)
 	        {
-		        var shareUrl = "https://ing.pelvodex.com/u/" + parameterMonmentCommentModel.UserId + "/status/" + parameterMonmentCommentModel.MonmentId;
-		        shareUtil.Open(shareUrl, parameterMonmentCommentModel.UserDisplayName + "的博客园闪存", "", parameterMonmentCommentModel.UserAvatarUrl);
+		        var shareUrl = "https://ing.pelvodex.com/u/" + parameterMonmentModel.UserId + "/status/" + parameterMonmentModel.MonmentId;
+		        shareUtil.Open(shareUrl, parameterMonmentModel.UserDisplayName + "的博客园闪存", "", parameterMonmentModel.UserAvatarUrl);
 	        }
 
 	        return base.OnMenuItemClick(item);
@@ -147,13 +147,13 @@ namespace taltetia.xamarinandroid.Activities
         public async void OnRefresh()
         {
             //获取闪存详情
-	        await presenter.GetMonmentDetailAsync(parameterMonmentCommentModel.UserId, parameterMonmentCommentModel.MonmentId, this);
+	        await presenter.GetMonmentDetailAsync(parameterMonmentModel.UserId, parameterMonmentModel.MonmentId, this);
         }
 
         protected override void InitActivityView(Bundle savedInstanceState)
         {
             var bundle = Intent.GetBundleExtra("monmentDetailModel");
-            parameterMonmentCommentModel = ObjectTypeConvert.GetJsonModel<MonmentModel>(bundle, "monmentDetailModel");
+            parameterMonmentModel = ObjectTypeConvert.GetJsonModel<MonmentModel>(bundle, "monmentDetailModel");
 
             deleteCommentDialog = new CommonDialog(this, "删除评论", "你确定删除这条评论?", "确认", "取消", () =>
             {
@@ -179,14 +179,14 @@ namespace taltetia.xamarinandroid.Activities
             btnFollow = FindViewById<Button>(Resource.Id.btnPostAge);
             var ivCurrentLoginAvatar = FindViewById<XCircleImageView>(Resource.Id.ivCurrentLoginUserAvatar);
             //加载头像
-            Glide.With(this).AsBitmap().Load(parameterMonmentCommentModel.UserAvatarUrl).Error(Resource.Drawable.defaultimage1)
+            Glide.With(this).AsBitmap().Load(parameterMonmentModel.UserAvatarUrl).Error(Resource.Drawable.defaultimage1)
 	            .Placeholder(Resource.Drawable.defaultimage1).Into(ivAuthorAvatar);
             ivAuthorAvatar.SetOnClickListener(this);
-            tvCommentCount.Text = "所有回复（" + parameterMonmentCommentModel.CommentCount + ")";
-            var wbContentHtml = HtmlUtil.ReadHtml("questionDetail.html", Assets).Replace("#questionContent#", parameterMonmentCommentModel.Content);
+            tvCommentCount.Text = "所有回复（" + parameterMonmentModel.CommentCount + ")";
+            var wbContentHtml = HtmlUtil.ReadHtml("questionDetail.html", Assets).Replace("#questionContent#", parameterMonmentModel.Content);
             wbContent.LoadDataWithBaseURL("file:///android_asset/", wbContentHtml, "text/html", "utf-8", null);
-            tvAuthorName.Text = parameterMonmentCommentModel.UserDisplayName;
-            if (CurrentLoginUser.UserId == parameterMonmentCommentModel.UserId)
+            tvAuthorName.Text = parameterMonmentModel.UserDisplayName;
+            if (CurrentLoginUser.UserId == parameterMonmentModel.UserId)
             {
 	            btnFollow.Text = "删除";
             }
@@ -201,7 +201,7 @@ namespace taltetia.xamarinandroid.Activities
             recyclerView.SetLayoutManager(new LinearLayoutManager(this));
             emptyView = LayoutInflater.Inflate(Resource.Layout.layout_monment_comment_empty, (ViewGroup)recyclerView.Parent, false);
             failView = LayoutInflater.Inflate(Resource.Layout.layout_loadfailview_base, (ViewGroup)recyclerView.Parent, false);
-            adapter = new MonmentCommentAdapter(this,parameterMonmentCommentModel.UserId,CurrentLoginUser, ShowDeleteCommentDialog, ShowReplyCommentDialogHandler);
+            adapter = new MonmentCommentAdapter(this,parameterMonmentModel.UserId,CurrentLoginUser, ShowDeleteCommentDialog, ShowReplyCommentDialogHandler);
             adapter.SetEmptyView(emptyView);
             recyclerView.SetAdapter(adapter);
             adapter.SetEmptyView(emptyView);
@@ -283,9 +283,9 @@ namespace taltetia.xamarinandroid.Activities
 	           
 	           
                 adapterDataSource = data.Comments;
-                data.MonmentId = parameterMonmentCommentModel.MonmentId;
-                parameterMonmentCommentModel = data;
-                var wbContentHtml = HtmlUtil.ReadHtml("questionDetail.html", Assets).Replace("#questionContent#", parameterMonmentCommentModel.Content);
+                data.MonmentId = parameterMonmentModel.MonmentId;
+                parameterMonmentModel = data;
+                var wbContentHtml = HtmlUtil.ReadHtml("questionDetail.html", Assets).Replace("#questionContent#", parameterMonmentModel.Content);
                 wbContent.LoadDataWithBaseURL("file:///android_asset/", wbContentHtml, "text/html", "utf-8", null);
                 tvPostDate.Text = DatetimeUtil.ToCommonString(data.DateAdded);
                 tvAuthorName.Text = data.UserDisplayName;
@@ -339,9 +339,9 @@ namespace taltetia.xamarinandroid.Activities
         /// <param name="model"></param>
         void ShowReplyCommentDialogHandler(MonmentCommentModel model)
         {
-            var title = string.Empty;
-            var email = model.UserDisplayName;
-            replyCommentDialog = new CommentDialog(this, "我也来说两句", "确认", "取消", false, false, "@" + email, title, SubmitReplyComment, () =>
+            var commentText = string.Empty;
+            var userDisplayName = model.UserDisplayName;
+            replyCommentDialog = new CommentDialog(this, "我也来说两句", "确认", "取消", false, false, "@" + userDisplayName, commentText, SubmitReplyComment, () =>
             {
                 replyCommentDialog.Hide();
             });
@@ -385,8 +385,8 @@ namespace taltetia.xamarinandroid.Activities
             swipe.Post(async () =>
             {
 	            MonmentAddCommentModel model = new MonmentAddCommentModel();
-	            model.ReplyToUserId = parameterMonmentCommentModel.UserIdInt;
-	            model.IngId = parameterMonmentCommentModel.MonmentId;
+	            model.ReplyToUserId = parameterMonmentModel.UserIdInt;
+	            model.IngId = parameterMonmentModel.MonmentId;
 	            model.Content = "@" + tempSelectedCommentModel.UserDisplayName + "：" + commentText;
 	            model.ParentCommentId = tempSelectedCommentModel.CommentId;
                 await presenter.AddMonmentCommentAsync(model,this);
@@ -410,8 +410,8 @@ namespace taltetia.xamarinandroid.Activities
 	            swipe.Post(async () =>
 	            {
 		            MonmentAddCommentModel model = new MonmentAddCommentModel();
-		            model.ReplyToUserId = parameterMonmentCommentModel.UserIdInt;
-		            model.IngId = parameterMonmentCommentModel.MonmentId;
+		            model.ReplyToUserId = parameterMonmentModel.UserIdInt;
+		            model.IngId = parameterMonmentModel.MonmentId;
 		            model.Content = commentText;
 		            await presenter.AddMonmentCommentAsync(model,this);
 	            });
@@ -421,7 +421,7 @@ namespace taltetia.xamarinandroid.Activities
 
         public void AddFollowUserSuccess(string guid)
         {
-	        currentUserGuid = guid;
+	        followedUserGuid = guid;
 	        ToastUtil.ToastShort(this,"关注成功");
 	        btnFollow.Text = "取消关注";
         }

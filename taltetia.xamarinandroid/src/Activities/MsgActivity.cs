@@ -64,8 +64,8 @@ namespace taltetia.xamarinandroid.Activities
             // The list passed in is changed by adding a "全部" entry. The new adapter uses only the
             // fixed titles, and slidingTabLayout is not bound to it again.
             list.Add(new UserBlogCategoryModel() { Name = "全部" });
-            string[] slidingTableArray = new string[] { "官方消息", "收件箱", "我的未读" };
-            adapter = new MsgCategoryFragmentPagerAdapter(SupportFragmentManager, slidingTableArray);
+            string[] tabTitles = new string[] { "官方消息", "收件箱", "我的未读" };
+            adapter = new MsgCategoryFragmentPagerAdapter(SupportFragmentManager, tabTitles);
             viewPager.Adapter = adapter;
         }
     }

@@ -61,8 +61,8 @@ namespace taltetia.xamarinandroid.Activities
             // The presenter is created before InitActivityView so that the posted first load
             // already has a presenter to call.
             presenter = CreatePresenter(this);
-            var a = this.Intent.GetBundleExtra("msgModel");
-            parameterMsgModel = ObjectTypeConvert.GetJsonModel<MsgModel>(a, "msgModel");
+            var bundle = this.Intent.GetBundleExtra("msgModel");
+            parameterMsgModel = ObjectTypeConvert.GetJsonModel<MsgModel>(bundle, "msgModel");
 
             SetToolbarTitle(parameterMsgModel.ReceiveUserName);
             InitActivityView(savedInstanceState);
@@ -225,7 +225,7 @@ namespace taltetia.xamarinandroid.Activities
             // measured.
             recyclerView.Post(() =>
             {
-                SetLocalUserBlogCategoryList();
+                SetLocalMsgContentList();
                 RequestStart();
 
             });
@@ -238,7 +238,7 @@ namespace taltetia.xamarinandroid.Activities
             }
         }
 
-        public void SetLocalUserBlogCategoryList()
+        public void SetLocalMsgContentList()
         {
 
         }

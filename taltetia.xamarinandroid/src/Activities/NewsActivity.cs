@@ -49,8 +49,8 @@ namespace taltetia.xamarinandroid.Activities
             slidingTabLayout = FindViewById<Com.Flyco.Tablayout.SlidingTabLayout>(Resource.Id.tab);
 
             // Ordering by key fixes the tab order. Tab position i maps to the i-th smallest key.
-            var array = LocalSettting.NewsCategoryDict.OrderBy(s => s.Key).Select(s => s.Value).ToArray();
-            adapter = new NewsCategoryFragmentPagerAdapter(this.SupportFragmentManager, array);
+            var tabTitles = LocalSettting.NewsCategoryDict.OrderBy(s => s.Key).Select(s => s.Value).ToArray();
+            adapter = new NewsCategoryFragmentPagerAdapter(this.SupportFragmentManager, tabTitles);
             viewPager.Adapter = adapter;
 
             slidingTabLayout.SetViewPager(viewPager);

@@ -148,13 +148,13 @@ namespace taltetia.xamarinandroid.Activities
             // Refreshing on a SwipeRefreshLayout before layout may not show the spinner.
             recyclerView.Post(() =>
             {
-                SetLocalCollectList();
+                SetLocalNewsCommentList();
                 RequestStart();
             });
         }
 
 
-        public void SetLocalCollectList()
+        public void SetLocalNewsCommentList()
         {
             recyclerView.Post(async () =>
             {
@@ -368,11 +368,11 @@ namespace taltetia.xamarinandroid.Activities
                         // always comes first and the quote block, when present, comes second.
                         quoteText = "@" + tempSelectedNewsCommentModel.ReplyUserDisplayName + "\n" + (string.IsNullOrEmpty(quoteText) ? commentText : quoteText);
                     }
-                    var _model = new UpdateNewsCommentModel();
-                    _model.CommentContent = string.IsNullOrEmpty(quoteText) ? commentText : quoteText;
-                    _model.ContentID = parameterNewsId;
-                    _model.CommentID = tempSelectedNewsCommentModel.CommentId.ToString();
-                    await presenter.UpdateCommentNewsAsync(_model, this);
+                    var updateModel = new UpdateNewsCommentModel();
+                    updateModel.CommentContent = string.IsNullOrEmpty(quoteText) ? commentText : quoteText;
+                    updateModel.ContentID = parameterNewsId;
+                    updateModel.CommentID = tempSelectedNewsCommentModel.CommentId.ToString();
+                    await presenter.UpdateCommentNewsAsync(updateModel, this);
                 }
                 else
                 {

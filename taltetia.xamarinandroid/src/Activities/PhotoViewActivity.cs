@@ -139,9 +139,9 @@ namespace taltetia.xamarinandroid.Activities
                     // An existing file with the same name is never overwritten.
                     if (!System.IO.File.Exists(path))
                     {
-                        WebClient wc = new WebClient();
+                        WebClient webClient = new WebClient();
                         // Awaited, so the UI thread is not blocked while the file downloads.
-                        await wc.DownloadFileTaskAsync(new Uri(pelvodex.spiders.ClientRequest.RequestClient.SiteUrl(imgUrl)), path);
+                        await webClient.DownloadFileTaskAsync(new Uri(pelvodex.spiders.ClientRequest.RequestClient.SiteUrl(imgUrl)), path);
                         ToastUtil.ToastLong(this, "已保存 " + path);
                     }
                     else

@@ -51,8 +51,8 @@ namespace taltetia.xamarinandroid.Activities
             viewPager = FindViewById<ViewPager>(Resource.Id.vpBlog);
             tabLayout = FindViewById<TabLayout>(Resource.Id.tab);
 
-            var array = LocalSettting.QuestionCategoryDict.OrderBy(s => s.Key).Select(s => s.Value).ToArray();
-            adapter = new QuestionCategoryFragmentPagerAdapter(this.SupportFragmentManager, array,false);
+            var tabTitles = LocalSettting.QuestionCategoryDict.OrderBy(s => s.Key).Select(s => s.Value).ToArray();
+            adapter = new QuestionCategoryFragmentPagerAdapter(this.SupportFragmentManager, tabTitles,false);
             viewPager.Adapter = adapter;
 
             // The page listener keeps the tab indicator in step with swipes, and

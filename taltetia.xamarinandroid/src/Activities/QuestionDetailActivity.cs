@@ -54,7 +54,7 @@ namespace taltetia.xamarinandroid.Activities
         Button btnCommentWindow;
         WebView wbContent;
 
-        string currentUserGuid;
+        string followedUserGuid;
 
         UMShareUtil shareUtil;
 
@@ -145,7 +145,7 @@ namespace taltetia.xamarinandroid.Activities
                 {
                     swipe.Post(async () =>
                     {
-                        await presenter.DeleteFollowUserAsync(currentUserGuid, this);
+                        await presenter.DeleteFollowUserAsync(followedUserGuid, this);
                     });
                 }
             }
@@ -175,8 +175,8 @@ namespace taltetia.xamarinandroid.Activities
 
         protected override void InitActivityView(Bundle savedInstanceState)
         {
-            var questionModelString = Intent.GetBundleExtra("questionDetailModel");
-            parameterQuestionModel = ObjectTypeConvert.GetJsonModel<QuestionModel>(questionModelString, "questionDetailModel");
+            var bundle = Intent.GetBundleExtra("questionDetailModel");
+            parameterQuestionModel = ObjectTypeConvert.GetJsonModel<QuestionModel>(bundle, "questionDetailModel");
 
             deleteAnswerDialog = new CommonDialog(this, "删除评论", "你确定删除回答?", "确认", "取消", () =>
              {
@@ -426,7 +426,7 @@ namespace taltetia.xamarinandroid.Activities
 
         public void AddFollowUserSuccess(string guid)
         {
-            currentUserGuid = guid;
+            followedUserGuid = guid;
             ToastUtil.ToastShort(this, "关注成功");
             btnFollow.Text = "取消关注";
         }

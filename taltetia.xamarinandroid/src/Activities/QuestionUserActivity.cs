@@ -43,10 +43,10 @@ namespace taltetia.xamarinandroid.Activities
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
-            var p = Intent.GetBundleExtra("baseUserModel");
+            var bundle = Intent.GetBundleExtra("baseUserModel");
             // The caller must put a JSON BaseUserInfoModel under the "baseUserModel" key. If the
             // key is missing, parameterBaseUserModel is used below without a null check.
-            parameterBaseUserModel = ObjectTypeConvert.GetJsonModel<BaseUserInfoModel>(p, "baseUserModel");
+            parameterBaseUserModel = ObjectTypeConvert.GetJsonModel<BaseUserInfoModel>(bundle, "baseUserModel");
             questionCategoryModel = new QuestionCategoryModel(4);
             questionCategoryModel.UserId = parameterBaseUserModel.UserId;
             // Viewing another member's questions changes the title. The same comparison also
@@ -229,7 +229,7 @@ namespace taltetia.xamarinandroid.Activities
                     {
                         // At most 30 cached questions of the signed-in user are shown until the
                         // network reply arrives.
-                        var list = await SqliteDatabase.Instance().GetListQuestionAsync(30, CurrentLoginUser.UserId);
+                        var list = await SqliteDatabase.Instance().GetListQuestionAsync(LocalSettting.QuestionListPageSize, CurrentLoginUser.UserId);
                         adapter.SetNewData(list);
                         loadMoreWrapper.NotifyAddData();
                     }

@@ -37,9 +37,9 @@ namespace taltetia.xamarinandroid.Activities
         {
             base.OnCreate(savedInstanceState);
 
-            var a = this.Intent.GetBundleExtra("search");
+            var bundle = this.Intent.GetBundleExtra("search");
             // If the "search" bundle is missing, GetInt is called on null and throws.
-            parameterBlogCount = a.GetInt("blogCount");
+            parameterBlogCount = bundle.GetInt("blogCount");
 
             userblogFragment = UserAllBlogFragment.GetFragment(true);
             // The fragment is added without a back-stack entry, so the back key closes the whole

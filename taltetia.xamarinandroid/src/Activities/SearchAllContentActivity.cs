@@ -53,7 +53,6 @@ namespace taltetia.xamarinandroid.Activities
         {
             base.OnCreate(savedInstanceState);
             searchKeywords = "";
-            var a = this.Intent.GetBundleExtra("baseUserModel");
             InitActivityView(savedInstanceState);
         }
 
@@ -137,9 +136,9 @@ namespace taltetia.xamarinandroid.Activities
         public void GetUserBlogCategorySuccess(List<UserBlogCategoryModel> list)
         {
             list.Add(new UserBlogCategoryModel() { Name = "全部" });
-            var array = list.Select(s => s.Name).ToArray();
+            var tabTitles = list.Select(s => s.Name).ToArray();
             // Any search already sent to the old adapter is not carried over to the new one.
-            adapter = new SearchAllContentFragmentPagerAdapter(this.SupportFragmentManager, array);
+            adapter = new SearchAllContentFragmentPagerAdapter(this.SupportFragmentManager, tabTitles);
             viewPager.Adapter = adapter;
         }
 

@@ -57,9 +57,8 @@ namespace taltetia.xamarinandroid.Activities
                 }
                 if (permissions != null && permissions.Count > 0)
                 {
-                    string[] toArray = permissions.ToArray();
                     // Request code 1 identifies this request in the permission result callback.
-                    ActivityCompat.RequestPermissions(this, toArray, 1);
+                    ActivityCompat.RequestPermissions(this, permissions.ToArray(), 1);
                 }
                 else
                 {
@@ -76,7 +75,7 @@ namespace taltetia.xamarinandroid.Activities
         /// <summary>
         /// destroy广告布局
         /// </summary>
-        internal void dismissionAdContainer()
+        internal void DismissAdContainer()
         {
             RunOnUiThread(() =>
             {

@@ -153,7 +153,7 @@ namespace taltetia.xamarinandroid.Activities
         public void RequestStart()
         {
             // Example: loaded at 10:00, a request at 10:02 is ignored and one at 10:04 refetches.
-            if (refreshTime == null || refreshTime.Value.AddMinutes(3) < DateTime.Now)
+            if (refreshTime == null || refreshTime.Value.AddMinutes(LocalSettting.RefreshExpireMinutes) < DateTime.Now)
             {
                     srlBlog.Refreshing = true;
                     pageIndex = 1;
@@ -189,7 +189,7 @@ namespace taltetia.xamarinandroid.Activities
             {
                 // The cached list is shown first so the screen is not empty while the network
                 // request runs.
-                SetLocalUserBlogCategoryList();
+                SetLocalUserBlogByCategoryList();
                 RequestStart();
             });
         }
@@ -200,7 +200,7 @@ namespace taltetia.xamarinandroid.Activities
                 srlBlog.Refreshing = false;
         }
 
-        public void SetLocalUserBlogCategoryList()
+        public void SetLocalUserBlogByCategoryList()
         {
             recyclerview_blog.Post(async () =>
             {

@@ -53,21 +53,21 @@ namespace taltetia.xamarinandroid.Activities
 
             // Both extras come from the "userHome" bundle; the activity requires it to be present.
             bool isFocus = this.Intent.GetBundleExtra("userHome").GetBoolean("isFocus");
-            string[]                          titleArr;
+            string[]                          tabTitles;
             // Titles read "my" only when the requested user is the logged-in one.
             if (this.Intent.GetBundleExtra("userHome").GetString("userId") ==
                 UserInfoManager.Instance().GetLoginUserInfo().UserId)
-                titleArr = new string[2]
+                tabTitles = new string[2]
                 {
                     "我的关注", "我的粉丝"
                 };
             else
-                titleArr = new string[2]
+                tabTitles = new string[2]
                 {
                     "Ta的关注", "Ta的粉丝"
                 };
 
-            adapter = new MyFansFragmentPagerAdapter(this.SupportFragmentManager, titleArr);
+            adapter = new MyFansFragmentPagerAdapter(this.SupportFragmentManager, tabTitles);
             viewPager.Adapter = adapter;
             slidingTabLayout.SetViewPager(viewPager);
             // Opens on the follows tab when isFocus is true, otherwise on followers.

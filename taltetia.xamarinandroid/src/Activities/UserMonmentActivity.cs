@@ -46,8 +46,8 @@ namespace taltetia.xamarinandroid.Activities
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
-            var p = Intent.GetBundleExtra("baseUserModel");
-            parameterBaseUserModel = ObjectTypeConvert.GetJsonModel<BaseUserInfoModel>(p, "baseUserModel");
+            var bundle = Intent.GetBundleExtra("baseUserModel");
+            parameterBaseUserModel = ObjectTypeConvert.GetJsonModel<BaseUserInfoModel>(bundle, "baseUserModel");
             // UserMonment is the type key for this list. It is used both for requests and to
             // separate the cached posts by type.
             monmentCategoryModel = new MonmentCategoryModel(MonmentType.UserMonment);
@@ -203,8 +203,7 @@ namespace taltetia.xamarinandroid.Activities
                 }
                 // Only pages after the first mark the footer as failed. A failed page 1 just stops
                 // the spinner and keeps whatever list is shown.
-                var page = monmentCategoryModel.PageIndex;
-                if (page>1)
+                if (monmentCategoryModel.PageIndex > 1)
                 {
                     loadMoreWrapper.LoadMoreFail();
                     monmentCategoryModel.PageIndex--;
@@ -227,7 +226,7 @@ namespace taltetia.xamarinandroid.Activities
                     try
                     {
                         // Reads up to 30 cached posts by type only, not by user id.
-                        var list = await SqliteDatabase.Instance().GetMonmentList(30, monmentCategoryModel.MonmentType);
+                        var list = await SqliteDatabase.Instance().GetMonmentList(LocalSettting.MonmentListPageSize, monmentCategoryModel.MonmentType);
                         adapter.SetNewData(list);
                         loadMoreWrapper.NotifyAddData();
                     }

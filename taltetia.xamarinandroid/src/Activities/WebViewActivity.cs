@@ -32,7 +32,7 @@ namespace taltetia.xamarinandroid.Activities
     {
         private ProgressDialog getLoginInfoDialog;
         private ProgressBar progressBar;
-        private WebView loginview;
+        private WebView webView;
         private UMShareUtil shareUtil;
         private string url;
         protected override int LayoutResourceId => Resource.Layout.activity_webview;
@@ -45,39 +45,34 @@ namespace taltetia.xamarinandroid.Activities
             url = Intent.GetStringExtra("url");
             progressBar = FindViewById<ProgressBar>(Resource.Id.progress_bar);
             progressBar.Max = 100;
-            loginview = FindViewById<WebView>(Resource.Id.loginview);
-            this.loginview.Settings.SetSupportZoom(true);
-            this.loginview.Settings.JavaScriptEnabled = true;
-            this.loginview.Settings.BuiltInZoomControls = true;
+            webView = FindViewById<WebView>(Resource.Id.loginview);
+            this.webView.Settings.SetSupportZoom(true);
+            this.webView.Settings.JavaScriptEnabled = true;
+            this.webView.Settings.BuiltInZoomControls = true;
             // With NoCache, every load goes to the network.
-            this.loginview.Settings.CacheMode = CacheModes.NoCache;
-            WebViewClient client = new WebViewClient();
-            this.loginview.SetWebChromeClient(new LoginWebChromeClient(progressBar));
-            this.loginview.SetWebViewClient(ContentWebViewClient.Instance(this));
+            this.webView.Settings.CacheMode = CacheModes.NoCache;
+            this.webView.SetWebChromeClient(new LoginWebChromeClient(progressBar));
+            this.webView.SetWebViewClient(ContentWebViewClient.Instance(this));
             // These exact strings act as keys for the local asset pages. Any other URL is loaded
             // from the network.
             if (url == "https://www.pelvodex.com/0")
             {
                 this.SetToolbarTitle("服务协议");
                 string content = HtmlUtil.ReadHtml("service.html", this.Assets);
-                loginview.LoadDataWithBaseURL("file:///android_asset/", content, "text/html", "utf-8", null);
+                webView.LoadDataWithBaseURL("file:///android_asset/", content, "text/html", "utf-8", null);
             }
             else if (url == "https://www.pelvodex.com/1")
             {
                 this.SetToolbarTitle("隐私政策");
                 string content = HtmlUtil.ReadHtml("privacy.html", this.Assets);
-                loginview.LoadDataWithBaseURL("file:///android_asset/", content, "text/html", "utf-8", null);
+                webView.LoadDataWithBaseURL("file:///android_asset/", content, "text/html", "utf-8", null);
             }
             else
             {
-                loginview.LoadUrl(url);
+                webView.LoadUrl(url);
 
             }
             shareUtil = new UMShareUtil(this, true);
-            Handler handler = new Handler(message =>
-            {
-
-            });
         }
 
         public override bool OnMenuItemClick(IMenuItem item)
@@ -103,9 +98,9 @@ namespace taltetia.xamarinandroid.Activities
 
         public class LoginWebChromeClient : WebChromeClient
         {
-            public LoginWebChromeClient(ProgressBar _progress)
+            public LoginWebChromeClient(ProgressBar progressBar)
             {
-                this.progressbar = _progress;
+                this.progressbar = progressBar;
             }
 
             private ProgressBar progressbar;

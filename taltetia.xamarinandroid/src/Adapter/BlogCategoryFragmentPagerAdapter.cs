@@ -52,9 +52,9 @@ namespace taltetia.xamarinandroid.Adapter
             }
         }
 
-        public override Java.Lang.ICharSequence GetPageTitleFormatted(int p0)
+        public override Java.Lang.ICharSequence GetPageTitleFormatted(int position)
         {
-            return new Java.Lang.String(list[p0].CategoryName);
+            return new Java.Lang.String(list[position].CategoryName);
         }
 
         public override long GetItemId(int position)

@@ -85,9 +85,9 @@ namespace taltetia.xamarinandroid.Adapter
                 });
         }
 
-        public override Java.Lang.ICharSequence GetPageTitleFormatted(int p0)
+        public override Java.Lang.ICharSequence GetPageTitleFormatted(int position)
         {
-            return new Java.Lang.String(tabTitleArray[p0]);
+            return new Java.Lang.String(tabTitleArray[position]);
         }
     }
 }

@@ -91,9 +91,9 @@ namespace taltetia.xamarinandroid.Adapter
         /// The title is wrapped in Java.Lang.String because the Android tab strip expects an
         /// ICharSequence.
         /// </summary>
-        public override ICharSequence GetPageTitleFormatted(int p0)
+        public override ICharSequence GetPageTitleFormatted(int position)
         {
-            return new Java.Lang.String(tabTitleArray[p0]);
+            return new Java.Lang.String(tabTitleArray[position]);
         }
 
        

@@ -47,15 +47,15 @@ namespace taltetia.xamarinandroid.Contracts
             /// <summary>
             /// 新增用户关注
             /// </summary>
-            /// <param name="userId"></param>
+            /// <param name="userGuid"></param>
             /// <param name="callBack"></param>
-            Task AddFollowAsync(string userId, IAddUserFocusCallBack callBack);
+            Task AddFollowAsync(string userGuid, IAddUserFocusCallBack callBack);
 
             /// <summary>
             /// 用户取消关注
             /// </summary>
-            /// <param name="userId"></param>
-            Task DeleteFocusAsync(string userId, IDeleteUserFocusCallBack callBack);
+            /// <param name="userGuid"></param>
+            Task DeleteFocusAsync(string userGuid, IDeleteUserFocusCallBack callBack);
 
 
             /// <summary>

@@ -13,10 +13,7 @@ namespace taltetia.xamarinandroid.Contracts
 
         public interface IKnowledgeContentModel
         {
-            /// <summary>
-            /// The parameter is named blogId but identifies the knowledge-base entry.
-            /// </summary>
-            Task GetKnowledgeContentDataAsync(int blogId,IKnowledgeContentCallBack callBack);
+            Task GetKnowledgeContentDataAsync(int id,IKnowledgeContentCallBack callBack);
             /// <summary>
             /// The success model carries a success flag and a message, so a completed call may
             /// still report a failed like.

@@ -30,12 +30,12 @@ namespace taltetia.xamarinandroid.Contracts
             /// <summary>
             /// The category model carries the type and paging of the short-post list.
             /// </summary>
-            Task GetMonmentListDataAsync(MonmentCategoryModel monmentModel,IMonmentListCallBack callBack);
+            Task GetMonmentListDataAsync(MonmentCategoryModel monmentCategoryModel,IMonmentListCallBack callBack);
             /// <summary>
-            /// monemntType is a string that selects which list of replies to the user is fetched,
+            /// monmentType is a string that selects which list of replies to the user is fetched,
             /// paged by pageIndex.
             /// </summary>
-            Task GetMonmentReplyMeListAsync(string monemntType, int pageIndex, IGetMonmentReplyMeListCallBack callBack);
+            Task GetMonmentReplyMeListAsync(string monmentType, int pageIndex, IGetMonmentReplyMeListCallBack callBack);
         }
 
         #endregion

@@ -43,7 +43,7 @@ namespace taltetia.xamarinandroid.Contracts
             Task DeleteMonmentCommentAsync(int commentId, IMonmentDeleteCommentCallBack callBack);
             Task DeleteMonmentAsync(int monmentId, IMonmentDeleteCallBack callBack);
             Task AddFollowUserAsync(string userId, IAddFollowUserCallBack callBack);
-            Task DeleteFollowUserAsync(string userId, IDeleteFollowUserCallBack callBack);
+            Task DeleteFollowUserAsync(string userGuid, IDeleteFollowUserCallBack callBack);
 
         }
 

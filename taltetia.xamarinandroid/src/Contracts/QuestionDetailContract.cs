@@ -43,7 +43,7 @@ namespace taltetia.xamarinandroid.Contracts
             Task DeleteQuestionAsync(int questionId, IDeleteQuestionCallBack callBack);
 
             Task AddFollowUserAsync(string userId, IAddFollowUserCallBack callBack);
-            Task DeleteFollowUserAsync(string userId, IDeleteFollowUserCallBack callBack);
+            Task DeleteFollowUserAsync(string userGuid, IDeleteFollowUserCallBack callBack);
 
         }
 

@@ -31,16 +31,15 @@ namespace taltetia.xamarinandroid.Contracts
         public interface IQuestionListModel
         {
             /// <summary>
-            /// The parameter is named monmentModel but is of type QuestionCategoryModel, and it
-            /// carries the category and paging.
+            /// The category model carries the category and paging.
             /// </summary>
-            Task GetQuestionListDataAsync(QuestionCategoryModel monmentModel,IQuestionListCallBack callBack);
+            Task GetQuestionListDataAsync(QuestionCategoryModel questionCategoryModel,IQuestionListCallBack callBack);
 
         }
 
         #endregion
 
-        #region CallBackw
+        #region CallBack
 
       
 

@@ -15,7 +15,7 @@ namespace taltetia.xamarinandroid.Contracts
 
         public interface IUserAllBlogListView : IBaseView
         {
-            void SetLocalUserBlogCategoryList();
+            void SetLocalUserAllBlogList();
         }
 
 

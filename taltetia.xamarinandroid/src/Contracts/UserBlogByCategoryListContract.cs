@@ -15,7 +15,7 @@ namespace taltetia.xamarinandroid.Contracts
 
         public interface IUserBlogByCategoryListView : IBaseView
         {
-            void SetLocalUserBlogCategoryList();
+            void SetLocalUserBlogByCategoryList();
         }
 
 

@@ -72,9 +72,9 @@ namespace taltetia.xamarinandroid.Contracts
             /// <summary>
             /// 取消关注
             /// </summary>
-            /// <param name="userId"></param>
+            /// <param name="userGuid"></param>
             /// <param name="callBack"></param>
-            Task DeleteFollowUserAsync(string userId, IDeleteFollowUserCallBack callBack);
+            Task DeleteFollowUserAsync(string userGuid, IDeleteFollowUserCallBack callBack);
         }
 
         #endregion

@@ -49,8 +49,8 @@ namespace taltetia.xamarinandroid.Fragments
             adapter = new UserInfoDetailAdapter(Context, activity.parameterBaseUserModel);
             recyclerView.SetAdapter(adapter);
 
-            emptyView = ((Activity)this.Activity).LayoutInflater.Inflate(Resource.Layout.list_empty_view, (ViewGroup)recyclerView.Parent, false);
-            failView = ((Activity)this.Activity).LayoutInflater.Inflate(Resource.Layout.list_fail_view, (ViewGroup)recyclerView.Parent, false);
+            emptyView = this.Activity.LayoutInflater.Inflate(Resource.Layout.list_empty_view, (ViewGroup)recyclerView.Parent, false);
+            failView = this.Activity.LayoutInflater.Inflate(Resource.Layout.list_fail_view, (ViewGroup)recyclerView.Parent, false);
             dataSource = new List<KeyValueModel>();
 
             // Labels read "我的" when the logged-in user is viewing their own page, and "Ta的"
@@ -76,7 +76,7 @@ namespace taltetia.xamarinandroid.Fragments
         /// added only once, because dataSource grows during the loop.
         /// </summary>
         public void RefreshData(List<KeyValueModel> list) {
-            var myDegree = list.FirstOrDefault(s => s.Key == "园龄");
+            var siteAgeItem = list.FirstOrDefault(s => s.Key == "园龄");
             list.ForEach(item => {
                 if (dataSource.FirstOrDefault(s=>s.Key==item.Key)==null && item.Key!= "园龄") {
                     dataSource.Add(item);
@@ -84,9 +84,9 @@ namespace taltetia.xamarinandroid.Fragments
             });
             // Inserted only once, when the list has it, at index 3, between the three link rows and
             // the blog row. This index relies on InitView having already added those four rows.
-            if (myDegree != null && dataSource.FirstOrDefault(s => s.Key == "园龄") == null)
+            if (siteAgeItem != null && dataSource.FirstOrDefault(s => s.Key == "园龄") == null)
             {
-                dataSource.Insert(3, myDegree);
+                dataSource.Insert(3, siteAgeItem);
             }
             adapter.SetNewData(dataSource);
             adapter.NotifyDataSetChanged();

@@ -161,9 +161,9 @@ namespace taltetia.xamarinandroid.Fragments
             {
                 var loginUserInfo = UserInfoManager.Instance().GetLoginUserInfo();
                 // Flag value 0 is the legacy HTML parsing mode.
-                tvCountFans.SetText(HtmlUtil.GetHtml(string.Format(userInfoTemplate, loginUserInfo.CountFans, "粉丝"), (FromHtmlOptions)0), TextView.BufferType.Spannable);
-                tvCountFollow.SetText(HtmlUtil.GetHtml(string.Format(userInfoTemplate, loginUserInfo.CountFollow, "关注"), (FromHtmlOptions)0), TextView.BufferType.Spannable);
-                tvCountTimes.SetText(HtmlUtil.GetHtml(string.Format(userInfoTemplate, loginUserInfo.AddCnblogDateStr, "园龄"), (FromHtmlOptions)0), TextView.BufferType.Spannable);
+                tvCountFans.SetText(HtmlUtil.GetHtml(string.Format(userInfoTemplate, loginUserInfo.CountFans, "粉丝"), FromHtmlOptions.ModeLegacy), TextView.BufferType.Spannable);
+                tvCountFollow.SetText(HtmlUtil.GetHtml(string.Format(userInfoTemplate, loginUserInfo.CountFollow, "关注"), FromHtmlOptions.ModeLegacy), TextView.BufferType.Spannable);
+                tvCountTimes.SetText(HtmlUtil.GetHtml(string.Format(userInfoTemplate, loginUserInfo.AddCnblogDateStr, "园龄"), FromHtmlOptions.ModeLegacy), TextView.BufferType.Spannable);
                 tvUserName.Text = loginUserInfo.UserDisplayName;
                 Glide.With(this)
                     .AsBitmap()
@@ -177,9 +177,9 @@ namespace taltetia.xamarinandroid.Fragments
                     .Load("")
                     .Error(Resource.Mipmap.avatar)
                     .Into(userAvatar);
-                tvCountFans.SetText(HtmlUtil.GetHtml(string.Format(userInfoTemplate, 0, "粉丝"), (FromHtmlOptions)0), TextView.BufferType.Spannable);
-                tvCountFollow.SetText(HtmlUtil.GetHtml(string.Format(userInfoTemplate, 0, "关注"), (FromHtmlOptions)0), TextView.BufferType.Spannable);
-                tvCountTimes.SetText(HtmlUtil.GetHtml(string.Format(userInfoTemplate, 0, "园龄"), (FromHtmlOptions)0), TextView.BufferType.Spannable);
+                tvCountFans.SetText(HtmlUtil.GetHtml(string.Format(userInfoTemplate, 0, "粉丝"), FromHtmlOptions.ModeLegacy), TextView.BufferType.Spannable);
+                tvCountFollow.SetText(HtmlUtil.GetHtml(string.Format(userInfoTemplate, 0, "关注"), FromHtmlOptions.ModeLegacy), TextView.BufferType.Spannable);
+                tvCountTimes.SetText(HtmlUtil.GetHtml(string.Format(userInfoTemplate, 0, "园龄"), FromHtmlOptions.ModeLegacy), TextView.BufferType.Spannable);
                 tvUserName.Text = base.Resources.GetString(Resource.String.mine_username_default);
             }
             // The counts are made clickable in both states, because OnClick decides what a

@@ -68,7 +68,7 @@ namespace taltetia.xamarinandroid.Fragments
             // signing in, so only their results trigger a reload.
             if (requestCode == 10 && data != null)
             {
-                bool result = data.GetBooleanExtra("publishResult", false);
+                bool publishResult = data.GetBooleanExtra("publishResult", false);
                 bool deleteResult = data.GetBooleanExtra("deleteResult", false);
                 // Signing in from MainActivity (the login panel's button) also returns 10: the
                 // panel, shown while no list was set up, gives way to the list, which loads.
@@ -76,7 +76,7 @@ namespace taltetia.xamarinandroid.Fragments
                 {
                     InitFragmentChildView(rootView);
                 }
-                else if (result || deleteResult)
+                else if (publishResult || deleteResult)
                 {
                     // Only tabs 0 and 3 reload after a post is published or deleted; other tabs
                     // keep their list until the next refresh.
@@ -236,7 +236,7 @@ namespace taltetia.xamarinandroid.Fragments
             // Loads only if there has been no successful load yet or the last one is over 3
             // minutes old; a success at 10:00 means a call at 10:02 does nothing and one at 10:04
             // refreshes.
-            if (refreshTime == null || refreshTime.Value.AddMinutes(3) < DateTime.Now)
+            if (refreshTime == null || refreshTime.Value.AddMinutes(LocalSettting.RefreshExpireMinutes) < DateTime.Now)
             {
                 swipe.Refreshing = true;
 
@@ -344,7 +344,7 @@ namespace taltetia.xamarinandroid.Fragments
                 {
                     // At most 30 cached posts of this tab's type are shown before fresh data
                     // arrives.
-                    var localList = await SqliteDatabase.Instance().GetMonmentList(30, monmentCategoryModel.MonmentType);
+                    var localList = await SqliteDatabase.Instance().GetMonmentList(LocalSettting.MonmentListPageSize, monmentCategoryModel.MonmentType);
                     // A fresh page that came back before the cache read (refreshTime set) is kept.
                     if (refreshTime == null)
                     {

@@ -152,7 +152,7 @@ namespace taltetia.xamarinandroid.Fragments
         {
             // Reloads only when nothing has loaded yet or the last success is over three minutes
             // old, e.g. a load at 10:00 skips requests until after 10:03.
-            if (!refreshTime.HasValue || refreshTime.Value.AddMinutes(3) < DateTime.Now)
+            if (!refreshTime.HasValue || refreshTime.Value.AddMinutes(LocalSettting.RefreshExpireMinutes) < DateTime.Now)
             {
                 swipe.Refreshing = true;
                 pageIndex = 1;
@@ -256,11 +256,11 @@ namespace taltetia.xamarinandroid.Fragments
                 {
                     // Shows up to 30 cached items; the flag selects reply items for position 0 and
                     // mention items otherwise.
-                    var newsModelList = await SqliteDatabase.Instance().GetMonmentReplyMeList(30,fragmentPosition==0?true:false);
+                    var localList = await SqliteDatabase.Instance().GetMonmentReplyMeList(30,fragmentPosition==0?true:false);
                     // A fresh page that came back before the cache read (refreshTime set) is kept.
                     if (refreshTime == null)
                     {
-                     adapter.SetNewData(newsModelList);
+                     adapter.SetNewData(localList);
                     loadMoreWrapper.NotifyAddData();
                     }
                 }

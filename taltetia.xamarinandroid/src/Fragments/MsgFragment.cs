@@ -80,7 +80,7 @@ namespace taltetia.xamarinandroid.Fragments
             // spinner before the first request.
             recyclerView.Post(async () =>
             {
-                SetLocalNewsList();
+                SetLocalMsgList();
                 RequestStart();
             });
         }
@@ -94,13 +94,13 @@ namespace taltetia.xamarinandroid.Fragments
             return fragment;
         }
 
-        public void GetLocalNewsSuccess(List<MsgModel> newsList)
+        public void GetLocalMsgSuccess(List<MsgModel> msgList)
         {
             recyclerView.Post(() =>
             {
-                if (newsList.Count > 0)
+                if (msgList.Count > 0)
                 {
-                    adapter.SetNewData(newsList);
+                    adapter.SetNewData(msgList);
                     loadMoreWrapper.NotifyAddData();
                 }
             });
@@ -221,7 +221,7 @@ namespace taltetia.xamarinandroid.Fragments
             // paired with the last inbox page.
             refreshTime = DateTime.Now;
             tempOutMsgList = msgList;
-            var selfMsg = GetMyMsgList();
+            var privateMsgList = GetMyMsgList();
             recyclerView.Post(async () =>
             {
                 if (!swipe.Enabled)
@@ -238,12 +238,12 @@ namespace taltetia.xamarinandroid.Fragments
                 // end of paging instead of adding rows.
                 if (pageIndex == 1)
                 {
-                    adapter.SetNewData(selfMsg);
+                    adapter.SetNewData(privateMsgList);
                     loadMoreWrapper.NotifyAddData();
                 }
                 else if (msgList.Count > 0 || tempInMsgList.Count > 0)
                 {
-                    adapter.AddData(selfMsg);
+                    adapter.AddData(privateMsgList);
                     loadMoreWrapper.LoadMoreComplete();
                 }
                 else
@@ -277,7 +277,7 @@ namespace taltetia.xamarinandroid.Fragments
             }
 
             // Position 0 shows only site messages. Private messages belong to position 1.
-            var cnblogMsgList = msgList.Where(s => s.MsgType != MsgType.PrivateMessage).ToList();
+            var siteMsgList = msgList.Where(s => s.MsgType != MsgType.PrivateMessage).ToList();
 
             recyclerView.Post(async () =>
             {
@@ -293,12 +293,12 @@ namespace taltetia.xamarinandroid.Fragments
 
                 if (pageIndex == 1)
                 {
-                    adapter.SetNewData(cnblogMsgList);
+                    adapter.SetNewData(siteMsgList);
                     loadMoreWrapper.NotifyAddData();
                 }
                 else if (msgList.Count > 0)
                 {
-                    adapter.AddData(cnblogMsgList);
+                    adapter.AddData(siteMsgList);
                     loadMoreWrapper.LoadMoreComplete();
                 }
                 else
@@ -365,8 +365,7 @@ namespace taltetia.xamarinandroid.Fragments
                 });
             });
 
-            resultList = resultList.OrderByDescending(s => s.PostDate).ToList();
-            return resultList;
+            return resultList.OrderByDescending(s => s.PostDate).ToList();
         }
 
         #region IView
@@ -379,7 +378,7 @@ namespace taltetia.xamarinandroid.Fragments
 
         #endregion
 
-        public void SetLocalNewsList()
+        public void SetLocalMsgList()
         {
         }
 

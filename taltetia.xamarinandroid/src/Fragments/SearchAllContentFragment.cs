@@ -64,7 +64,7 @@ namespace taltetia.xamarinandroid.Fragments
             token = TokenSharedPreferences.GetToken(Activity);
             // Positions 0 to 3 map to Blog, News, Question and Kb; any other position leaves
             // Category unset.
-            GetSearchCategory(position);
+            SetSearchCategory(position);
         }
         protected override void InitFragmentChildView(View view)
         {
@@ -94,7 +94,7 @@ namespace taltetia.xamarinandroid.Fragments
             });
         }
 
-        private void GetSearchCategory(int position)
+        private void SetSearchCategory(int position)
         {
             switch (position)
             {
@@ -290,11 +290,11 @@ namespace taltetia.xamarinandroid.Fragments
                 {
                     // Cached results are looked up by category only; an empty or null result keeps
                     // the current list.
-                    var newsModelList = await SqliteDatabase.Instance().GetSearchContentModelList(searchDto.Category);
+                    var localList = await SqliteDatabase.Instance().GetSearchContentModelList(searchDto.Category);
                     // A fresh page that came back before the cache read (refreshTime set) is kept.
-                    if (newsModelList != null && newsModelList.Count > 0 && refreshTime == null)
+                    if (localList != null && localList.Count > 0 && refreshTime == null)
                     {
-                        adapter.SetNewData(newsModelList);
+                        adapter.SetNewData(localList);
                         loadMoreWrapper.NotifyAddData();
                     }
                 }

@@ -35,7 +35,7 @@ namespace taltetia.xamarinandroid.Fragments
         /// <summary>
         /// 上次请求成功时间标记
         /// </summary>
-        private static Dictionary<string, DateTime?> dictFlags;
+        private static Dictionary<string, DateTime?> lastSuccessTimes;
 
         protected override int GetLayoutId()
         {
@@ -57,15 +57,15 @@ namespace taltetia.xamarinandroid.Fragments
             modelTopView = new BlogCategoryModel("TopViews", "AggSitePostList",1,0,0);
             modelTopDigg = new BlogCategoryModel("TopDiggs", "AggSitePostList",1,0,0);
 
-            if (dictFlags == null)
+            if (lastSuccessTimes == null)
             {
-                dictFlags = new Dictionary<string, DateTime?>();
+                lastSuccessTimes = new Dictionary<string, DateTime?>();
             }
 
             // Adds the key so the indexer reads in RequestStart and the callbacks do not throw.
-            if (!dictFlags.ContainsKey(categoryModel.CategoryName))
+            if (!lastSuccessTimes.ContainsKey(categoryModel.CategoryName))
             {
-                dictFlags.Add(categoryModel.CategoryName,null);
+                lastSuccessTimes.Add(categoryModel.CategoryName,null);
             }
         }
 
@@ -100,7 +100,7 @@ namespace taltetia.xamarinandroid.Fragments
             // is not fixed.
             recyclerView.Post(() =>
             {
-                SetLocalMonmentList();
+                SetLocalBlogList();
                 RequestStart();
             });
         }
@@ -176,7 +176,7 @@ namespace taltetia.xamarinandroid.Fragments
             // A category is refreshed only if it has never succeeded or its last success is more
             // than 60 seconds old. The timestamp lives in a static dictionary, so it outlives this
             // fragment and is shared by every instance showing the same category name.
-            if (!dictFlags[categoryModel.CategoryName].HasValue || (dictFlags[categoryModel.CategoryName].HasValue && ((dictFlags[categoryModel.CategoryName].Value).AddSeconds(60) < DateTime.Now)))
+            if (!lastSuccessTimes[categoryModel.CategoryName].HasValue || (lastSuccessTimes[categoryModel.CategoryName].HasValue && ((lastSuccessTimes[categoryModel.CategoryName].Value).AddSeconds(60) < DateTime.Now)))
             {
                 swipe.Refreshing = true;
                 OnRefresh();
@@ -199,7 +199,7 @@ namespace taltetia.xamarinandroid.Fragments
         /// <summary>
         /// 加载本地缓存文章
         /// </summary>
-        public void SetLocalMonmentList()
+        public void SetLocalBlogList()
         {
             recyclerView.Post(async () =>
             {
@@ -237,7 +237,7 @@ namespace taltetia.xamarinandroid.Fragments
         {
             // Stamped before the list is shown, so a success with an empty list still holds off
             // automatic refreshes for 60 seconds.
-            dictFlags[categoryModel.CategoryName] = DateTime.Now;
+            lastSuccessTimes[categoryModel.CategoryName] = DateTime.Now;
 
             // Each page is sorted on its own, so rankings are ordered within a page, not across
             // pages.
@@ -322,7 +322,7 @@ namespace taltetia.xamarinandroid.Fragments
 
         public void GetTop48HourViewBlogSuccess(List<BlogModel> blogList)
         {
-            dictFlags[categoryModel.CategoryName] = DateTime.Now;
+            lastSuccessTimes[categoryModel.CategoryName] = DateTime.Now;
             blogList = blogList.OrderByDescending(s => s.ReadCount).ToList();
 
             blogList.ForEach(item =>

@@ -113,7 +113,7 @@ namespace taltetia.xamarinandroid.Fragments
             recyclerView
                 .Post(() =>
                 {
-                    SetLocalMonmentList();
+                    SetLocalTopList();
                     RequestStart();
                 });
         }
@@ -203,7 +203,7 @@ namespace taltetia.xamarinandroid.Fragments
         /// </summary>
         public void RequestStart()
         {
-            if (refreshTime == null || refreshTime.Value.AddMinutes(3) < DateTime.Now)
+            if (refreshTime == null || refreshTime.Value.AddMinutes(LocalSettting.RefreshExpireMinutes) < DateTime.Now)
             {
                 swipe.Refreshing = true;
                 OnRefresh();
@@ -227,7 +227,7 @@ namespace taltetia.xamarinandroid.Fragments
         /// <summary>
         /// Shows locally held items before the network request, and only when there are any.
         /// </summary>
-        public void SetLocalMonmentList()
+        public void SetLocalTopList()
         {
             recyclerView
                 .Post(async () =>

@@ -276,7 +276,7 @@ namespace taltetia.xamarinandroid.Fragments
         {
             // Refreshes at most once every three minutes. A call within three minutes of the last
             // success does nothing, which includes taps on the empty view.
-            if (!refreshTime.HasValue || refreshTime.Value.AddMinutes(3) < DateTime.Now)
+            if (!refreshTime.HasValue || refreshTime.Value.AddMinutes(LocalSettting.RefreshExpireMinutes) < DateTime.Now)
             {
                 srlBlog.Refreshing = true;
                 pageIndex = 1;
@@ -313,7 +313,7 @@ namespace taltetia.xamarinandroid.Fragments
 
             recyclerview_blog.Post(() =>
             {
-                SetLocalUserBlogCategoryList();
+                SetLocalUserAllBlogList();
                 RequestStart();
             });
         }
@@ -338,7 +338,7 @@ namespace taltetia.xamarinandroid.Fragments
 
         #region 获取本地博客分类列表
 
-        public void SetLocalUserBlogCategoryList()
+        public void SetLocalUserAllBlogList()
         {
         }
 

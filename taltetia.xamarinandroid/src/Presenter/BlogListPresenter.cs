@@ -25,14 +25,14 @@ namespace taltetia.xamarinandroid.Presenter
         public async Task GetBlogListDataAsync(BlogCategoryModel model, IBlogListCallBack callBack)
         {
             // The result list goes to the view as is; an empty list still counts as success.
-            var newsModelResult = await BlogData.GetBlogModelListAsync(model);
-            if (newsModelResult.Success)
+            var blogListResult = await BlogData.GetBlogModelListAsync(model);
+            if (blogListResult.Success)
             {
-                callBack.GetBlogListSuccess(newsModelResult.Data);
+                callBack.GetBlogListSuccess(blogListResult.Data);
             }
             else
             {
-                callBack.GetBlogListFail(newsModelResult.Error);
+                callBack.GetBlogListFail(blogListResult.Error);
             }
         }
     }

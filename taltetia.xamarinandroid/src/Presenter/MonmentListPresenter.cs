@@ -18,14 +18,14 @@ namespace taltetia.xamarinandroid.Presenter
         /// <summary>
         /// 闪存列表
         /// </summary>
-        /// <param name="newsCategoryModel"></param>
+        /// <param name="monmentCategoryModel"></param>
         /// <param name="callBack"></param>
         /// <returns></returns>
-        public async Task GetMonmentListDataAsync(MonmentCategoryModel newsCategoryModel, IMonmentListCallBack callBack)
+        public async Task GetMonmentListDataAsync(MonmentCategoryModel monmentCategoryModel, IMonmentListCallBack callBack)
         {
             // Only the category model's Url is used, so a null model throws before any request is
             // sent.
-            var monmentListModelResult = await MonmentData.GetMonmentListAsync(newsCategoryModel.Url);
+            var monmentListModelResult = await MonmentData.GetMonmentListAsync(monmentCategoryModel.Url);
             if (monmentListModelResult.Success)
             {
                 callBack.GetMonmentListSuccess(monmentListModelResult.Data);

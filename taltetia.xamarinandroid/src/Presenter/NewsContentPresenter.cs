@@ -24,14 +24,14 @@ namespace taltetia.xamarinandroid.Presenter
         {
             // The data returned on success goes to the view unchanged, so the view decides how to
             // show the new count.
-            var newsModelResult = await pelvodex.spiders.Data.NewsData.AgreeNewsAsync(newsId);
-            if (newsModelResult.Success)
+            var agreeResult = await pelvodex.spiders.Data.NewsData.AgreeNewsAsync(newsId);
+            if (agreeResult.Success)
             {
-                callBack.AgreeNewsSuccess(newsModelResult.Data);
+                callBack.AgreeNewsSuccess(agreeResult.Data);
             }
             else
             {
-                callBack.AgreeNewsFail(newsModelResult.Error);
+                callBack.AgreeNewsFail(agreeResult.Error);
             }
         }
 
@@ -56,12 +56,12 @@ namespace taltetia.xamarinandroid.Presenter
         /// <summary>
         /// 异步获取新闻内容
         /// </summary>
-        /// <param name="blogId"></param>
+        /// <param name="newsId"></param>
         /// <param name="callBack"></param>
         /// <returns></returns>
-        public async Task GetNewsContentDataAsync(int blogId, INewsContentCallBack callBack)
+        public async Task GetNewsContentDataAsync(int newsId, INewsContentCallBack callBack)
         {
-            var newsModelResult = await pelvodex.spiders.Data.NewsData.GetNewsContentAsync(blogId);
+            var newsModelResult = await pelvodex.spiders.Data.NewsData.GetNewsContentAsync(newsId);
             if (newsModelResult.Success)
             {
                 callBack.GetNewsContentSuccess(newsModelResult.Data);

@@ -120,11 +120,11 @@ namespace taltetia.xamarinandroid.Presenter
         }
 
         /// <summary>
-        /// Unfollow uses the user id directly, with no profile lookup.
+        /// Unfollow uses the user guid directly, with no profile lookup.
         /// </summary>
-        public async Task DeleteFollowUserAsync(string userId, IDeleteFollowUserCallBack callBack)
+        public async Task DeleteFollowUserAsync(string userGuid, IDeleteFollowUserCallBack callBack)
         {
-            var deleteResult = await FansFocusUserData.DeleteFocusAsync(userId);
+            var deleteResult = await FansFocusUserData.DeleteFocusAsync(userGuid);
             if (deleteResult.Success)
             {
                 callBack.DeleteFollowUserSuccess();

@@ -11,21 +11,21 @@ namespace taltetia.xamarinandroid.Presenter
     /// </summary>
     public class QuestionListPresenter : BasePresenter<IQuestionListView>, IQuestionListModel
     {
-        public QuestionListPresenter(IQuestionListView monmentView) : base(monmentView)
+        public QuestionListPresenter(IQuestionListView questionListView) : base(questionListView)
         {
-            view = monmentView;
+            view = questionListView;
         }
 
         /// <summary>
         /// 问题列表
         /// </summary>
-        /// <param name="newsCategoryModel"></param>
+        /// <param name="questionCategoryModel"></param>
         /// <param name="callBack"></param>
         /// <returns></returns>
-        public async Task GetQuestionListDataAsync(QuestionCategoryModel newsCategoryModel, IQuestionListCallBack callBack)
+        public async Task GetQuestionListDataAsync(QuestionCategoryModel questionCategoryModel, IQuestionListCallBack callBack)
         {
             // A null model throws here, before any request is sent.
-            var questionModelResult = await QuestionData.GetQuestionListAsync(newsCategoryModel.Url);
+            var questionModelResult = await QuestionData.GetQuestionListAsync(questionCategoryModel.Url);
             if (questionModelResult.Success)
             {
                 callBack.GetQuestionListSuccess(questionModelResult.Data);

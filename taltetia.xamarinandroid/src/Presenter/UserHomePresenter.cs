@@ -105,11 +105,11 @@ namespace taltetia.xamarinandroid.Presenter
         }
 
         /// <summary>
-        /// Unlike following, unfollowing passes the user id directly, with no profile lookup.
+        /// Unlike following, unfollowing passes the user guid directly, with no profile lookup.
         /// </summary>
-        public async Task DeleteFollowUserAsync(string userId, IDeleteFollowUserCallBack callBack)
+        public async Task DeleteFollowUserAsync(string userGuid, IDeleteFollowUserCallBack callBack)
         {
-            var deleteResult = await FansFocusUserData.DeleteFocusAsync(userId);
+            var deleteResult = await FansFocusUserData.DeleteFocusAsync(userGuid);
             if (deleteResult.Success)
             {
                 callBack.DeleteFollowUserSuccess();

@@ -28,9 +28,7 @@ namespace taltetia.xamarinandroid.Shared
             // list, so callers must check for null.
             var json = BaseSharedPreferences.Instance(context, FileName).GetString(key, "");
 
-            List<pelvodex.spiders.Model.Request.BlogCategoryModel> list =
-                JsonConvert.DeserializeObject<List<pelvodex.spiders.Model.Request.BlogCategoryModel>>(json);
-            return list;
+            return JsonConvert.DeserializeObject<List<pelvodex.spiders.Model.Request.BlogCategoryModel>>(json);
         }
 
     }

@@ -14,8 +14,8 @@ namespace taltetia.xamarinandroid.Shared {
         /// <summary>
         /// 保存cookie
         /// </summary>
-        public static void SaveCookie(Android.Content.Context context, List<HttpCookie> cookieInfoModels) {
-            string value = JsonConvert.SerializeObject(cookieInfoModels);
+        public static void SaveCookie(Android.Content.Context context, List<HttpCookie> cookies) {
+            string value = JsonConvert.SerializeObject(cookies);
             BaseSharedPreferences.Instance(context, FileName).SetString(CookieName, value);
         }
 

@@ -16,19 +16,19 @@ namespace taltetia.xamarinandroid.Utils
         {
             // ToString gives "A, B" for combined flags or digits for undefined values, so GetField
             // finds no field and returns null.
-            var filed = em.GetType().GetField(em.ToString());
+            var field = em.GetType().GetField(em.ToString());
 
-            if (filed is null)
+            if (field is null)
             {
                 return string.Empty;
             }
 
-            object[] objs = filed.GetCustomAttributes(typeof(System.ComponentModel.DescriptionAttribute), false);
+            object[] attributes = field.GetCustomAttributes(typeof(System.ComponentModel.DescriptionAttribute), false);
             // Stays empty when the member has no DescriptionAttribute.
             string description = string.Empty;
-            foreach (System.ComponentModel.DescriptionAttribute number in objs)
+            foreach (System.ComponentModel.DescriptionAttribute attribute in attributes)
             {
-                description = number.Description;
+                description = attribute.Description;
             }
             return description;
         }

@@ -28,26 +28,22 @@ namespace taltetia.xamarinandroid.Utils
             {
                 // Going through Double.ToString makes BigDecimal round the double's shortest
                 // decimal text rather than its exact binary value.
-                BigDecimal result1 = new BigDecimal(Java.Lang.Double.ToString(kiloByte));
-                return result1.SetScale(2, Android.Icu.Math.RoundOptions.HalfUp) + "KB";
+                return new BigDecimal(Java.Lang.Double.ToString(kiloByte)).SetScale(2, Android.Icu.Math.RoundOptions.HalfUp) + "KB";
             }
 
             double gigaByte = megaByte / 1024;
             if (gigaByte < 1)
             {
-                BigDecimal result2 = new BigDecimal(Java.Lang.Double.ToString(megaByte));
-                return result2.SetScale(2, RoundOptions.HalfUp) + "MB";
+                return new BigDecimal(Java.Lang.Double.ToString(megaByte)).SetScale(2, RoundOptions.HalfUp) + "MB";
             }
 
             double teraBytes = gigaByte / 1024;
             if (teraBytes < 1)
             {
-                BigDecimal result3 = new BigDecimal(Java.Lang.Double.ToString(gigaByte));
-                return result3.SetScale(2, RoundOptions.HalfUp) + "GB";
+                return new BigDecimal(Java.Lang.Double.ToString(gigaByte)).SetScale(2, RoundOptions.HalfUp) + "GB";
             }
 
-            BigDecimal result4 = new BigDecimal(teraBytes);
-            return result4.SetScale(2, RoundOptions.HalfUp) + "TB";
+            return new BigDecimal(teraBytes).SetScale(2, RoundOptions.HalfUp) + "TB";
         }
 
         /// <summary>
@@ -61,15 +57,15 @@ namespace taltetia.xamarinandroid.Utils
             try
             {
                 Java.IO.File[] fileList = file.ListFiles();
-                foreach (Java.IO.File temp in fileList)
+                foreach (Java.IO.File child in fileList)
                 {
-                    if (temp.IsDirectory)
+                    if (child.IsDirectory)
                     {
-                        size = size + GetFolderSize(temp);
+                        size = size + GetFolderSize(child);
                     }
                     else
                     {
-                        size = size + temp.Length();
+                        size = size + child.Length();
                     }
                 }
             }

@@ -13,7 +13,7 @@ namespace taltetia.xamarinandroid.Utils
         /// <summary>
         /// 小米 SystemUI 判断
         /// </summary>
-        const string KeyMIUUVersionCode = "ro.miui.ui.version.code";
+        const string KeyMIUIVersionCode = "ro.miui.ui.version.code";
 
         /// <summary>
         /// Miui is 1, so the others are 2, 3 and 4. default(AndroidSystemRomType) is 0, which
@@ -73,10 +73,9 @@ namespace taltetia.xamarinandroid.Utils
                 fileInputStream.Read(data, 0, data.Length);
 
                 fileInputStream.Close();
-                System.IO.Stream inputStream = new MemoryStream(data);
-                prop.Load((System.IO.Stream)inputStream);
+                prop.Load(new MemoryStream(data));
 
-                var value = prop.GetProperty(KeyMIUUVersionCode, null);
+                var value = prop.GetProperty(KeyMIUIVersionCode, null);
 
                 if (string.IsNullOrEmpty(value))
                 {
@@ -107,10 +106,9 @@ namespace taltetia.xamarinandroid.Utils
                 fileInputStream.Read(data, 0, data.Length);
 
                 fileInputStream.Close();
-                System.IO.Stream inputStream = new MemoryStream(data);
-                prop.Load(inputStream);
+                prop.Load(new MemoryStream(data));
 
-                var value = prop.GetProperty(KeyMIUUVersionCode, null);
+                var value = prop.GetProperty(KeyMIUIVersionCode, null);
 
                 if (string.IsNullOrEmpty(value))
                 {
@@ -134,10 +132,10 @@ namespace taltetia.xamarinandroid.Utils
 
             var displayIdArray = displayId.Split(' ');
 
-            foreach (var temp in displayIdArray)
+            foreach (var part in displayIdArray)
             {
                 Regex regexV4 = new Regex(@"^[4-9]\.(\d+\.)+\S*");
-                if (!regexV4.Match(temp).Success) continue;
+                if (!regexV4.Match(part).Success) continue;
                 return true;
             }
 

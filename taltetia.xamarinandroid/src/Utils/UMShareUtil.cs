@@ -47,11 +47,11 @@ namespace taltetia.xamarinandroid.Utils
                 .SetShareboardclickCallback(this);
         }
 
-        public void Open(string url, string title, string descriptionesc, object icon = null)
+        public void Open(string url, string title, string description, object icon = null)
         {
             this.umWeb = new UMWeb(url);
             umWeb.Title = title; //标题
-            umWeb.Description = descriptionesc; //描述
+            umWeb.Description = description; //描述
 
             // A null or empty icon falls back to the launcher mipmap. Otherwise icon.ToString() is
             // passed to UMImage as an image URL.
@@ -100,8 +100,8 @@ namespace taltetia.xamarinandroid.Utils
                 {
                     // Uses the ClipboardManager's Text property. Copy failures are swallowed
                     // without a message.
-                    ClipboardManager cmb = (ClipboardManager)context.GetSystemService(Context.ClipboardService);
-                    cmb.Text = umWeb.ToUrl();
+                    ClipboardManager clipboard = (ClipboardManager)context.GetSystemService(Context.ClipboardService);
+                    clipboard.Text = umWeb.ToUrl();
                     Toast.MakeText(context, "已经复制到粘贴板", ToastLength.Short).Show();
                 }
                 catch (Exception e)

@@ -16,7 +16,7 @@ namespace taltetia.xamarinandroid.Widgets
         string title;
         string confirmText;
         string cancelText;
-        string etAtUserDisplayName;
+        string atUserDisplayName;
         string commentModifyText;
         Action<string, bool> confirmAtUserAction;
         Action<string> confirmAction;
@@ -38,7 +38,7 @@ namespace taltetia.xamarinandroid.Widgets
             SetAnimation(Resource.Style.CommentAnimation);
         }
 
-        public CommentDialog(Context context, string title, string confirmText, string cancelText, bool isShowQuoteCheckBox, bool isQuoteChecked, string etAtUserDisplayName, string commentModifyText, Action<string, bool> confirmAtUserAction, Action cancelAction) : base(context, Resource.Style.CommonDialog)
+        public CommentDialog(Context context, string title, string confirmText, string cancelText, bool isShowQuoteCheckBox, bool isQuoteChecked, string atUserDisplayName, string commentModifyText, Action<string, bool> confirmAtUserAction, Action cancelAction) : base(context, Resource.Style.CommonDialog)
         {
             this.title = title;
             this.confirmText = confirmText;
@@ -46,7 +46,7 @@ namespace taltetia.xamarinandroid.Widgets
             this.confirmAtUserAction = confirmAtUserAction;
             this.cancelAction = cancelAction;
             this.isShowQuoteCheckBox = isShowQuoteCheckBox;
-            this.etAtUserDisplayName = etAtUserDisplayName;
+            this.atUserDisplayName = atUserDisplayName;
             this.isQuoteChecked = isQuoteChecked;
             this.commentModifyText = commentModifyText;
             SetAnimation(Resource.Style.CommentAnimation);
@@ -73,9 +73,9 @@ namespace taltetia.xamarinandroid.Widgets
             var etComment = FindViewById<EditText>(Resource.Id.et_Comment);
             var llCheckBoxContainer = FindViewById<LinearLayout>(Resource.Id.ll_checkbox_container);
             var chbIsQuote = FindViewById<CheckBox>(Resource.Id.chb_IsQuote);
-            // The checkbox label and the input hint both come from etAtUserDisplayName. A null
+            // The checkbox label and the input hint both come from atUserDisplayName. A null
             // name simply drops out of the concatenated label.
-            chbIsQuote.Text = "引用" + etAtUserDisplayName + "的评论";
+            chbIsQuote.Text = "引用" + atUserDisplayName + "的评论";
             // Gone rather than Invisible, so the hidden checkbox row takes no space.
             if (isShowQuoteCheckBox)
             {
@@ -87,7 +87,7 @@ namespace taltetia.xamarinandroid.Widgets
             }
             chbIsQuote.Checked = isQuoteChecked;
             etComment.Focusable = true;
-            etComment.Hint = etAtUserDisplayName;
+            etComment.Hint = atUserDisplayName;
             // Non-empty commentModifyText pre-fills the box. Otherwise the hint stays visible.
             if (!string.IsNullOrEmpty(commentModifyText))
             {

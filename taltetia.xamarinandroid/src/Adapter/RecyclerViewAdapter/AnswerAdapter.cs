@@ -25,7 +25,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
     public class AnswerAdapter : BaseQuickAdapter<AnswerModel>, View.IOnClickListener
     {
         private Context context;
-        private Action<AnswerModel> DeleteMySelfCommentHandler;
+        private Action<AnswerModel> DeleteMySelfAnswerHandler;
         private Action<AnswerModel> ShowModifyDialogHandler;
         private UserProfileModel currLoginUser;
         private string authorUserId;
@@ -52,8 +52,8 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
                 }
                 // This walks three parents up to the row layout that holds the tag. If the layout
                 // nesting changes, this cast breaks.
-                var parentTag = v.Parent.Parent.Parent as LinearLayout;
-                var tagModel = parentTag.Tag.Cast<AnswerModel>();
+                var rowLayout = v.Parent.Parent.Parent as LinearLayout;
+                var tagModel = rowLayout.Tag.Cast<AnswerModel>();
                 BaseUserInfoModel userModel = new BaseUserInfoModel();
                 userModel.UserId = tagModel.UserId;
                 userModel.UserDisplayName = tagModel.UserDisplayName;
@@ -82,7 +82,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
                     return;
                 }
 
-                DeleteMySelfCommentHandler(model);
+                DeleteMySelfAnswerHandler(model);
             }
 
             // The comment button is checked without a sign-in check, because comments are readable
@@ -106,13 +106,13 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
         }
 
         public AnswerAdapter(Context context, string authorUserId,UserProfileModel currLoginUser, LoginDialog loginDialog,
-            Action<AnswerModel> deleteMySelfCommentHandler, Action<AnswerModel> showModifyAnswerDialogHandler)
+            Action<AnswerModel> deleteMySelfAnswerHandler, Action<AnswerModel> showModifyAnswerDialogHandler)
             : base(Resource.Layout.Recycler_Answer_item)
         {
             this.context = context;
             this.authorUserId = authorUserId;
             this.ShowModifyDialogHandler = showModifyAnswerDialogHandler;
-            this.DeleteMySelfCommentHandler = deleteMySelfCommentHandler;
+            this.DeleteMySelfAnswerHandler = deleteMySelfAnswerHandler;
             this.currLoginUser=currLoginUser;
 
             this.loginDialog = loginDialog;
@@ -190,7 +190,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
                 textViewItemAnswerDelete.Visibility = ViewStates.Gone;
             }
 
-            View linearLayoutAnswerModifyParent = (viewHolder.GetView(Resource.Id.linearLayoutAnswerModifyParent) as LinearLayout);
+            View linearLayoutAnswerModifyParent = viewHolder.GetView(Resource.Id.linearLayoutAnswerModifyParent);
             linearLayoutAnswerModifyParent.Tag = tag;
             linearLayoutAnswerModifyParent.SetOnClickListener(this);
         }

@@ -140,18 +140,18 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
         {
             // The comment is wrapped once as a Java object so it can be stored in the Tag of
             // several views and cast back in OnClick.
-            var blog = ObjectTypeConvert.CastToJavaObject(item);
+            var commentTag = ObjectTypeConvert.CastToJavaObject(item);
             var viewHolder = helper as BaseViewHolder;
             TextView tv_item_blog_or_news_recyclerView_support = viewHolder.GetView(Resource.Id.TextView_item_blog_or_news_comment_support) as TextView;
             // The label is the fixed prefix plus the count, e.g. DiggCount 3 shows "支持3".
             tv_item_blog_or_news_recyclerView_support.Text = "支持" + item.DiggCount;
             tv_item_blog_or_news_recyclerView_support.SetOnClickListener(this);
-            tv_item_blog_or_news_recyclerView_support.Tag = blog;
+            tv_item_blog_or_news_recyclerView_support.Tag = commentTag;
             TextView tv_item_blog_or_news_recyclerView_bury = viewHolder.GetView(Resource.Id.TextView_blog_or_news_comment_bury) as TextView;
             tv_item_blog_or_news_recyclerView_bury.Text = "反对" + item.BuryCount;
             tv_item_blog_or_news_recyclerView_bury.SetOnClickListener(this);
-            tv_item_blog_or_news_recyclerView_bury.Tag = blog;
-            TextView webView_item_blog_or_news_recyclerView_context = viewHolder.GetView(Resource.Id.TextView_item_blog_or_news_comment_text) as TextView;
+            tv_item_blog_or_news_recyclerView_bury.Tag = commentTag;
+            TextView tv_item_blog_or_news_recyclerView_content = viewHolder.GetView(Resource.Id.TextView_item_blog_or_news_comment_text) as TextView;
             string text = String.Empty;
             // A reply starts with a blue "@name", then a non-breaking space, then the comment
             // text, all parsed as HTML. E.g. ReplyUserDisplayName "Tom" puts a blue "@Tom" before
@@ -164,7 +164,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
             {
                 text = item.CommentText;
             }
-            webView_item_blog_or_news_recyclerView_context.SetText(HtmlUtil.GetHtml(text, FromHtmlOptions.ModeCompact), TextView.BufferType.Spannable);
+            tv_item_blog_or_news_recyclerView_content.SetText(HtmlUtil.GetHtml(text, FromHtmlOptions.ModeCompact), TextView.BufferType.Spannable);
             var tv_item_blog_or_news_recyclerView_date = viewHolder.GetView(Resource.Id.TextView_item_blog_or_news_comment_date) as TextView;
             tv_item_blog_or_news_recyclerView_date.Text = DatetimeUtil.ToCommonString(item.CommentDateTime);
             TextView tv_item_blog_or_news_recyclerView_delete = viewHolder.GetView(Resource.Id.TextView_blog_or_news_comment_delete) as TextView;
@@ -188,7 +188,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
                 {
                     tv_item_blog_or_news_recyclerView_delete.Visibility = ViewStates.Visible;
                     tv_item_blog_or_news_recyclerView_delete.SetOnClickListener(this);
-                    tv_item_blog_or_news_recyclerView_delete.Tag = blog;
+                    tv_item_blog_or_news_recyclerView_delete.Tag = commentTag;
                 }
                 else
                 {
@@ -217,7 +217,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
             {
                 ll_item_blog_or_news_recyclerView_quote_content.Visibility = ViewStates.Gone;
             }
-            ll_item_blog_or_news_recyclerView_quote.Tag = blog;
+            ll_item_blog_or_news_recyclerView_quote.Tag = commentTag;
             ll_item_blog_or_news_recyclerView_quote.SetOnClickListener(this);
         }
     }

@@ -47,11 +47,11 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
             }
         }
 
-        public CategoryAdapter(Context context, Action<BlogCategoryModel> deleteCollectHandler)
+        public CategoryAdapter(Context context, Action<BlogCategoryModel> optHandler)
             : base(Resource.Layout.Recycler_View_Blog_Category_Item)
         {
             this.context = context;
-            OptHandler = deleteCollectHandler;
+            OptHandler = optHandler;
 
             bgIndexDrawable = context.Resources.GetDrawable(Resource.Drawable.transparent_stroke_black_round);
             bgDefaultDrawable = context.Resources.GetDrawable(Resource.Drawable.transparent_stroke_blue_round);
@@ -67,7 +67,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
             (viewHolder.GetView(Resource.Id.textViewCategoryName) as TextView).Text = item.CategoryName;
             if (item.IsEditState)
             {
-                View imageButtonCategoryDelete = (viewHolder.GetView(Resource.Id.imageButtonCategoryDelete) as ImageButton);
+                View imageButtonCategoryDelete = viewHolder.GetView(Resource.Id.imageButtonCategoryDelete);
                 imageButtonCategoryDelete.Tag = item.CastToJavaObject();
                 imageButtonCategoryDelete.Visibility = ViewStates.Visible;
                 // The listener and tag are set only while in edit state. When the row is not in
@@ -76,23 +76,23 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
             }
             else
             {
-                (viewHolder.GetView(Resource.Id.imageButtonCategoryDelete) as ImageButton).Visibility = ViewStates.Gone;
+                viewHolder.GetView(Resource.Id.imageButtonCategoryDelete).Visibility = ViewStates.Gone;
             }
 
             // The home category is always shown without a delete button and with the black
             // outline, even in edit state, because this check runs after the edit-state branch.
             if (item.CategoryName == "首页")
             {
-                (viewHolder.GetView(Resource.Id.imageButtonCategoryDelete) as ImageButton).Visibility = ViewStates.Gone;
-                (viewHolder.GetView(Resource.Id.textViewCategoryName) as TextView).Background = bgIndexDrawable;
+                viewHolder.GetView(Resource.Id.imageButtonCategoryDelete).Visibility = ViewStates.Gone;
+                viewHolder.GetView(Resource.Id.textViewCategoryName).Background = bgIndexDrawable;
             }
             else
             {
-                (viewHolder.GetView(Resource.Id.textViewCategoryName) as TextView).Background = bgDefaultDrawable;
+                viewHolder.GetView(Resource.Id.textViewCategoryName).Background = bgDefaultDrawable;
             }
 
 
-            View relativeLayoutBlogCategoryParent = (viewHolder.GetView(Resource.Id.relativeLayoutBlogCategoryParent) as RelativeLayout);
+            View relativeLayoutBlogCategoryParent = viewHolder.GetView(Resource.Id.relativeLayoutBlogCategoryParent);
             // The tag carries the model so OnClick can get it back without a position lookup.
             relativeLayoutBlogCategoryParent.Tag = item.CastToJavaObject();
             relativeLayoutBlogCategoryParent.SetOnClickListener(this);

@@ -77,7 +77,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
         protected override void Convert(RecyclerView.ViewHolder helper, CollectTable item)
         {
             BaseViewHolder viewHolder = helper as BaseViewHolder;
-            ((helper as BaseViewHolder).GetView(Resource.Id.tv_collect_total) as TextView).Text = "收藏总人数 " + item.CollectTotal.ToString();
+            (viewHolder.GetView(Resource.Id.tv_collect_total) as TextView).Text = "收藏总人数 " + item.CollectTotal.ToString();
             (viewHolder.GetView(Resource.Id.tv_blog_title) as TextView).SetText(HtmlUtil.GetHtml(item.Title), TextView.BufferType.Spannable);
             (viewHolder.GetView(Resource.Id.tv_collect_date) as TextView).Text = DatetimeUtil.ToCommonString(item.CollectDateTime);
 

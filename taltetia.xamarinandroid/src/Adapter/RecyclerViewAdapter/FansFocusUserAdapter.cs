@@ -74,19 +74,19 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
             var viewHolder = helper as BaseViewHolder;
             (viewHolder.GetView(Resource.Id.tv_user_id)as TextView).Text = item.UserId;
             (viewHolder.GetView(Resource.Id.tv_user_name)as TextView).Text = item.UserDisplayName;
-            var imgButton = viewHolder.GetView(Resource.Id.bt_do_focus_flag) as Button;
+            var focusButton = viewHolder.GetView(Resource.Id.bt_do_focus_flag) as Button;
             // Text and Tag are set on every bind, so a recycled button never keeps the previous
             // user's follow state.
-            imgButton.SetOnClickListener(this);
+            focusButton.SetOnClickListener(this);
             if (item.IsMyFocus)
             {
-                (imgButton as TextView).Text = "取消关注";
-                imgButton.Tag = item.CastToJavaObject();
+                focusButton.Text = "取消关注";
+                focusButton.Tag = item.CastToJavaObject();
             }
             else
             {
-                (imgButton as TextView).Text = "关注";
-                imgButton.Tag = item.CastToJavaObject();
+                focusButton.Text = "关注";
+                focusButton.Tag = item.CastToJavaObject();
             }
 
             var layout = viewHolder.GetView(Resource.Id.cv_collect)as CardView;

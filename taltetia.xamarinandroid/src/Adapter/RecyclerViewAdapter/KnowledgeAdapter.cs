@@ -20,8 +20,8 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
         {
             if (v.Tag != null && v.Id == Resource.Id.KnowledgeCardView)
             {
-                var news = ObjectTypeConvert.Cast<KnowledgeModel>(v.Tag);
-                ActivityRoute.GotoKnowledgeDetailActivity(context, news);
+                var knowledge = ObjectTypeConvert.Cast<KnowledgeModel>(v.Tag);
+                ActivityRoute.GotoKnowledgeDetailActivity(context, knowledge);
             }
         }
 
@@ -34,11 +34,11 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
         protected override void Convert(Android.Support.V7.Widget.RecyclerView.ViewHolder helper, KnowledgeModel item)
         {
             var viewHolder = helper as BaseViewHolder;
-            var titleview = viewHolder.GetView(Resource.Id.ITEM_Footer) as TextView;
+            var footerView = viewHolder.GetView(Resource.Id.ITEM_Footer) as TextView;
             // The footer joins category, views, recommendations and date into one line. E.g.
             // category "C#" with 120 views and 4 recommendations gives "C#  浏览120  推荐4  " followed
             // by the date.
-            titleview.Text = item.KnowledgeCategoryName + "  浏览" + item.ViewCount + "  推荐" + item.Diggcount + "  " + item.DateAdded.ToString("yyyy-MM-dd HH:mm");
+            footerView.Text = item.KnowledgeCategoryName + "  浏览" + item.ViewCount + "  推荐" + item.Diggcount + "  " + item.DateAdded.ToString("yyyy-MM-dd HH:mm");
             var summaryview = viewHolder.GetView(Resource.Id.tv_item_knowledge_summary) as TextView;
             summaryview.SetText(HtmlUtil.GetHtml(item.Summary, FromHtmlOptions.ModeCompact), TextView.BufferType.Spannable);
             var titleView = viewHolder.GetView(Resource.Id.ITEM_Title) as TextView;

@@ -139,9 +139,9 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
                 deleteTv.Visibility = ViewStates.Gone;
             }
 
-            var avatarId = viewHolder.GetView(Resource.Id.iv_avatar) as XCircleImageView;
-            avatarId.SetOnClickListener(this);
-            Glide.With(context).AsBitmap().Load(item.UserAvatarUrl).Error(Resource.Drawable.img_error).Placeholder(Resource.Drawable.img_error).Into(avatarId);
+            var avatarView = viewHolder.GetView(Resource.Id.iv_avatar) as XCircleImageView;
+            avatarView.SetOnClickListener(this);
+            Glide.With(context).AsBitmap().Load(item.UserAvatarUrl).Error(Resource.Drawable.img_error).Placeholder(Resource.Drawable.img_error).Into(avatarView);
 
             var commentLayout = viewHolder.GetView(Resource.Id.ll_comment_layout) as LinearLayout;
             commentLayout.Tag = data;

@@ -77,7 +77,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
             (viewHolder.GetView(Resource.Id.textViewReferenceContent) as TextView).Text = item.ReferenceContent;
 
 
-            View linearLayoutMonmentReplayMeParent = (viewHolder.GetView(Resource.Id.linearLayoutMonmentReplayMeParent) as LinearLayout);
+            View linearLayoutMonmentReplayMeParent = viewHolder.GetView(Resource.Id.linearLayoutMonmentReplayMeParent);
             linearLayoutMonmentReplayMeParent.Tag = item.CastToJavaObject();
             linearLayoutMonmentReplayMeParent.SetOnClickListener(this);
 

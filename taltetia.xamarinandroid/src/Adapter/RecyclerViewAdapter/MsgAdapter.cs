@@ -37,7 +37,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
             (viewHolder.GetView(Resource.Id.textViewMsgAuthor) as TextView).Text = item.ReceiveUserName;
             (viewHolder.GetView(Resource.Id.textViewItemMsgTitle) as TextView).Text = item.Title;
 
-            View cardViewItemMsgParentLayout = (viewHolder.GetView(Resource.Id.cardViewItemMsgParentLayout) as CardView);
+            View cardViewItemMsgParentLayout = viewHolder.GetView(Resource.Id.cardViewItemMsgParentLayout);
             cardViewItemMsgParentLayout.Tag = item.CastToJavaObject();
             cardViewItemMsgParentLayout.SetOnClickListener(this);
 

@@ -30,7 +30,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
         /// </summary>
         public void OnClick(View v)
         {
-            var cursionModel = new MsgContentModel();
+            var msgContentModel = new MsgContentModel();
 
             if (v.Id == Resource.Id.cv_collect)
             {
@@ -43,14 +43,14 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
                 // The avatar holds no Tag. The message is read from the LinearLayout three parents
                 // up, so the avatar must stay exactly three levels below a tagged LinearLayout, or
                 // the cast or the Tag lookup fails.
-                cursionModel = (v.Parent.Parent.Parent as LinearLayout).Tag.Cast<MsgContentModel>();
+                msgContentModel = (v.Parent.Parent.Parent as LinearLayout).Tag.Cast<MsgContentModel>();
                 // The user id is kept as an int on the message, but the profile model wants a
                 // string, for example 12345 becomes "12345".
                 var model = new BaseUserInfoModel()
                 {
-                    UserId = cursionModel.UserIdInt.ToString(),
-                    UserDisplayName = cursionModel.UserDisplayName,
-                    UserAvatarUrl = cursionModel.UserAvatarUrl,
+                    UserId = msgContentModel.UserIdInt.ToString(),
+                    UserDisplayName = msgContentModel.UserDisplayName,
+                    UserAvatarUrl = msgContentModel.UserAvatarUrl,
                 };
 
                 ActivityRoute.GotoBloggerHomeActivity(context, model);
@@ -71,29 +71,29 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
             // name would be drawn as the current user.
             if (currLoginUserName == item.UserDisplayName)
             {
-                (viewHolder.GetView(Resource.Id.right_layout_img_user_message) as RelativeLayout).Visibility = ViewStates.Gone;
-                (viewHolder.GetView(Resource.Id.right_layout_text_user_message) as RelativeLayout).Visibility = ViewStates.Visible;
+                viewHolder.GetView(Resource.Id.right_layout_img_user_message).Visibility = ViewStates.Gone;
+                viewHolder.GetView(Resource.Id.right_layout_text_user_message).Visibility = ViewStates.Visible;
                 // The right-hand date view is hidden for the user's own messages. The shared
                 // message_time field below shows the time for both sides.
                 viewHolder.GetView(Resource.Id.tv_user_message_right_date).Visibility = ViewStates.Gone;
 
                 (viewHolder.GetView(Resource.Id.user_message_right_info) as TextView).Text = item.MsgBody;
-                var avatarId = viewHolder.GetView(Resource.Id.iv_avatar_right) as XCircleImageView;
-                Glide.With(context).AsBitmap().Load(item.UserAvatarUrl).Error(Resource.Drawable.img_error).Placeholder(Resource.Drawable.img_error).Into(avatarId);
+                var avatarView = viewHolder.GetView(Resource.Id.iv_avatar_right) as XCircleImageView;
+                Glide.With(context).AsBitmap().Load(item.UserAvatarUrl).Error(Resource.Drawable.img_error).Placeholder(Resource.Drawable.img_error).Into(avatarView);
             }
             else
             {
-                (viewHolder.GetView(Resource.Id.right_layout_img_user_message) as RelativeLayout).Visibility = ViewStates.Visible;
-                (viewHolder.GetView(Resource.Id.right_layout_text_user_message) as RelativeLayout).Visibility = ViewStates.Gone;
+                viewHolder.GetView(Resource.Id.right_layout_img_user_message).Visibility = ViewStates.Visible;
+                viewHolder.GetView(Resource.Id.right_layout_text_user_message).Visibility = ViewStates.Gone;
                 (viewHolder.GetView(Resource.Id.tv_other_user_message_left_date) as TextView).Text = item.UserDisplayName;
                 (viewHolder.GetView(Resource.Id.other_user_message_left_info) as TextView).Text = item.MsgBody;
 
-                var avatarId = viewHolder.GetView(Resource.Id.iv_avatar) as XCircleImageView;
+                var avatarView = viewHolder.GetView(Resource.Id.iv_avatar) as XCircleImageView;
                 // The listener is set only on this branch. A recycled holder that later shows an
                 // own message keeps it on its now hidden left avatar.
-                avatarId.SetOnClickListener(this);
+                avatarView.SetOnClickListener(this);
 
-                Glide.With(context).AsBitmap().Load(item.UserAvatarUrl).Error(Resource.Drawable.img_error).Placeholder(Resource.Drawable.img_error).Into(avatarId);
+                Glide.With(context).AsBitmap().Load(item.UserAvatarUrl).Error(Resource.Drawable.img_error).Placeholder(Resource.Drawable.img_error).Into(avatarView);
             }
 
             (viewHolder.GetView(Resource.Id.message_time) as TextView).Text = DatetimeUtil.ToCommonString(item.PostDate, true);

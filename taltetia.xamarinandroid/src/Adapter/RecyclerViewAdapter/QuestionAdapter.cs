@@ -39,8 +39,8 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
                     loginDialog.Show();
                     return;
                 }
-                var news = ObjectTypeConvert.Cast<QuestionModel>(v.Tag);
-                ActivityRoute.GotoQuestionDetailActivity(context, news);
+                var question = ObjectTypeConvert.Cast<QuestionModel>(v.Tag);
+                ActivityRoute.GotoQuestionDetailActivity(context, question);
             }
         }
 
@@ -81,12 +81,12 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
             ITEM_TvAnswerCount.Text = item.AnswerCount.ToString();
             var ITEM_TvRewardScore = viewHolder.GetView(Resource.Id.ITEM_TvRewardScore) as TextView;
             ITEM_TvRewardScore.Text = item.RewardScore.ToString();
-            var knowledgeCardView = viewHolder.GetView(Resource.Id.KnowledgeCardView) as Android.Support.V7.Widget.CardView;
+            var questionCardView = viewHolder.GetView(Resource.Id.KnowledgeCardView) as Android.Support.V7.Widget.CardView;
             // The Tag carries the question so OnClick can cast it back.
-            knowledgeCardView.Tag = ObjectTypeConvert.CastToJavaObject(item);
-            knowledgeCardView.SetOnClickListener(this);
-            var rcv_item_knowledge_author_head = viewHolder.GetView(Resource.Id.ITEM_ItemBlogOrNewsRecyclerViews_authorImg) as XCircleImageView;
-            Glide.With(context).AsBitmap().Load(item.UserAvatarUrl).Error(Resource.Mipmap.avatar).Placeholder(Resource.Mipmap.avatar).Into(rcv_item_knowledge_author_head);
+            questionCardView.Tag = ObjectTypeConvert.CastToJavaObject(item);
+            questionCardView.SetOnClickListener(this);
+            var authorAvatarView = viewHolder.GetView(Resource.Id.ITEM_ItemBlogOrNewsRecyclerViews_authorImg) as XCircleImageView;
+            Glide.With(context).AsBitmap().Load(item.UserAvatarUrl).Error(Resource.Mipmap.avatar).Placeholder(Resource.Mipmap.avatar).Into(authorAvatarView);
             var rcv_item_question_author_author = viewHolder.GetView(Resource.Id.rcv_item_question_author_author) as TextView;
             rcv_item_question_author_author.Text = item.UserDisplayName;
         }

@@ -96,16 +96,16 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
             BaseViewHolder viewHolder = helper as BaseViewHolder;
             (viewHolder.GetView(Resource.Id.textViewBlogPostTime) as TextView).Text = item.PublishTime.ToCommonString();
 
-            (viewHolder.GetView(Resource.Id.textViewBlogAuthor) as TextView).Visibility = ViewStates.Visible;
-            (viewHolder.GetView(Resource.Id.textViewCommentCount) as TextView).Visibility = ViewStates.Visible;
+            viewHolder.GetView(Resource.Id.textViewBlogAuthor).Visibility = ViewStates.Visible;
+            viewHolder.GetView(Resource.Id.textViewCommentCount).Visibility = ViewStates.Visible;
             // News and knowledge-base results hide the author. Knowledge-base results also hide
             // the comment count.
             if (item.SearchCategory == "News" || item.SearchCategory=="Kb")
             {
-                (viewHolder.GetView(Resource.Id.textViewBlogAuthor) as TextView).Visibility = ViewStates.Gone;
+                viewHolder.GetView(Resource.Id.textViewBlogAuthor).Visibility = ViewStates.Gone;
                 if (item.SearchCategory == "Kb")
                 {
-                    (viewHolder.GetView(Resource.Id.textViewCommentCount) as TextView).Visibility = ViewStates.Gone;
+                    viewHolder.GetView(Resource.Id.textViewCommentCount).Visibility = ViewStates.Gone;
                 }
             }
             else
@@ -119,7 +119,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
             (viewHolder.GetView(Resource.Id.textViewItemBlogTitle) as TextView).SetText(HtmlUtil.GetHtml(item.Title,FromHtmlOptions.ModeLegacy), TextView.BufferType.Spannable);
             (viewHolder.GetView(Resource.Id.textViewItemBlogDescription) as TextView).SetText(HtmlUtil.GetHtml(item.Content,FromHtmlOptions.ModeLegacy), TextView.BufferType.Spannable);
 
-            View cardViewItemRecyclerViewSearchContentParent = (viewHolder.GetView(Resource.Id.cardViewItemRecyclerViewSearchContentParent) as CardView);
+            View cardViewItemRecyclerViewSearchContentParent = viewHolder.GetView(Resource.Id.cardViewItemRecyclerViewSearchContentParent);
             cardViewItemRecyclerViewSearchContentParent.Tag = item.CastToJavaObject();
             cardViewItemRecyclerViewSearchContentParent.SetOnClickListener(this);
 

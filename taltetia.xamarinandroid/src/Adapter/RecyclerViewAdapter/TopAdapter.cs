@@ -125,7 +125,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
 
             (viewHolder.GetView(Resource.Id.textViewItemBlogTitle) as TextView).Text = item.Title;
            
-            View cardViewItemTopParentLayout = (viewHolder.GetView(Resource.Id.cardViewItemTopParentLayout) as CardView);
+            View cardViewItemTopParentLayout = viewHolder.GetView(Resource.Id.cardViewItemTopParentLayout);
             cardViewItemTopParentLayout.Tag = item.CastToJavaObject();
             cardViewItemTopParentLayout.SetOnClickListener(this);
 

@@ -88,7 +88,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
             (viewHolder.GetView(Resource.Id.textViewBlogPostTime) as TextView).Text = item.PostDate.ToCommonString();
             (viewHolder.GetView(Resource.Id.textViewBlogAuthor) as TextView).Text = item.UserDisplayName;
 
-            View cardViewItemTopParentLayout = (viewHolder.GetView(Resource.Id.cardViewItemTopParentLayout) as CardView);
+            View cardViewItemTopParentLayout = viewHolder.GetView(Resource.Id.cardViewItemTopParentLayout);
             cardViewItemTopParentLayout.Tag = item.CastToJavaObject();
             cardViewItemTopParentLayout.SetOnClickListener(this);
 

@@ -37,7 +37,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
         protected override void Convert(RecyclerView.ViewHolder helper, BlogModel item)
         {
             BaseViewHolder viewHolder = helper as BaseViewHolder;
-            ((helper as BaseViewHolder).GetView(Resource.Id.tv_blog_post_date) as TextView).Text = item.PostDate.ToString("yyyy-MM-dd HH:mm");
+            (viewHolder.GetView(Resource.Id.tv_blog_post_date) as TextView).Text = item.PostDate.ToString("yyyy-MM-dd HH:mm");
             (viewHolder.GetView(Resource.Id.tv_blog_read_count) as TextView).Text = item.ReadCount.ToString();
             (viewHolder.GetView(Resource.Id.tv_comment_count) as TextView).Text = item.CommentCount.ToString();
             (viewHolder.GetView(Resource.Id.tv_praise_count) as TextView).Text = item.AgreeCount.ToString();

@@ -78,23 +78,23 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
                 tvKey.SetTextColor(Color.ParseColor("#222222"));
                 tvKey.Text = item.Key;
 
-                View linearLayoutUserInfoparent = (viewHolder.GetView(Resource.Id.linearLayoutUserInfoparent) as LinearLayout);
+                View linearLayoutUserInfoparent = viewHolder.GetView(Resource.Id.linearLayoutUserInfoparent);
                 linearLayoutUserInfoparent.Tag = item.CastToJavaObject();
                 linearLayoutUserInfoparent.SetOnClickListener(this);
                 return;
             }
 
-            var tvV = viewHolder.GetView(Resource.Id.textViewItemUserInfoValue) as TextView;
-            tvV.Text = item.Value;
+            var valueView = viewHolder.GetView(Resource.Id.textViewItemUserInfoValue) as TextView;
+            valueView.Text = item.Value;
             // The arrow and the row's tag are cleared because a recycled navigation row may still
             // carry them, and OnClick follows any tag it finds.
-            tvV.SetCompoundDrawables(null, null, null, null);
+            valueView.SetCompoundDrawables(null, null, null, null);
             viewHolder.GetView(Resource.Id.linearLayoutUserInfoparent).Tag = null;
-            tvV.SetTextColor(Color.ParseColor("#222222"));
+            valueView.SetTextColor(Color.ParseColor("#222222"));
 
-            var tvK = viewHolder.GetView(Resource.Id.textViewItemUserInfoKey) as TextView;
-            tvK.Text = item.Key;
-            tvK.SetTextColor(Color.ParseColor("#8a8a8a"));
+            var keyView = viewHolder.GetView(Resource.Id.textViewItemUserInfoKey) as TextView;
+            keyView.Text = item.Key;
+            keyView.SetTextColor(Color.ParseColor("#8a8a8a"));
 
         }
     }

@@ -105,7 +105,7 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
             }
             else
             {
-                (viewHolder.GetView(Resource.Id.tv_monment_content) as TextView).Visibility = ViewStates.Gone;
+                viewHolder.GetView(Resource.Id.tv_monment_content).Visibility = ViewStates.Gone;
             }
 
             (viewHolder.GetView(Resource.Id.tv_blog_title) as TextView).Text = item.UrlText;
@@ -114,8 +114,8 @@ namespace taltetia.xamarinandroid.Adapter.RecyclerViewAdapter
             cardview.Tag = item.CastToJavaObject();
             cardview.SetOnClickListener(this);
 
-            var contentImg = viewHolder.GetView(Resource.Id.iv_avatar) as XCircleImageView;
-            Glide.With(context).AsBitmap().Load(item.CurrentUserAvatarUrl).Error(Resource.Drawable.img_error).Placeholder(Resource.Drawable.img_error).Into(contentImg);
+            var avatarView = viewHolder.GetView(Resource.Id.iv_avatar) as XCircleImageView;
+            Glide.With(context).AsBitmap().Load(item.CurrentUserAvatarUrl).Error(Resource.Drawable.img_error).Placeholder(Resource.Drawable.img_error).Into(avatarView);
         }
     }
 }

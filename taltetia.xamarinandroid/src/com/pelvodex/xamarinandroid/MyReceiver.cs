@@ -35,7 +35,7 @@ namespace com.pelvodex.xamarinandroid
                 }
                 else if (JPushInterface.ActionNotificationReceived.Equals(intent.Action))
                 {
-                    var notifactionId = bundle.GetInt(JPushInterface.ExtraNotificationId);
+                    var notificationId = bundle.GetInt(JPushInterface.ExtraNotificationId);
                 }
                 else if (JPushInterface.ActionNotificationOpened.Equals(intent.Action))
                 {

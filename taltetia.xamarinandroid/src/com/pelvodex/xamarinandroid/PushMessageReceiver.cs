@@ -40,15 +40,15 @@ namespace com.pelvodex.xamarinandroid
             try{
                 Intent intent = new Intent(context, typeof(taltetia.xamarinandroid.BlogDetailActivity));
                 Android.OS.Bundle bundle = new Android.OS.Bundle();
-                BlogModel modle = new BlogModel();
-                var exstraModle = JsonConvert.DeserializeObject<BlogIdUserIdModel>(message.NotificationExtras);
-                modle.Title = message.NotificationTitle;
-                modle.Description = message.NotificationContent;
-                modle.UserId = exstraModle.UserId;
+                BlogModel blogModel = new BlogModel();
+                var extraModel = JsonConvert.DeserializeObject<BlogIdUserIdModel>(message.NotificationExtras);
+                blogModel.Title = message.NotificationTitle;
+                blogModel.Description = message.NotificationContent;
+                blogModel.UserId = extraModel.UserId;
                 // BlogId must be a decimal integer string: "123" becomes 123. Null or other text
                 // makes Int32.Parse throw.
-                modle.BlogId = Int32.Parse(exstraModle.BlogId);
-                ObjectTypeConvert.PutJsonModel(bundle, "blogModel", modle);
+                blogModel.BlogId = Int32.Parse(extraModel.BlogId);
+                ObjectTypeConvert.PutJsonModel(bundle, "blogModel", blogModel);
                 // The detail activity reads the model from a bundle nested under the same
                 // "blogModel" key.
                 intent.PutExtra("blogModel", bundle);
@@ -142,11 +142,9 @@ namespace com.pelvodex.xamarinandroid
             // Otherwise they are dropped.
             if (MainActivity.isForeground)
             {
-                string message = customMessage.Message;
-                string extras = customMessage.Extra;
                 Intent msgIntent = new Intent("taldefen.PELDETRA.MESSAGE_RECEIVED_ACTION");
-                msgIntent.PutExtra("message", message);
-                msgIntent.PutExtra("extras", extras);
+                msgIntent.PutExtra("message", customMessage.Message);
+                msgIntent.PutExtra("extras", customMessage.Extra);
                 context.SendBroadcast(msgIntent);
 
             }
