@@ -54,7 +54,7 @@ namespace taltetia.xamarinandroid.Presenter
         }
 
         /// <summary>
-        /// Unfollow uses the user guid directly, with no GUID lookup.
+        /// Unfollow uses the user guid directly, with no lookup.
         /// </summary>
         public async Task DeleteFollowUserAsync(string userGuid, IDeleteFollowUserCallBack callBack)
         {
