@@ -83,11 +83,13 @@ namespace App.Tests
         public void PostImage_OpensViewerAtTappedImage_SwipeMovesCounter()
         {
             var s = Run(null, OpenAsync, "js OpenImage ,https://pic.pelvodex.com/post/1001.png,https://pic.pelvodex.com/post/1001-2.png 2", "screen",
-                "tab viewPagerPhoto 0", "screen", "click ibDownload", "click ibDownload", "back", "web https://www.pelvodex.com/alice/", "screen").Split("> screen\n");
+                "tab viewPagerPhoto 0", "screen", "site down", "click ibDownload", "site up", "click ibDownload", "click ibDownload", "back",
+                "web https://www.pelvodex.com/alice/", "screen").Split("> screen\n");
             Assert.Contains("TextView #tvIndex \"2/2\"", s[1]);
             Assert.Contains("ImageView img=https://pic.pelvodex.com/post/1001-2.png", s[1]);
             Assert.Contains("TextView #tvIndex \"1/2\"", s[2]);
-            Assert.Matches("toast: 已保存 \\S+/Pictures/+1001\\.png\n> click ibDownload\ntoast: https://pic\\.pelvodex\\.com/post/1001\\.png已存在", s[2]);
+            // A save that fails leaves no file behind, so the next save with the site back writes the picture.
+            Assert.Matches("> click ibDownload\ntoast: Connection refused[^\n]*\n> click ibDownload\ntoast: 已保存 \\S+/Pictures/+1001\\.png\n> click ibDownload\ntoast: https://pic\\.pelvodex\\.com/post/1001\\.png已存在", s[2]);
             Assert.Contains("== WebViewActivity\n", s[3]); // a link tapped in the post: the web view client opens it, the pages' script hands on only image taps
             Assert.All(Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Assets")), f => Assert.DoesNotContain("OpenHref", File.ReadAllText(f)));
             Assert.Contains("WebView #loginview url=https://www.pelvodex.com/alice/", s[3]);

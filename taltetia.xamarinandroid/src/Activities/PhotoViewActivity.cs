@@ -140,8 +140,9 @@ namespace taltetia.xamarinandroid.Activities
                     if (!System.IO.File.Exists(path))
                     {
                         WebClient webClient = new WebClient();
-                        // Awaited, so the UI thread is not blocked while the file downloads.
-                        await webClient.DownloadFileTaskAsync(new Uri(pelvodex.spiders.ClientRequest.RequestClient.SiteUrl(imgUrl)), path);
+                        // Awaited, so the UI thread is not blocked while the picture downloads; the file is
+                        // written only once its bytes have arrived, so a failed download leaves none behind.
+                        System.IO.File.WriteAllBytes(path, await webClient.DownloadDataTaskAsync(new Uri(pelvodex.spiders.ClientRequest.RequestClient.SiteUrl(imgUrl))));
                         ToastUtil.ToastLong(this, "已保存 " + path);
                     }
                     else
